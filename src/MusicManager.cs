@@ -1,0 +1,113 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Collections;
+
+public class MusicManager : MonoBehaviour
+{
+
+    public int musicCount;
+    /// <summary>
+    /// Nine tracks are loaded from Resources "BackGroundMusic/0" to "/8", replacing any inspector
+    /// assignments. "SongCount" must stay within 0-8.
+    /// </summary>
+    public AudioClip[] backGroundMusic = new AudioClip[9];
+    public AudioClip[] plantsSay;
+
+    void Awake()
+    {
+        Messenger.AddListener("PlayMusic", SetBackGroundMusic);
+        Messenger.AddListener("StopMusic", StopMusic);
+        Messenger.AddListener<int>("Stereo", Stereo);
+        Messenger.AddListener("MusicInit", Init);
+        Messenger.AddListener<string>("SetPlantsSay", SetPlantsSay);
+        for (int i = 0; i < backGroundMusic.Length; i++)
+        {
+            backGroundMusic[i] = Resources.Load("BackGroundMusic/" + i) as AudioClip;
+        }
+        // -1 marks that no track has been chosen yet.
+        musicCount = -1;
+    }
+    void Init()
+    {
+        StartCoroutine(SetPanLevel(4f));
+    }
+    void SetPlantsSay(string name)
+    {
+        // Plant voices play once on the same AudioSource, so they replace any background track.
+        audio.loop = false;
+        // Names follow PlayerHelp.plantsName, and plantsSay must be filled in that order.
+        switch (name)
+        {
+            case "pgy":
+                audio.clip = plantsSay[0];
+                audio.Play();
+                break;
+            case "yulu":
+                audio.clip = plantsSay[1];
+                audio.Play();
+                break;
+            case "hehua":
+                audio.clip = plantsSay[2];
+                audio.Play();
+                break;
+            case "jqy":
+                audio.clip = plantsSay[3];
+                audio.Play();
+                break;
+            case "zhuzi":
+                audio.clip = plantsSay[4];
+                audio.Play();
+                break;
+            case "yangtao":
+                audio.clip = plantsSay[5];
+                audio.Play();
+                break;
+            case "yxm":
+                audio.clip = plantsSay[6];
+                audio.Play();
+                break;
+        }
+    }
+    void SetBackGroundMusic()
+    {
+        audio.loop = true;
+        // With "SetBL" equal to 1 the music starts muted, and Stereo may raise it later.
+        if (PlayerPrefs.GetInt("SetBL") == 1)
+        {
+            audio.volume = 0f;
+        }
+
+        audio.clip = backGroundMusic[PlayerPrefs.GetInt("SongCount")];
+        musicCount = PlayerPrefs.GetInt("SongCount");
+        audio.Play();
+    }
+    void StopMusic()
+    {
+        if (audio.isPlaying)
+        {
+            audio.Stop();
+        }
+    }
+    void Stereo(int med)
+    {
+        // Volume falls as med rises: med 40 gives 0.6, and med 100 gives silence.
+        if (PlayerPrefs.GetInt("IsBL") == 1 || ThinkGearManager.instance.isDemo)
+        {
+            audio.volume = 1 - (float)med / 100f;
+        }
+    }
+
+    IEnumerator SetPanLevel(float m)
+    {
+        // Ten steps spread across m seconds; m=4 adds 0.4 every 0.4 s. Both values are clamped by
+        // Unity to 1, so they reach the maximum after three steps.
+        float mm = m / 10;
+        for (int i = 0; i < 10; i++)
+        {
+            audio.volume += mm;
+            audio.panLevel += mm;
+
+            yield return new WaitForSeconds(mm);
+        }
+    }
+}

@@ -1,0 +1,100 @@
+using UnityEngine;
+using System.Collections;
+
+public class VoiceManager : MonoBehaviour {
+
+	/// <summary>
+	/// The 12 slots are overwritten in Start for Chinese, TC, English and Japanese; any other
+	/// language keeps the inspector clips.
+	/// </summary>
+	public AudioClip[] voices = new AudioClip[12];
+
+	/// <summary>
+	/// Start this instance.
+	/// </summary>
+	void Start () {
+		if (Localization.language == "Chinese" || Localization.language == "TC")
+		{
+			for (int i = 0; i < voices.Length; i++){
+				// Clips load by index name, so the folders need files named 0..11; a missing file
+				// leaves that slot null.
+				voices[i] = Resources.Load("Voice/" + i) as AudioClip;
+			}
+		}
+		else if (Localization.language == "English")
+		{
+			for (int i = 0; i < voices.Length; i++){
+				voices[i] = Resources.Load("VoiceEN/" + i) as AudioClip;
+			}
+		}
+		else if (Localization.language == "Japanese")
+		{
+			for (int i = 0; i < voices.Length; i++){
+				voices[i] = Resources.Load("VoiceJP/" + i) as AudioClip;
+			}
+		}
+		// Listeners are added in Start, so broadcasts sent before then are not received.
+		Messenger.AddListener<int>("SetVoice",SetVoice);
+		Messenger.AddListener("StopMusic",StopMusic);
+		Messenger.AddListener("PauseVoice",PauseMusic);
+		Messenger.AddListener("PlayVoice",PlayVoice);
+	}
+
+	/// <summary>
+	/// Stops the music.
+	/// </summary>
+	void StopMusic(){
+		audio.Stop();
+	}
+
+	/// <summary>
+	/// Pauses the music.
+	/// </summary>
+	void PauseMusic(){
+		audio.Pause();
+	}
+
+	/// <summary>
+	/// Plaies the voice.
+	/// </summary>
+	void PlayVoice(){
+		// Resumes only a clip that was paused partway; a clip that is stopped or has finished is
+		// not restarted.
+		if(audio.time > 0 && audio.time<audio.clip.length){
+			audio.Play();
+		}
+	}
+
+	/// <summary>
+	/// Sets the voice.
+	/// </summary>
+	/// <param name='count'>
+	/// Count.
+	/// </param>
+	void SetVoice(int count){
+		// If a clip is playing, the new one is queued until it ends instead of cutting it off.
+		if(audio.isPlaying){
+			StartCoroutine(PlayVoice(count));
+		}else{
+			audio.clip = voices[count];
+			audio.Play();
+		}
+	}
+
+	/// <summary>
+	/// Plaies the voice.
+	/// </summary>
+	/// <returns>
+	/// The voice.
+	/// </returns>
+	/// <param name='m'>
+	/// M.
+	/// </param>
+	IEnumerator PlayVoice(int m){
+		// Waits out what is left of the current clip: for a 10 s clip at 4 s, that is 6 s.
+		yield return new WaitForSeconds(audio.clip.length - audio.time);
+		audio.clip = voices[m];
+		audio.Play();
+	}
+
+}
