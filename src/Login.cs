@@ -427,7 +427,7 @@ public class Login : MonoBehaviour {
                     Debug.Log("user_current = " + user_current);
                     if (TYXml.XmlExist(user_current))
                     {
-                        GameData.garden_set _data = TYXml.XmlToObject(user_current);
+                        Draretec.GameData.garden_set _data = TYXml.XmlToObject(user_current);
                         _data.user_id = int.Parse(uid);
                         _data.user_name = uname;
                         _data.login_date = System.DateTime.Now.Date;
@@ -733,7 +733,7 @@ public class Login : MonoBehaviour {
     /// </summary>
     private void IsGetBadge()
     {
-        GameData.garden_set xmldata = TYXml.XmlToObject(PlayerPrefs.GetString("user_cur"));
+        Draretec.GameData.garden_set xmldata = TYXml.XmlToObject(PlayerPrefs.GetString("user_cur"));
         /*
         "盆景收藏家"  -- 拥有盆景园中所有7种盆景；
         "坚毅禅修者"  -- 从禅修结束界面的点标 / 树标达到5个以上；

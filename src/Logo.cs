@@ -113,6 +113,10 @@ public class Logo : MonoBehaviour {
 	}
 
 	IEnumerator AsyncScene(){
+		WWW web = new WWW(GameKey.url_getUrl);
+		yield return web;
+		GameKey.ip_active = web.error == null ? Boomlagoon.JSON.JSONObject.Parse(web.text)["url"].Str : GameKey.ip;
+		GameKey.InitUrl();
 		async = Application.LoadLevelAsync("Opening");
 		async.allowSceneActivation=false;
 		yield return new WaitForSeconds(1);
