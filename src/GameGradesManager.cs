@@ -1147,7 +1147,7 @@ public class GameGradesManager : MonoBehaviour
             GameKey.openURL = true;
             // Not logged in opens the game centre instead of the rankings. gc is reused while it
             // exists.
-            if (PlayerPrefs.GetString("isAutoLogin") == "false")//未登录
+            if (PlayerPrefs.GetString("isAutoLogin") != "true")//未登录
             {
                 if (gc == null)
                 {

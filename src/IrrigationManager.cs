@@ -497,7 +497,7 @@ public class IrrigationManager : MonoBehaviour
                                     tip.GetComponent<TipManager>().Init("tipPlantsOK", 0, "buttonOK", "buttonNO", this.gameObject, this.gameObject, "IrrigationToChoose", "DeadTipCancel", true);
                                 }
                                 
-                                plants.transform.GetComponentInChildren<UISlider>().gameObject.SetActive(false);
+                                plants.transform.FindChild("Slider").GetComponent<UIPanel>().alpha = 0;
                                 // Column 2 of plantsPropertys for this plant id is written as the
                                 // flower's crystal yield.
                                 xmlManager.WriteIntoXML(PlayerHelp.plantsPropertys[plantid, 2], id, name);  //获取是写入到xml里面去

@@ -402,11 +402,11 @@ public class MenuManager : MonoBehaviour {
             return;
         }
         // Deletes the record of the last plant, then writes the reduced plant count through slot
-        // 4. The menu then animates out and destroys itself after 1 s.
+        // 4. The menu is removed at once so that ButtonsInit builds the next screen.
         xmlManager.DeleteXML(xmlManager.GetDate()[fm[0] - 1].plant_num);
         xmlManager.WriteIntoXML(fm[0] - 1, 4);
         gameObject.GetComponent<Animator>().SetBool("isOver", true);
-        Destroy(gameObject, 1f);
+        DestroyImmediate(gameObject);
         new NotifyManager().SendNotification();
         Messenger.Broadcast("ButtonsInit");
 
@@ -541,6 +541,7 @@ public class MenuManager : MonoBehaviour {
             }
             backGround.transform.parent = plants;
             PlayerPrefs.SetInt("BackGroundCount", 0);
+            backGroundCount = 0;
         }
         else if (tip == null)
         {

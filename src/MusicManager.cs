@@ -71,8 +71,8 @@ public class MusicManager : MonoBehaviour
     void SetBackGroundMusic()
     {
         audio.loop = true;
-        // With "SetBL" equal to 1 the music starts muted, and Stereo may raise it later.
-        if (PlayerPrefs.GetInt("SetBL") == 1)
+        // With "IsBL" equal to 1 the music starts muted, and Stereo may raise it later.
+        if (PlayerPrefs.GetInt("IsBL") == 1)
         {
             audio.volume = 0f;
         }

@@ -1,6 +1,8 @@
 using System;
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
+using UnityEngine.iOS;
 using Draretec.GameData;
 
 public class NotifyManager
@@ -80,18 +82,38 @@ public class NotifyManager
     /// </summary>
     public void NotifyNow(string body)
     {
+        NotifyDate(body, DateTime.Now);
     }
     public void NotifyDate(string body, DateTime date)
     {
+        LocalNotification n = new LocalNotification();
+        n.alertBody = body;
+        n.fireDate = date;
+        NotificationServices.ScheduleLocalNotification(n);
     }
     public void NotifyDateInfo(string body, DateTime date, string key)
     {
+        LocalNotification n = new LocalNotification();
+        n.alertBody = body;
+        n.fireDate = date;
+        Hashtable info = new Hashtable();
+        info["key"] = key;
+        n.userInfo = info;
+        NotificationServices.ScheduleLocalNotification(n);
     }
     public void CancelInfo(string key)
     {
+        foreach (LocalNotification n in NotificationServices.scheduledLocalNotifications)
+        {
+            if (n.userInfo != null && key.Equals(n.userInfo["key"]))
+            {
+                NotificationServices.CancelLocalNotification(n);
+            }
+        }
     }
     public void CancelAll()
     {
+        NotificationServices.CancelAllLocalNotifications();
     }
 
 }

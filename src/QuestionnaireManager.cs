@@ -20,9 +20,9 @@ public class QuestionnaireManager : MonoBehaviour
 
     void Start()
     {
-        // Scoring starts at 20. Each toggle adds its weight when checked and subtracts it when
+        // Scoring starts at 0. Each toggle adds its weight when checked and subtracts it when
         // unchecked.
-        count = 20;
+        count = 0;
         xmlManager = GameObject.Find("ThinkGear").GetComponent<XMLManager>();
         
         // Each of questions 3-5 is drawn from three variants; the int Range excludes the upper

@@ -301,8 +301,8 @@ public class XMLManager : MonoBehaviour
 
     public void DeleteXML(int id)//删除
     {
-        // Removes the plant_list node whose value matches id, read as a string.
-        TYXml.XmlDeleteNode(PlayerPrefs.GetString("user_cur"), "plant_list", "garden_plant", 0, id.ToString());
+        // Removes the plant_list node whose plant_num (child 1) matches id, read as a string.
+        TYXml.XmlDeleteNode(PlayerPrefs.GetString("user_cur"), "plant_list", "garden_plant", 1, id.ToString());
     }
     
     public void AddNode()

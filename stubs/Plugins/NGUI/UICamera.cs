@@ -62,12 +62,20 @@ public static class NGUIState
 	}
 
 	// Typing into the UIInput on go (or below it): sets its value, which runs its onChange list.
+	// Without an input, a number sets the slider (UIProgressBar) there, as a drag of its thumb would.
 	public static bool Type(GameObject go, string text)
 	{
 		if (go == null) return false;
 		UIInput input = go.GetComponent<UIInput>();
 		if (input == null) input = go.GetComponentInChildren<UIInput>();
-		if (input == null) return false;
+		if (input == null)
+		{
+			UIProgressBar bar = go.GetComponentInChildren<UIProgressBar>();
+			float v;
+			if (bar == null || !float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out v)) return false;
+			bar.value = v;
+			return true;
+		}
 		UICamera.selectedObject = input.gameObject;
 		input.value = text;
 		return true;

@@ -1,4 +1,4 @@
-// Stand-in for Vectrosity's VectorLine/LineType: a named line keeping its points (the caller's array), width, colour and an object in the scene.
+// Stand-in for Vectrosity's VectorLine/LineType: a named line keeping its points (the caller's array), width, colour and an object "Vector <name>" with a renderer in the scene.
 using UnityEngine;
 
 public enum LineType { Continuous }
@@ -24,13 +24,14 @@ public class VectorLine
 		this.material = material;
 		lineWidth = width;
 		this.lineType = lineType;
-		vectorObject = new GameObject(name);
+		vectorObject = new GameObject("Vector " + name);
+		vectorObject.AddComponent<MeshRenderer>();
 	}
 
-	// Shows or hides the line's object.
+	// Shows or hides the line's object and its renderer.
 	public bool active
 	{
-		get { return vectorObject != null && vectorObject.activeSelf; }
-		set { if (vectorObject != null) vectorObject.SetActive(value); }
+		get { return vectorObject != null && vectorObject.activeSelf && vectorObject.GetComponent<MeshRenderer>().enabled; }
+		set { if (vectorObject != null) { vectorObject.SetActive(value); vectorObject.GetComponent<MeshRenderer>().enabled = value; } }
 	}
 }
