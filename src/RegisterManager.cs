@@ -321,7 +321,7 @@ public class RegisterManager : MonoBehaviour {
 			return;
 		}
 
-		if (currentPhoneCode != string.Empty) {
+		if (!string.IsNullOrEmpty (currentPhoneCode)) {
 			if (currentPhoneCode != phoneCode) {
 				GameController.instance.ShowTip (Localization.Get("phoneCodeError"), WebTipMessage.tipType.type2);
 				sureBt_phone.enabled = true;

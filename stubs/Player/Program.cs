@@ -17,6 +17,7 @@ public static class Program
 			while ((l = Console.In.ReadLine()) != null) lines.Enqueue(l);
 			eof = true;
 		}) { IsBackground = true };
+		EngineHost.webWaitMs = 0;
 		PlayerCommands.Boot();
 		reader.Start();
 		var clock = Stopwatch.StartNew();

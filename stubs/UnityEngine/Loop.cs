@@ -72,6 +72,8 @@ namespace UnityEngine
 		internal enum Phase { Outside, Fixed, Update, Late, EndOfFrame }
 		public static string firstScene;
 		public static bool quitRequested;
+		// Wall time a frame waits for a web request in flight, so a fast clock does not outrun the server (0 in real time).
+		public static int webWaitMs = 5000;
 		public static List<string> notifications = new List<string>();
 		public static List<string> errors = new List<string>();
 
@@ -133,7 +135,7 @@ namespace UnityEngine
 		public static void Step(float deltaTime)
 		{
 			InitOnce();
-			WWW.Settle(12000);
+			WWW.Settle(webWaitMs);
 			inFrame = true;
 			try
 			{

@@ -67,7 +67,7 @@ namespace UnityEngine
 
 	public class WWW : IDisposable
 	{
-		static readonly HttpClient client = new HttpClient(new SocketsHttpHandler { UseProxy = false, AllowAutoRedirect = true }) { Timeout = TimeSpan.FromSeconds(10) };
+		static readonly HttpClient client = new HttpClient(new SocketsHttpHandler { UseProxy = false, AllowAutoRedirect = true }) { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
 		readonly string address;
 		volatile bool done;
 		byte[] body = new byte[0];
@@ -81,19 +81,20 @@ namespace UnityEngine
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			address = url;
-			lock (gate) inFlight++;
+			lock (gate) { inFlight++; lastStart = DateTime.UtcNow; }
 			Task.Run(() => Fetch(url, postData, headers));
 		}
 
 		static readonly object gate = new object();
 		static int inFlight;
+		static DateTime lastStart;
+		// Waits while a request is in flight, up to maxMs after the newest one started.
 		internal static void Settle(int maxMs)
 		{
-			var until = DateTime.UtcNow.AddMilliseconds(maxMs);
 			lock (gate)
 				while (inFlight > 0)
 				{
-					int left = (int)(until - DateTime.UtcNow).TotalMilliseconds;
+					int left = (int)(lastStart.AddMilliseconds(maxMs) - DateTime.UtcNow).TotalMilliseconds;
 					if (left <= 0) break;
 					Monitor.Wait(gate, left);
 				}
@@ -168,7 +169,6 @@ namespace UnityEngine
 					if ((int)resp.StatusCode >= 400) err = (int)resp.StatusCode + " " + resp.ReasonPhrase;
 				}
 			}
-			catch (TaskCanceledException) { err = "Request timeout"; }
 			catch (HttpRequestException e) { err = e.InnerException != null ? e.InnerException.Message : e.Message; }
 			catch (Exception e) { err = e.Message; }
 			finally
