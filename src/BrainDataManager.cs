@@ -4582,6 +4582,10 @@ public class BrainDataManager : MonoBehaviour
 					playerAvatar = defaultAvatar;
 				}
 			}
+			else
+			{
+				playerAvatar = defaultAvatar;
+			}
 			texture_userAvatar = playerAvatar;
 		}
 

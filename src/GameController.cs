@@ -184,14 +184,7 @@ public class GameController : MonoBehaviour
 			if (choose != ChooseCallback.callback) return;
 			WeChatShare share = FindObjectOfType<WeChatShare>();
 			if (share == null) return;
-			try
-			{
-				share.gameObject.SendMessage("ShareCallBack", code);
-			}
-			catch (System.Exception e)
-			{
-				Debug.LogError("ShareCallBack: " + e);
-			}
+			share.gameObject.SendMessage("ShareCallBack", code);
 		});
 	}
 }

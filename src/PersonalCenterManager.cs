@@ -7,6 +7,7 @@ public class PersonalCenterManager : MonoBehaviour {
 	public GameObject gameCenterPrefab;
 	private GameObject gameCenter;
 	public GameObject brainShow;
+	public GameObject brainData;
 	public UILabel nickNameLabel;
 	public UILabel accountLabel;
 	
@@ -46,6 +47,12 @@ public class PersonalCenterManager : MonoBehaviour {
 	public void ClickBrainShow()
 	{
 		Instantiate(brainShow);
+		Destroy(gameObject);
+	}
+
+	public void ClickBrainData()
+	{
+		Instantiate(brainData);
 		Destroy(gameObject);
 	}
 	

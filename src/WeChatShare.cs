@@ -19,6 +19,7 @@ public class WeChatShare : MonoBehaviour {
 	//------------------外部调用Unity函数--------------------
 	void Start()
 	{
+		thinkgear=GameObject.Find("ThinkGear/ThinkGearCamera").GetComponent<Camera>();
 	}
 	
 	/// <summary>

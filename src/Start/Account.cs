@@ -129,16 +129,17 @@ public static partial class GameLayout
 			Btns(r, "Buttons", r, "Back");
 		});
 
-		// The personal center: ranking, badges, brain show, back to the game center.
+		// The personal center: ranking, badges, brain show, brain data, back to the game center.
 		Def("PersonalCenter", r => {
 			PersonalCenterManager p = r.AddComponent<PersonalCenterManager>();
 			p.ranking = P(p.ranking, "Ranking");
 			p.badge = P(p.badge, "Badge");
 			p.gameCenterPrefab = P(p.gameCenterPrefab, "Login");
 			p.brainShow = P(p.brainShow, "BrainShow");
+			p.brainData = P(p.brainData, "BrainData");
 			p.tipPrefab = P(p.tipPrefab, "WebTip");
 			p.defaultAvatar = Tex("defaultAvatar");
-			Btns(r, "Buttons", r, "ClickRanking", "ClickBadge", "ClickBrainShow", "RefreshAvatar", "Back");
+			Btns(r, "Buttons", r, "ClickRanking", "ClickBadge", "ClickBrainShow", "ClickBrainData", "RefreshAvatar", "Back");
 		});
 
 		// The ranking: plant credits and deep relaxation tabs.
