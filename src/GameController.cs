@@ -90,23 +90,22 @@ public class GameController : MonoBehaviour
 
 	public bool IsEmail(string email)
 	{
-		return GameHelp.IsEmail(email ?? string.Empty);
+		return GameHelp.IsEmail(email);
 	}
 
 	public bool IsPhoneNumber(string phone)
 	{
-		return GameHelp.IsHandset(phone ?? string.Empty);
+		return GameHelp.IsHandset(phone);
 	}
 
 	public bool IsPwdCorrect(string pwd)
 	{
-		return GameHelp.IsPwdCorrect(pwd ?? string.Empty);
+		return GameHelp.IsPwdCorrect(pwd);
 	}
 
 	/// <summary>Unwraps JSON the server sent as an escaped string, as Login.GetJson does.</summary>
 	public string GetJson(string js)
 	{
-		if (js == null) return string.Empty;
 		return js.Replace("\\", string.Empty).Replace("\"{", "{").Replace("}\"", "}").Replace("''{", "{");
 	}
 	#endregion
