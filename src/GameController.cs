@@ -177,6 +177,8 @@ public class GameController : MonoBehaviour
 	{
 		yield return new WaitForEndOfFrame();
 		Texture2D shot = new Texture2D(Screen.width, Screen.height);
+		shot.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+		shot.Apply();
 		byte[] png = shot.EncodeToPNG();
 		WeChatShareSDK.Share(png, delegate (string code)
 		{

@@ -759,7 +759,7 @@ public class Login : MonoBehaviour {
         {
             UploadBadge("坚毅禅修者");
         }
-        if (plantCount > 7)
+        if (plantCount >= 7)
         {
             for (int i = 0; i < xmldata.plant_list.Length; i++)
             {
@@ -1078,6 +1078,8 @@ public class Login : MonoBehaviour {
 		PlayerPrefs.SetString("title", "1");
 		inputName.value = string.Empty;
 		inputPass.value = string.Empty;
+		uname = string.Empty;
+		upass = string.Empty;
 		loginPanel.SetActive(true);
 		userInfoPanel.SetActive(false);
 	}

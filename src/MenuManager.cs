@@ -618,7 +618,6 @@ public class MenuManager : MonoBehaviour {
         // this menu immediately.
         if (Localization.language != "Japanese")
         {
-            GameKey.openURL = true;
             if (gameCenter == null)
             {
                 gameCenter = Instantiate(prefab_gameCenter) as GameObject;

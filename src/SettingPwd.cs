@@ -176,6 +176,7 @@ public class SettingPwd : MonoBehaviour {
 				Instantiate(gameCenter) as GameObject;
 			gc.GetComponent<Login>().userInfoPanel.SetActive(false);
 			gc.GetComponent<Login>().loginPanel.SetActive(true);
+			DestroyImmediate(GameObject.Find("Setting(Clone)"));
 			DestroyImmediate(gameObject);
 		}
 	}

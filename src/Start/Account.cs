@@ -41,7 +41,7 @@ public static partial class GameLayout
 			C<UILabel>(l.btLogin.gameObject, "Label");
 			Btn(l.btLogin.gameObject, r, "OnLogin");
 			Btn(l.wechatLoginBt, r, "WechatLogin");
-			Btns(l.loginPanel, "Buttons", r, "ClickRegister", "FindPassward", "ClickPassward", "Back");
+			Btns(l.loginPanel, "Buttons", r, "ClickRegister", "FindPassward", "ClickPassward", "OnBack");
 			Btns(l.userInfoPanel, "Buttons", r, "PersonalData", "Setting", "Cancellation", "UserPush", "UserPull", "QQGameStart", "OnBack");
 		});
 

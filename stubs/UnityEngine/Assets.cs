@@ -1,4 +1,4 @@
-// Stand-in for Unity's assets: Resources (a registry the layout fills), Texture/Texture2D (PNG/JPEG size, real PNG output), AudioClip, Material, Shader, Font, Sprite, TextAsset.
+// Stand-in for Unity's assets: Resources (a registry the layout fills), Texture/Texture2D (PNG/JPEG size, real PNG output; ReadPixels/Apply keep the pixels as they are, there is no renderer), AudioClip, Material, Shader, Font, Sprite, TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -86,6 +86,8 @@ namespace UnityEngine
 			return true;
 		}
 		public byte[] EncodeToPNG() { return Png.Encode(w, h); }
+		public void ReadPixels(Rect source, int destX, int destY) { }
+		public void Apply() { }
 
 		internal static bool ImageSize(byte[] d, out int width, out int height)
 		{

@@ -185,6 +185,13 @@ public class AccountTests : IDisposable
 		Assert.True(login.userInfoPanel.activeSelf);
 		Assert.False(login.loginPanel.activeSelf);
 		Assert.Empty(Tips());
+		Do("click Login(Clone)/userInfoPanel/Buttons/OnBack");
+		Do("wait 1");
+		Assert.Null(World.Find("Login(Clone)"));
+		Assert.NotNull(World.Find("GameMenu(Clone)"));
+		Do("click GameMenu(Clone)/instals/Center");
+		Do("wait 2");
+		login = Get<Login>("Login(Clone)");
 
 		Do("press Login(Clone) Cancellation");
 		Assert.Equal(new[] { "webTipLogout" }, Tips());
@@ -200,15 +207,20 @@ public class AccountTests : IDisposable
 	public void WechatLoginSignsInByUnionId()
 	{
 		Center();
+		RegisterEmail("alice@example.com", "abc123");
+		LogInAndSync("alice@example.com", "abc123");
+		Do("click Login(Clone)/userInfoPanel/Buttons/Cancellation");
+		CloseTips();
 		string before = Environment.GetEnvironmentVariable("WECHAT_USER");
 		try
 		{
 			Environment.SetEnvironmentVariable("WECHAT_USER", "wx-union-7,,0,Mei");
-			Do("press Login(Clone) WechatLogin");
+			Do("click Login(Clone)/loginPanel/wechatLoginBt");
 			Do("wait 2");
 			Login login = Get<Login>("Login(Clone)");
 			Assert.Equal("Mei", login.label_nickname.text);
 			Assert.Equal("Mei", PlayerPrefs.GetString("unick"));
+			Assert.Equal("", PlayerPrefs.GetString("uname"));
 			string uid = PlayerPrefs.GetString("uid");
 			Assert.NotEqual("", PlayerPrefs.GetString("Token"));
 			Do("click Tip(Clone)/tipGameObject/DoubleButton2");
@@ -271,10 +283,10 @@ public class AccountTests : IDisposable
 	}
 
 	// Brain show percents of the logged-in user, through a signed call of the game's own address.
-	static JSONObject BrainShow()
+	static JSONObject Signed(string url)
 	{
 		string token = PlayerPrefs.GetString("Token"), nonce = BackgroundFunction.CreateRandomString(), time = BackgroundFunction.CreateTimestamp().ToString();
-		WWW w = new WWW(GameKey.url_BrainShow + "token=" + token + "&nonce=" + nonce + "&timestamp=" + time + "&signature=" + BackgroundFunction.Sha1(token, nonce, time));
+		WWW w = new WWW(url + "token=" + token + "&nonce=" + nonce + "&timestamp=" + time + "&signature=" + BackgroundFunction.Sha1(token, nonce, time));
 		Do("wait 0.1");
 		return JSONObject.Parse(w.text);
 	}
@@ -284,7 +296,10 @@ public class AccountTests : IDisposable
 	{
 		Center();
 		RegisterEmail("alice@example.com", "abc123");
-		World.Find("ThinkGear").GetComponent<XMLManager>().WriteIntoXML(2, 4);
+		// Seven plants, one of each kind, all at level 4: both plant badges.
+		XMLManager mine = World.Find("ThinkGear").GetComponent<XMLManager>();
+		mine.WriteIntoXML(mine.GetFM()[1], mine.GetDate()[0].plant_num, 0, 0, 4, 0);
+		for (int i = 1; i < 7; i++) mine.WriteIntoXML(100 + i, "P" + i, 0, 0, 4, i, 0, i + 1);
 		PlayerPrefs.SetString("focus", "9820");
 		PlayerPrefs.SetString("meditation", "120000");
 		GameKey.isGetNewBadge = false;
@@ -292,7 +307,8 @@ public class AccountTests : IDisposable
 		Assert.True(GameKey.isGetNewBadge);
 		Assert.Equal("0", PlayerPrefs.GetString("focus"));
 		Assert.Equal("0", PlayerPrefs.GetString("meditation"));
-		JSONObject show = BrainShow();
+		Assert.Contains("盆景收藏家", Signed(GameKey.url_Badge)["data"].Array.Select(b => b.Obj["badge_name"].Str));
+		JSONObject show = Signed(GameKey.url_BrainShow);
 		Assert.Equal("10", show["focus"].ToString());
 		Assert.Equal("100", show["meditation"].ToString());
 		Do("press Login(Clone) UserPush");
@@ -315,8 +331,8 @@ public class AccountTests : IDisposable
 		LogInAndSync("alice@example.com", "abc123", false);
 		XMLManager xml = World.Find("ThinkGear").GetComponent<XMLManager>();
 		Assert.Equal("1", PlayerPrefs.GetString("user_cur"));
-		Assert.Equal(new[] { "Rose" }, xml.GetDate().Select(p => p.plant_name));
-		Assert.Equal(2, xml.GetFM()[0]);
+		Assert.Equal(new[] { "Rose", "P1", "P2", "P3", "P4", "P5", "P6" }, xml.GetDate().Select(p => p.plant_name));
+		Assert.Equal(7, xml.GetFM()[0]);
 	}
 
 	[Fact]
@@ -406,6 +422,7 @@ public class AccountTests : IDisposable
 		Assert.Equal(new[] { "updatePwdSucceed" }, Tips());
 		CloseTips();
 		Assert.Null(World.Find("SettingPwd(Clone)"));
+		Assert.Null(World.Find("Setting(Clone)"));
 		Assert.True(Get<Login>("Login(Clone)").loginPanel.activeSelf);
 		Assert.Equal("", PlayerPrefs.GetString("Token"));
 		LogIn("13800138000", "pass4567");

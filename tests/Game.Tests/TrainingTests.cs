@@ -488,7 +488,12 @@ public class TrainingTests
 		World.Do("wait 1");
 		Assert.NotNull(World.Find("Login(Clone)"));
 		Assert.Null(World.Find("Ranking(Clone)"));
-		UnityEngine.Object.DestroyImmediate(World.Find("Login(Clone)"));
+		// Back returns to the results screen, not to a new garden menu.
+		World.Do("click Login(Clone)/loginPanel/Buttons/OnBack");
+		World.Do("wait 1");
+		Assert.Null(World.Find("Login(Clone)"));
+		Assert.Null(World.Find("GameMenu(Clone)"));
+		Assert.NotNull(World.Find("GameGrades(Clone)"));
 		// Logged in but offline: the network tip.
 		PlayerPrefs.SetString("isAutoLogin", "true");
 		Application.internetReachability = NetworkReachability.NotReachable;

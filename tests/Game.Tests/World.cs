@@ -25,6 +25,7 @@ public static class World
 		Directory.CreateDirectory(data);
 		Environment.SetEnvironmentVariable("GAME_DATA", data);
 		Messenger.Cleanup();
+		GameKey.openURL = false; // as in a new process; a screen left open by an earlier test may have set it
 		PlayerCommands.Boot();
 		return data;
 	}
