@@ -123,9 +123,11 @@ public static class PlayerCommands
 					Input.SetKeyDown(k);
 					break;
 				case "swipe":
-					if (all != "up" && all != "down") return "usage: swipe up|down";
-					float x = Screen.width / 2f, y0 = Screen.height / 2f, dy = Screen.height / 4f * (all == "up" ? 1 : -1);
-					Input.Swipe(new Vector2(x, y0 - dy / 2), new Vector2(x, y0 + dy / 2), 3);
+					int way = Array.IndexOf(new[] { "up", "down", "right", "left" }, all);
+					if (way < 0) return "usage: swipe up|down|left|right";
+					Vector2 mid = new Vector2(Screen.width / 2f, Screen.height / 2f), d = way < 2 ? new Vector2(0, Screen.height / 4f) : new Vector2(Screen.width / 4f, 0);
+					if (way % 2 == 1) d = -d;
+					Input.Swipe(mid - d / 2, mid + d / 2, 3);
 					frames = 3;
 					break;
 				case "headset":

@@ -224,8 +224,7 @@ public class DataTests
 		Do("click BrainShow(Clone)/brainShowTexture", "wait 1");
 		Assert.Null(World.Find("BrainShow(Clone)/dataCenterPanel"));
 		Assert.Equal(meditation + "%", Label("myGrid/item0/brainShowItem/Label"));
-		World.Find("myGrid").GetComponent<UICenterOnChild>().CenterOn(World.Find("myGrid/item1").transform);
-		Do("wait 1");
+		Do("swipe left", "wait 1");
 		Assert.Equal(handling + "%", Label("myGrid/item1/brainShowItem/Label"));
 		Do("click BrainShow(Clone)/AppDataTexture", "wait 1");
 		Assert.Equal("syncTip3", Label("WebTip(Clone)/tipPanel/tipLabel"));
@@ -273,9 +272,10 @@ public class DataTests
 		Do("click brainDataPanel/Buttons/ClickBrainDataTip", "wait 1");
 		Assert.Null(World.Find("BrainData(Clone)/brainDataPanel"));
 		Assert.Equal("brainShowCanDoTitle", Label("grid_tip/brainTip1/label_title"));
-		World.Find("grid_tip").GetComponent<UICenterOnChild>().CenterOn(World.Find("grid_tip/brainTip3").transform);
-		Do("wait 1");
+		Do("swipe left", "swipe left", "wait 1");
 		Assert.Equal("3/8", Label("BrainDataTip(Clone)/label_index"));
+		Do("swipe right", "wait 1");
+		Assert.Equal("2/8", Label("BrainDataTip(Clone)/label_index"));
 		// Its share sends the screenshot with no reward.
 		Do("click BrainDataTip(Clone)/Buttons/WXShare", "wait 1");
 		Assert.Single(Directory.GetFiles(Path.Combine(Application.persistentDataPath, "share")));

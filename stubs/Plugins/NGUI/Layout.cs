@@ -1,5 +1,6 @@
 // Stand-in for NGUI's UIGrid, UICenterOnChild and SpringPanel: plain layout of children in cells,
-// the centred child of a scrolled grid, and a panel moved toward a target position.
+// the centred child of a scrolled grid (turned by a sideways drag, as UIScrollView's drag would),
+// and a panel moved toward a target position.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -51,7 +52,9 @@ public class UIGrid : MonoBehaviour
 public class UICenterOnChild : MonoBehaviour
 {
 	public float springStrength = 8f;
+	public float nextPageThreshold = 40f;
 	GameObject mCenteredObject;
+	float mPressX;
 
 	public GameObject centeredObject { get { return mCenteredObject; } }
 
@@ -87,6 +90,20 @@ public class UICenterOnChild : MonoBehaviour
 		}
 		mCenteredObject = null;
 		if (best != null) CenterOn(best);
+	}
+
+	// A touch dragged sideways past nextPageThreshold over the scroll view (no hit test here: any
+	// active centred grid takes it) centres the next active child (drag left) or the previous one.
+	void Update()
+	{
+		UIGrid grid = GetComponent<UIGrid>();
+		if (Input.touchCount == 0 || grid == null) return;
+		Touch t = Input.GetTouch(0);
+		if (t.phase == TouchPhase.Began) mPressX = t.position.x;
+		if (t.phase != TouchPhase.Ended || Mathf.Abs(t.position.x - mPressX) <= nextPageThreshold) return;
+		List<Transform> list = grid.GetChildList();
+		int index = (mCenteredObject != null ? list.IndexOf(mCenteredObject.transform) : -1) + (t.position.x < mPressX ? 1 : -1);
+		if (index >= 0 && index < list.Count) CenterOn(list[index]);
 	}
 
 	// Makes target the centred child and springs the panel so the child sits at its middle.
