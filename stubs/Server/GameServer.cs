@@ -22,6 +22,8 @@
 //   and country-flag images are a blank PNG. Badge texts come from the comments in Login.IsGetBadge;
 //   app_name/en_app_name are the "app" the user last signed in with.
 // - News: the text given at start, as both "contents" and "en_contents".
+// - Flower price list (ButtonsManager.DownPrice's address, reached through GAME_WEB): the text of
+//   GAME_PRICES at each request; not found without it.
 // - Save sync: the pushed Base64 is stored as is and pulled back. The ranking measures read it as
 //   the garden_set XML: plant credits = sum of plant_level over plant_list, plant count = plant_count,
 //   deep relaxation = the largest practice_med_deep (seconds) of one practice_list day.
@@ -111,6 +113,7 @@ public partial class GameServer
 		routes["/api/v1/getcdhydata"] = Signed((r, u) => u.Save == null ? J(NoSave, "no save stored") : Ok("pull", "data", u.Save));
 		routes["/api/v1/addbadge"] = Signed(AddBadge);
 		routes["/api/v1/getbadge"] = Signed(ListBadges);
+		routes["/unity/garden/flower_price.txt."] = r => Environment.GetEnvironmentVariable("GAME_PRICES") is string p ? (Encoding.UTF8.GetBytes(p), "text/plain; charset=utf-8") : null;
 		AddStatRoutes();
 	}
 

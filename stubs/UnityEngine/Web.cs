@@ -1,4 +1,5 @@
-// Stand-in for Unity's WWW and WWWForm: real HTTP (System.Net.Http) on a background task, file:// reads; only this machine is reachable.
+// Stand-in for Unity's WWW and WWWForm: real HTTP (System.Net.Http) on a background task, file:// reads; only this machine is reachable:
+// another host's address goes to the base in GAME_WEB with the same path and query (fails without it).
 // A frame does not start while a request is in flight (up to the 10 s timeout), so game time never outruns the network.
 using System;
 using System.Collections.Generic;
@@ -144,7 +145,9 @@ namespace UnityEngine
 					return;
 				}
 				if (u.Scheme != "http" && u.Scheme != "https") { err = "Unsupported URL"; return; }
-				if (!Local(u)) { err = "Cannot resolve destination host"; return; }
+				string web = Environment.GetEnvironmentVariable("GAME_WEB");
+				if (!Local(u) && string.IsNullOrEmpty(web)) { err = "Cannot resolve destination host"; return; }
+				if (!Local(u)) u = new Uri(web.TrimEnd('/') + u.PathAndQuery);
 				var req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, u);
 				string contentType = "application/x-www-form-urlencoded";
 				if (headers != null)
