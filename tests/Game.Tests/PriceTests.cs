@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// The flower price list (issue 15): ButtonsManager.DownPrice reaches the server stand-in through GAME_WEB.
+// The flower price list: ButtonsManager.DownPrice reaches the server stand-in through GAME_WEB.
 public class PriceTests
 {
 	static void Prices(int[] p) { for (int i = 0; i < 7; i++) PlayerHelp.plantsPropertys[i, 0] = p[i]; }
@@ -28,9 +28,9 @@ public class PriceTests
 			}
 			XMLManager xml = World.Find("ThinkGear").GetComponent<XMLManager>();
 			xml.WriteIntoXML(100, 2);
-			World.Do("press ChoosePlants(Clone) ClickPlantsRight");
+			World.Do("click ChoosePlants(Clone)/Buttons/ClickPlantsRight");
 			Assert.Equal("22", World.Find("ChoosePlants(Clone)/plantsProperty/0").GetComponent<UILabel>().text);
-			World.Do("press ChoosePlants(Clone) ClickCultivation");
+			World.Do("click ChoosePlants(Clone)/cultivationButton");
 			World.Do("click ChoosePlants(Clone)/takeTheName/OK");
 			World.Do("wait 2");
 			Assert.Equal(100 - 22 + 30, xml.GetFM()[3]);
