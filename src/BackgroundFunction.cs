@@ -1,5 +1,5 @@
 // The game's own request helpers: nonce, timestamp, request signature and credential crypto
-// (rules fixed in notes/host-api.md "Crypto"; the server stand-in uses the same ones).
+// (the server stand-in's ServerCrypto uses the same rules and keys).
 using System;
 using System.Security.Cryptography;
 using System.Text;

@@ -1,5 +1,5 @@
 // The game's headset reader on the "ThinkGear" object: keeps the readings the native headset plug-in
-// sends to that object as messages (names and formats in notes/host-api.md "Headset").
+// sends to that object as messages: one a receive* method below, the value as an invariant-culture string (EEGPower: eight comma-separated band powers).
 using System.Globalization;
 using UnityEngine;
 

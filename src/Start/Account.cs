@@ -185,7 +185,8 @@ public static partial class GameLayout
 			BadgeManager b = r.AddComponent<BadgeManager>();
 			None(b, "a");
 			b.AppName = "";
-			b.badgePrafab = P(b.badgePrafab, "BadgeItem");
+			b.badgePrafab = Template(r, b.badgePrafab, "BadgeItem");
+			for (int i = 1; i <= 4; i++) Btn(b.badgePrafab, "badge" + i, r, "ShowBadgeTip");
 			b.personalCenter = P(b.personalCenter, "PersonalCenter");
 			b.loadingPrefab = P(b.loadingPrefab, "WebLoading");
 			b.tipPrefab = P(b.tipPrefab, "WebTip");

@@ -11,15 +11,15 @@ public static partial class GameLayout
 		Def("BrainData", r => {
 			BrainDataManager b = r.AddComponent<BrainDataManager>();
 			None(b, "x_axi_month", "x_axi_month1");
-			b.prefab_yearItem = P(b.prefab_yearItem, "YearItem");
-			b.prefab_monthItem = P(b.prefab_monthItem, "MonthItem");
-			b.prefab_weekItem = P(b.prefab_weekItem, "WeekItem");
-			b.prefab_dayItem = P(b.prefab_dayItem, "DayItem");
+			b.prefab_yearItem = Template(r, b.prefab_yearItem, "YearItem", "ClickBrainDataItem");
+			b.prefab_monthItem = Template(r, b.prefab_monthItem, "MonthItem", "ClickBrainDataItem");
+			b.prefab_weekItem = Template(r, b.prefab_weekItem, "WeekItem", "ClickBrainDataItem");
+			b.prefab_dayItem = Template(r, b.prefab_dayItem, "DayItem", "ClickBrainDataItem");
 			b.prefab_yearItem_dataPanel = P(b.prefab_yearItem_dataPanel, "YearDataPanel");
 			b.prefab_monthItem_dataPanel = P(b.prefab_monthItem_dataPanel, "MonthDataPanel");
 			b.prefab_weekItem_dataPanel = P(b.prefab_weekItem_dataPanel, "WeekDataPanel");
 			b.prefab_dayItem_dataPanel = P(b.prefab_dayItem_dataPanel, "DayDataPanel");
-			b.prefab_rankedItem = P(b.prefab_rankedItem, "RankedItem");
+			b.prefab_rankedItem = Template(r, b.prefab_rankedItem, "RankedItem", "ClickBrainDataItem", "ClickRankedPlayerInfo");
 			b.prefab_ranked_dataPanel = P(b.prefab_ranked_dataPanel, "RankedDataPanel");
 			b.prefabBrainTip = P(b.prefabBrainTip, "BrainDataTip");
 			b.prefab_tip = P(b.prefab_tip, "WebTipSimple");

@@ -66,7 +66,7 @@ public static partial class GameLayout
 		vm.AddComponent<VoiceManager>().voices = new AudioClip[14];
 
 		GameObject bm = new GameObject("ButtonsManager");
-		bm.AddComponent<AudioSource>();
+		bm.AddComponent<AudioSource>().loop = true;
 		ButtonsManager b = bm.AddComponent<ButtonsManager>();
 		b.backGroundAudios = Clips("backGroundAudio", 9);
 		None(b, "xmlManager", "ometerClone");
@@ -146,6 +146,18 @@ public static partial class GameLayout
 	{
 		if (auto != null) UnityEngine.Object.DestroyImmediate(auto);
 		return Prefab(prefab);
+	}
+
+	// A row prefab kept inside its screen, under an inactive "Templates": its buttons' target, the
+	// screen, then points into each copy of the screen, and the rows made from it keep that target.
+	static GameObject Template(GameObject screen, GameObject auto, string prefab, params string[] fns)
+	{
+		if (auto != null) UnityEngine.Object.DestroyImmediate(auto);
+		GameObject t = Go(screen, "Templates/" + prefab);
+		t.transform.parent.gameObject.SetActive(false);
+		makers[prefab](t);
+		foreach (string fn in fns) { UIButtonMessage m = t.AddComponent<UIButtonMessage>(); m.target = screen; m.functionName = fn; }
+		return t;
 	}
 
 	// Fields a scene leaves empty: the made child is removed and the field set to null.

@@ -81,6 +81,8 @@ public static partial class GameLayout
 			Btn(c.buyBGButton, r, "ClickBuyBG");
 			Btn(c.buyFButton, r, "ClickBuyF");
 			Btn(c.backBt.gameObject, r, "ChooseBack");
+			c.backUnlock1.SetActive(false);
+			c.backUnlock2.SetActive(false);
 			Btns(r, "Buttons", r, "ClickPlantsLeft", "ClickPlantsRight", "ClickBackGroundLeft", "ClickBackGroundRight", "ClickMedSeed", "ClickDie", "ClickMindCrystallization");
 		}, "Prefabs/ChoosePlants");
 
@@ -100,6 +102,7 @@ public static partial class GameLayout
 			Btn(m.backGroundRight, r, "BackGroundRight");
 			Btn(m.deleteButton, r, "DeleteClick");
 			Btn(m.plants.gameObject, r, "PlantsClick");
+			Btn(r, "backGroundButton", r, "UnHideBackGroundArrow");
 			Under(m.instals, "", m.language);
 			C<UILabel>(m.language, "Label").text = "繁";
 			Btn(m.language, r, "ShowLanguage");

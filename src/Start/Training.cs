@@ -89,6 +89,7 @@ public static partial class GameLayout
 			l.attLines.parent = ml.c;
 			l.attLineScale = Gos(chart, "Scale/att{0}", 6);
 			l.medLineScale = Gos(chart, "Scale/med{0}", 6);
+			for (int i = 0; i < 6; i++) l.attLineScale[i].transform.localPosition = l.medLineScale[i].transform.localPosition = new Vector3(0, 0.2f * i, 0);
 			l.timeObject = P(l.timeObject, "LineTime");
 			C<UIAnchor>(l.anchorRight);
 			l.helpM = Mat("help");

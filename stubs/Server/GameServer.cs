@@ -13,7 +13,7 @@
 //   (phone: register/find/bind; e-mail: the mailboxType) and used up by the call that checks them.
 //   The phone-code calls also answer phone_code = Encode(Encode(code)).
 // - A token is Encode(Encode("uid|account|unix time")), issued at login and valid for the server's life.
-//   Signed calls need a known token and signature = SHA-1 rule of host-api.md; the timestamp's age
+//   Signed calls need a known token and signature = BackgroundFunction.Sha1's rule (ServerCrypto.Signature); the timestamp's age
 //   is not checked. The e-mail code call is signed only for mailboxType "UpdateMailbox".
 // - Logins never answer "mailbox_code" (e-mail accounts are verified at registration, so every
 //   account counts as activated). WeChat login makes the account on first use with its nickname,

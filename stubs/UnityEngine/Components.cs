@@ -1,4 +1,4 @@
-// Stand-in for Unity's plain components (camera, renderers, colliders, audio, legacy animation and particles), attributes and the Android bridge: they keep the values the code sets.
+// Stand-in for Unity's plain components (camera, renderers, colliders, audio, legacy animation and particles), attributes and the Android bridge: they keep the values the code sets (an AudioSource's volume within 0..1, as Unity keeps it).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -41,7 +41,9 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public float volume = 1f, panLevel = 1f;
+		float vol = 1f;
+		public float volume { get { return vol; } set { vol = Mathf.Clamp01(value); } }
+		public float panLevel = 1f;
 		float startedAt, pausedAt;
 		bool playing, paused;
 		bool Ended() { return !loop && clip != null && clip.length > 0 && Time.time - startedAt >= clip.length; }

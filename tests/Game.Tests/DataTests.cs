@@ -197,7 +197,8 @@ public class DataTests
 		Assert.False(card.badgeTexture[1].gameObject.activeSelf);
 		Assert.NotNull(card.badgeTexture[0].mainTexture);
 		Assert.Null(World.Find("WebLoading(Clone)"));
-		Do("press Badge(Clone) ShowBadgeTip Badge(Clone)/myGrid/BadgeItem(Clone)/badge1");
+		Do("click Badge(Clone)/myGrid/BadgeItem(Clone)/badge1");
+		Assert.True(World.Find("badge1/TipPanel").activeSelf);
 		Assert.Equal("意念园丁", Label("badge1/TipPanel/name"));
 		Assert.Equal("拥有第二种盆景", Label("badge1/TipPanel/description"));
 		Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), Label("badge1/TipPanel/time"));
@@ -245,7 +246,7 @@ public class DataTests
 		Assert.Equal(user, Slider("Sliders/max5"), 4);
 		Assert.Equal(user / 2, Slider("Sliders/avg5"), 4);
 		Assert.NotEqual("", Label("brainDataPanel/Panel_TotalData/adviceLabel"));
-		Do("press BrainData(Clone) ClickBrainData DataObject/Button_handling");
+		Do("click DataObject/Button_handling");
 		Assert.NotNull(World.Find("DataObject/Button_handling/Sprite"));
 		Assert.Null(World.Find("DataObject/Button_strength/Sprite"));
 		// Ability: year, month, week and day all show the session as this period's gain.
@@ -256,7 +257,8 @@ public class DataTests
 			Assert.Equal("+" + Math.Round(handling), Label("Grid_" + span + "/item5/label_addExp"));
 			Assert.Equal("LV0", Label("Grid_" + span + "/item5/label_level"));
 		}
-		Do("click yearButton", "wait 1", "press BrainData(Clone) ClickBrainDataItem Grid_year/item5", "wait 2");
+		Do("click yearButton", "wait 1", "click Grid_year/item5", "wait 2");
+		Assert.True(World.Find("Grid_year/item_DataPanel5").activeSelf);
 		WMG_Series mine = World.Find("Grid_year/item_DataPanel5/DataObj/LineGraph/Series0").GetComponent<WMG_Series>();
 		Assert.Equal((float)Math.Round(handling), mine.pointValues[DateTime.Today.Month - 1].y, 0);
 		Assert.StartsWith("禅定花园", Label("Grid_year/item_DataPanel5/DataObj/AppData/Data1/Label"));
@@ -265,7 +267,8 @@ public class DataTests
 		Assert.Equal("Alice", Label("Grid_ranked/item0/label_nickName"));
 		Assert.Equal("Bob", Label("Grid_ranked/item1/label_nickName"));
 		Assert.Equal("Alice", Label("PK/rankedPK_user/label_nickName"));
-		Do("press BrainData(Clone) ClickBrainDataItem Grid_ranked/item1", "press BrainData(Clone) ClickRankedPlayerInfo Grid_ranked/item1", "wait 2");
+		Do("click Grid_ranked/item1", "wait 2");
+		Assert.True(World.Find("Grid_ranked/item_DataPanel1").activeSelf);
 		Assert.Equal("Bob", Label("Grid_ranked/item_DataPanel1/otherInfo/label_nickName"));
 		Assert.Equal(user, Slider("Grid_ranked/item_DataPanel1/userInfo/slider_handling"), 4);
 		// The help carousel and its back; then back to the game center.

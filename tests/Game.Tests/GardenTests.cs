@@ -162,6 +162,7 @@ public class GardenTests
 	{
 		World.Start();
 		World.Do("wait 4");
+		Assert.False(World.Find("ChoosePlants(Clone)").GetComponent<ChoosePlantsManager>().backUnlock1.activeSelf);
 		World.Do("press ChoosePlants(Clone) ClickPlantsLeft");
 		Assert.Equal("plantsName7", Text("ChoosePlants(Clone)/plantsTip1"));
 		World.Do("press ChoosePlants(Clone) ClickPlantsRight");
@@ -249,15 +250,19 @@ public class GardenTests
 		Xml().WriteIntoXML(1, "BackGround");
 		Xml().WriteIntoXML(3, "BackGround");
 		string day = PlayerPrefs.GetInt("NowTime") == 0 ? "_1(Clone)" : "_2(Clone)";
+		// The arrows hide after a few seconds; a tap on the background brings them back.
+		World.Do("wait 6");
+		Assert.False(World.Find("GameMenu(Clone)").GetComponent<MenuManager>().backGroundRight.activeSelf);
+		World.Do("click GameMenu(Clone)/backGroundButton");
 		foreach (int n in new[] { 1, 3, 0, 1 })
 		{
-			World.Do("press GameMenu(Clone) BackGroundRight");
+			World.Do("click GameMenu(Clone)/backGroundRight");
 			Assert.Equal(n, PlayerPrefs.GetInt("BackGroundCount"));
 			Assert.Equal("bj_0" + (n + 1) + day, Scenery());
 		}
 		foreach (int n in new[] { 0, 3 })
 		{
-			World.Do("press GameMenu(Clone) BackGroundLeft");
+			World.Do("click GameMenu(Clone)/backGroundLeft");
 			Assert.Equal(n, PlayerPrefs.GetInt("BackGroundCount"));
 			Assert.Equal("bj_0" + (n + 1) + day, Scenery());
 		}
@@ -497,6 +502,7 @@ public class GardenTests
 		Assert.Equal("backGroundAudio0", bg.clip.name);
 		World.Do("press GameMenu(Clone) BackGroundRight");
 		Assert.Equal(night ? "backGroundAudio6" : "backGroundAudio2", bg.clip.name);
+		World.Do("wait " + (bg.clip.length + 1));
 		Assert.True(bg.isPlaying);
 		World.Do("press GameMenu(Clone) PlantsClick");
 		AudioSource music = Audio("MusicManager");
@@ -530,8 +536,8 @@ public class GardenTests
 		Messenger.Broadcast("Stereo", 90);
 		Assert.Equal(0.6f, music.volume, 3);
 		Messenger.Broadcast("MusicInit");
-		World.Do("wait 1");
-		Assert.True(music.volume > 0.6f);
+		World.Do("wait 5");
+		Assert.Equal(1f, music.volume);
 		Messenger.Broadcast("StopMusic");
 		Assert.False(music.isPlaying);
 	}

@@ -356,6 +356,9 @@ public class TrainingTests
 		Assert.Equal("放松度:70", Text("Ometer(Clone)/Chart/MedLabel"));
 		Lines l = Get<Lines>("Ometer(Clone)/Chart");
 		Assert.InRange(l.lines.Count, 6, 9);
+		// The dots stand at the readings' heights on the scale.
+		float zero = l.medLineScale[0].transform.position.y;
+		Assert.Equal(70f / 40f, (l.medDian.position.y - zero) / (l.attDian.position.y - zero), 2);
 		World.Do("click Ometer(Clone)/Chart/pause");
 		World.Do("wait 2");
 		Assert.NotNull(World.Find("Ometer(Clone)/Chart/play"));
