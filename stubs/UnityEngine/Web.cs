@@ -145,9 +145,12 @@ namespace UnityEngine
 					return;
 				}
 				if (u.Scheme != "http" && u.Scheme != "https") { err = "Unsupported URL"; return; }
-				string web = Environment.GetEnvironmentVariable("GAME_WEB");
-				if (!Local(u) && string.IsNullOrEmpty(web)) { err = "Cannot resolve destination host"; return; }
-				if (!Local(u)) u = new Uri(web.TrimEnd('/') + u.PathAndQuery);
+				if (!Local(u))
+				{
+					string web = Environment.GetEnvironmentVariable("GAME_WEB");
+					if (string.IsNullOrEmpty(web)) { err = "Cannot resolve destination host"; return; }
+					u = new Uri(web.TrimEnd('/') + u.PathAndQuery);
+				}
 				var req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, u);
 				string contentType = "application/x-www-form-urlencoded";
 				if (headers != null)

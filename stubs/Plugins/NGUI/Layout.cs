@@ -96,8 +96,9 @@ public class UICenterOnChild : MonoBehaviour
 	// active centred grid takes it) centres the next active child (drag left) or the previous one.
 	void Update()
 	{
+		if (Input.touchCount == 0) return;
 		UIGrid grid = GetComponent<UIGrid>();
-		if (Input.touchCount == 0 || grid == null) return;
+		if (grid == null) return;
 		Touch t = Input.GetTouch(0);
 		if (t.phase == TouchPhase.Began) mPressX = t.position.x;
 		if (t.phase != TouchPhase.Ended || Mathf.Abs(t.position.x - mPressX) <= nextPageThreshold) return;
