@@ -40,8 +40,7 @@ public class AccountTests : IDisposable
 	// The next start on the same data folder and server, up to the game center.
 	static void Restart()
 	{
-		Messenger.Cleanup();
-		PlayerCommands.Boot();
+		World.Boot();
 		Do("wait 4");
 		Do("press GameMenu(Clone) Center");
 		Do("wait 2");
@@ -316,10 +315,9 @@ public class AccountTests : IDisposable
 		Assert.False(GameKey.isGetNewBadge);
 		Assert.Empty(Tips());
 
-		Messenger.Cleanup();
 		string other = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("GAME_DATA", other);
-		PlayerCommands.Boot();
+		World.Boot();
 		Do("wait 4");
 		Do("click ChoosePlants(Clone)/cultivationButton");
 		Do("wait 1");

@@ -17,8 +17,7 @@ public class DataTests
 	static void NewDevice()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA", Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
-		Messenger.Cleanup();
-		PlayerCommands.Boot();
+		World.Boot();
 	}
 
 	// First launch: the daily reward, the questionnaire closed, plants named and planted.

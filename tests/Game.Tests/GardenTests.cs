@@ -15,8 +15,7 @@ public class GardenTests
 
 	static void Relaunch()
 	{
-		Messenger.Cleanup();
-		PlayerCommands.Boot();
+		World.Boot();
 		World.Do("wait 4");
 	}
 

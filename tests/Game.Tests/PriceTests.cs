@@ -21,8 +21,7 @@ public class PriceTests
 			{
 				Environment.SetEnvironmentVariable("GAME_PRICES", list);
 				Prices(old);
-				Messenger.Cleanup();
-				PlayerCommands.Boot();
+				World.Boot();
 				World.Do("wait 4");
 				for (int i = 0; i < 7; i++) Assert.Equal(set[i], PlayerHelp.plantsPropertys[i, 0]);
 			}

@@ -24,10 +24,16 @@ public static class World
 		string data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(data);
 		Environment.SetEnvironmentVariable("GAME_DATA", data);
-		Messenger.Cleanup();
-		GameKey.openURL = false; // as in a new process; a screen left open by an earlier test may have set it
-		PlayerCommands.Boot();
+		Boot();
 		return data;
+	}
+
+	// The game started again in this process, as a new process would find it: no listeners, openURL off.
+	public static void Boot()
+	{
+		Messenger.Cleanup();
+		GameKey.openURL = false;
+		PlayerCommands.Boot();
 	}
 
 	public static string Do(string command) { return PlayerCommands.Execute(command, false); }
