@@ -49,6 +49,7 @@ public static partial class GameLayout
 			pa.AddComponent<UnpauseParticleSystem>();
 			pa.SetActive(false);
 			C<UICenterOnChild>(g.tutorialPageGrid);
+			C<UIGrid>(g.tutorialPageGrid);
 			Under(g.EEGHelp, "", g.tutorialPageGrid);
 			for (int i = 1; i <= 3; i++)
 			{

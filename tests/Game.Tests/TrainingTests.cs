@@ -315,6 +315,14 @@ public class TrainingTests
 		World.Do("wait 5");
 		Assert.Equal(taken, g.medList.Count);
 		Assert.Equal(shown, g.timeLabel.text);
+		// Its pages turn with a sideways swipe and the current page dot follows.
+		foreach (var step in new[] { ("left", 2), ("left", 3), ("right", 2) })
+		{
+			World.Do("swipe " + step.Item1);
+			World.Do("wait 0.1");
+			for (int i = 1; i <= 3; i++)
+				Assert.Equal(i == step.Item2 ? "dangqiandian" : "qiyudian", Sprite("GameTraining(Clone)/EEGHelp/PageButtons/" + i + "/Background"));
+		}
 		World.Do("click GameTraining(Clone)/EEGHelp/Close");
 		Assert.Equal(1f, Time.timeScale);
 		World.Do("wait 3");
