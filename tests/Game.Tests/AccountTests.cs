@@ -32,7 +32,7 @@ public class AccountTests : IDisposable
 		Do("type ChoosePlants(Clone)/takeTheName/Input " + plant);
 		Do("click ChoosePlants(Clone)/takeTheName/OK");
 		Do("wait 3");
-		Do("press GameMenu(Clone) Center");
+		Do("click GameMenu(Clone)/instals/Center");
 		Do("wait 1");
 		return data;
 	}
@@ -42,7 +42,7 @@ public class AccountTests : IDisposable
 	{
 		World.Boot();
 		Do("wait 4");
-		Do("press GameMenu(Clone) Center");
+		Do("click GameMenu(Clone)/instals/Center");
 		Do("wait 2");
 	}
 
@@ -79,15 +79,15 @@ public class AccountTests : IDisposable
 
 	void RegisterEmail(string mail, string pwd)
 	{
-		Do("press Login(Clone) ClickRegister");
+		Do("click Login(Clone)/loginPanel/Buttons/ClickRegister");
 		Do("wait 0.5");
-		Do("press Register(Clone) ClickEmailRegister");
+		Do("click Register(Clone)/Tabs/emailResterBt");
 		Do("type Register(Clone)/emailResterPanel/email_Input " + mail);
-		Do("press Register(Clone) SendEmailCode");
+		Do("click Register(Clone)/emailResterPanel/button_getEmailCode");
 		Do("wait 1");
 		Do("type Register(Clone)/emailResterPanel/emailCode_Input " + Code("e-mail " + mail));
 		Do("type Register(Clone)/emailResterPanel/passWard2_Input " + pwd);
-		Do("press Register(Clone) OnEmailRegister");
+		Do("click Register(Clone)/emailResterPanel/sureBt_email");
 		Do("wait 1");
 		Assert.Contains("registerSucceed", Tips());
 		CloseTips();
@@ -95,14 +95,14 @@ public class AccountTests : IDisposable
 
 	void RegisterPhone(string phone, string pwd)
 	{
-		Do("press Login(Clone) ClickRegister");
+		Do("click Login(Clone)/loginPanel/Buttons/ClickRegister");
 		Do("wait 0.5");
 		Do("type Register(Clone)/phoneRegisterPanel/phone_Input " + phone);
-		Do("press Register(Clone) ClickGetPhoneCode");
+		Do("click Register(Clone)/phoneRegisterPanel/button_getPhoneCode");
 		Do("wait 1");
 		Do("type Register(Clone)/phoneRegisterPanel/phoneCode_Input " + Code("phone " + phone));
 		Do("type Register(Clone)/phoneRegisterPanel/passWard_Input " + pwd);
-		Do("press Register(Clone) OnPhoneRegister");
+		Do("click Register(Clone)/phoneRegisterPanel/sureBt_phone");
 		Do("wait 1");
 		Assert.Contains("registerSucceed", Tips());
 		CloseTips();
@@ -112,7 +112,7 @@ public class AccountTests : IDisposable
 	{
 		Do("type Login(Clone)/loginPanel/inputName " + name);
 		Do("type Login(Clone)/loginPanel/inputPass " + pwd);
-		Do("press Login(Clone) OnLogin");
+		Do("click Login(Clone)/loginPanel/btLogin");
 		Do("wait 2");
 	}
 
@@ -128,35 +128,35 @@ public class AccountTests : IDisposable
 	public void RegisterByEmailAndByPhoneShowsEachTipAndSucceeds()
 	{
 		Center();
-		Do("press Login(Clone) ClickRegister");
+		Do("click Login(Clone)/loginPanel/Buttons/ClickRegister");
 		Do("wait 0.5");
-		Do("press Register(Clone) ClickEmailRegister");
-		Do("press Register(Clone) OnEmailRegister");
+		Do("click Register(Clone)/Tabs/emailResterBt");
+		Do("click Register(Clone)/emailResterPanel/sureBt_email");
 		Do("type Register(Clone)/emailResterPanel/email_Input alice@");
-		Do("press Register(Clone) OnEmailRegister");
+		Do("click Register(Clone)/emailResterPanel/sureBt_email");
 		Do("type Register(Clone)/emailResterPanel/email_Input alice@example.com");
 		Do("type Register(Clone)/emailResterPanel/passWard2_Input abc123");
-		Do("press Register(Clone) OnEmailRegister");
+		Do("click Register(Clone)/emailResterPanel/sureBt_email");
 		Do("type Register(Clone)/emailResterPanel/emailCode_Input 000000");
-		Do("press Register(Clone) OnEmailRegister");
+		Do("click Register(Clone)/emailResterPanel/sureBt_email");
 		Do("wait 1");
 		Assert.Equal(new[] { "code40012", "emailEmpty", "emailFormat", "phoneCodeNull" }, Tips().OrderBy(s => s));
 		CloseTips();
-		Do("press Register(Clone) Back");
+		Do("click Register(Clone)/Buttons/Back");
 		RegisterEmail("alice@example.com", "abc123");
 
-		Do("press Login(Clone) ClickRegister");
+		Do("click Login(Clone)/loginPanel/Buttons/ClickRegister");
 		Do("wait 0.5");
 		Do("type Register(Clone)/phoneRegisterPanel/phone_Input 13800138000");
-		Do("press Register(Clone) OnPhoneRegister");
+		Do("click Register(Clone)/phoneRegisterPanel/sureBt_phone");
 		Assert.Equal(new[] { "phoneCodeNull" }, Tips());
-		Do("press Register(Clone) ClickGetPhoneCode");
+		Do("click Register(Clone)/phoneRegisterPanel/button_getPhoneCode");
 		Do("wait 1");
 		Do("type Register(Clone)/phoneRegisterPanel/phoneCode_Input 000000");
-		Do("press Register(Clone) OnPhoneRegister");
+		Do("click Register(Clone)/phoneRegisterPanel/sureBt_phone");
 		Assert.Contains("phoneCodeError", Tips());
 		CloseTips();
-		Do("press Register(Clone) Back");
+		Do("click Register(Clone)/Buttons/Back");
 		RegisterPhone("13800138000", "pass4567");
 		Assert.NotNull(World.Find("Login(Clone)"));
 	}
@@ -192,7 +192,7 @@ public class AccountTests : IDisposable
 		Do("wait 2");
 		login = Get<Login>("Login(Clone)");
 
-		Do("press Login(Clone) Cancellation");
+		Do("click Login(Clone)/userInfoPanel/Buttons/Cancellation");
 		Assert.Equal(new[] { "webTipLogout" }, Tips());
 		CloseTips();
 		Assert.True(login.loginPanel.activeSelf);
@@ -223,9 +223,9 @@ public class AccountTests : IDisposable
 			string uid = PlayerPrefs.GetString("uid");
 			Assert.NotEqual("", PlayerPrefs.GetString("Token"));
 			Do("click Tip(Clone)/tipGameObject/DoubleButton2");
-			Do("press Login(Clone) Cancellation");
+			Do("click Login(Clone)/userInfoPanel/Buttons/Cancellation");
 			CloseTips();
-			Do("press Login(Clone) WechatLogin");
+			Do("click Login(Clone)/loginPanel/wechatLoginBt");
 			Do("wait 2");
 			Assert.Equal(uid, PlayerPrefs.GetString("uid"));
 			Assert.True(login.userInfoPanel.activeSelf);
@@ -240,32 +240,32 @@ public class AccountTests : IDisposable
 		RegisterPhone("13800138000", "pass4567");
 		RegisterEmail("bob@example.com", "abc123");
 
-		Do("press Login(Clone) FindPassward");
+		Do("click Login(Clone)/loginPanel/Buttons/FindPassward");
 		Do("wait 0.5");
 		Do("type FindPassward(Clone)/phoneFindPanel/phoneInput 13800138000");
-		Do("press FindPassward(Clone) OnGetPassward_Phone");
-		Do("press FindPassward(Clone) ClickGetPhoneCode");
+		Do("click FindPassward(Clone)/phoneFindPanel/sureBt_phone");
+		Do("click FindPassward(Clone)/phoneFindPanel/button_getPhoneCode");
 		Do("wait 1");
 		Do("type FindPassward(Clone)/phoneFindPanel/phoneCodeInput 000000");
 		Do("type FindPassward(Clone)/phoneFindPanel/passwardPhoneInput newpass1");
-		Do("press FindPassward(Clone) OnGetPassward_Phone");
+		Do("click FindPassward(Clone)/phoneFindPanel/sureBt_phone");
 		Assert.Equal(new[] { "phoneCodeError", "phoneCodeNull", "sendPhoneCodeSucceed" }, Tips().OrderBy(s => s));
 		CloseTips();
 		Do("type FindPassward(Clone)/phoneFindPanel/phoneCodeInput " + Code("phone 13800138000"));
-		Do("press FindPassward(Clone) OnGetPassward_Phone");
+		Do("click FindPassward(Clone)/phoneFindPanel/sureBt_phone");
 		Do("wait 1");
 		Assert.Equal(new[] { "code0" }, Tips());
 		CloseTips();
 
-		Do("press Login(Clone) FindPassward");
+		Do("click Login(Clone)/loginPanel/Buttons/FindPassward");
 		Do("wait 0.5");
-		Do("press FindPassward(Clone) ClickEmailFind");
+		Do("click FindPassward(Clone)/Tabs/emailFindBt");
 		Do("type FindPassward(Clone)/emailFindPanel/emailInput bob@example.com");
-		Do("press FindPassward(Clone) SendEmailCode");
+		Do("click FindPassward(Clone)/emailFindPanel/button_getEmailCode");
 		Do("wait 1");
 		Do("type FindPassward(Clone)/emailFindPanel/emailCodeInput " + Code("e-mail bob@example.com"));
 		Do("type FindPassward(Clone)/emailFindPanel/passwardEmailInput newmail2");
-		Do("press FindPassward(Clone) OnFindPassward_Email");
+		Do("click FindPassward(Clone)/emailFindPanel/sureBt_email");
 		Do("wait 1");
 		Assert.Contains("code0", Tips());
 		CloseTips();
@@ -274,7 +274,7 @@ public class AccountTests : IDisposable
 		Assert.Equal(new[] { "code40011" }, Tips());
 		CloseTips();
 		LogInAndSync("13800138000", "newpass1");
-		Do("press Login(Clone) Cancellation");
+		Do("click Login(Clone)/userInfoPanel/Buttons/Cancellation");
 		CloseTips();
 		LogIn("bob@example.com", "newmail2");
 		Assert.Equal("bob@example.com", PlayerPrefs.GetString("uname"));
@@ -310,7 +310,7 @@ public class AccountTests : IDisposable
 		JSONObject show = Signed(GameKey.url_BrainShow);
 		Assert.Equal("10", show["focus"].ToString());
 		Assert.Equal("100", show["meditation"].ToString());
-		Do("press Login(Clone) UserPush");
+		Do("click Login(Clone)/userInfoPanel/Buttons/UserPush");
 		Do("wait 1");
 		Assert.False(GameKey.isGetNewBadge);
 		Assert.Empty(Tips());
@@ -324,7 +324,7 @@ public class AccountTests : IDisposable
 		Do("type ChoosePlants(Clone)/takeTheName/Input Tulip");
 		Do("click ChoosePlants(Clone)/takeTheName/OK");
 		Do("wait 3");
-		Do("press GameMenu(Clone) Center");
+		Do("click GameMenu(Clone)/instals/Center");
 		Do("wait 1");
 		LogInAndSync("alice@example.com", "abc123", false);
 		XMLManager xml = World.Find("ThinkGear").GetComponent<XMLManager>();
@@ -358,37 +358,37 @@ public class AccountTests : IDisposable
 		string data = Center();
 		RegisterEmail("alice@example.com", "abc123");
 		LogInAndSync("alice@example.com", "abc123");
-		Do("press Login(Clone) Setting");
+		Do("click Login(Clone)/userInfoPanel/Buttons/Setting");
 		Do("wait 0.5");
 		Do("type Setting(Clone)/input_nickname Alice");
-		Do("press Setting(Clone) Back");
+		Do("click Setting(Clone)/Buttons/Back");
 		Assert.Equal(new[] { "setInfoTip" }, Tips());
 		CloseTips(true);
 		Assert.Equal("", PlayerPrefs.GetString("unick"));
 
-		Do("press Login(Clone) Setting");
+		Do("click Login(Clone)/userInfoPanel/Buttons/Setting");
 		Do("wait 0.5");
 		Do("type Setting(Clone)/input_nickname Alice");
 		Do("click Setting(Clone)/Sex/toggle_sex_woman");
-		Do("press Setting(Clone) SettingInfo");
+		Do("click Setting(Clone)/Buttons/SettingInfo");
 		Do("wait 1");
 		Assert.Equal(new[] { "code0" }, Tips());
 		Assert.Equal("Alice", PlayerPrefs.GetString("unick"));
 		Assert.Equal("1", PlayerPrefs.GetString("userSex"));
 		CloseTips();
 
-		Do("press Login(Clone) Setting");
+		Do("click Login(Clone)/userInfoPanel/Buttons/Setting");
 		Do("wait 0.5");
 		Assert.True(Get<SettingManager>("Setting(Clone)").toggle_sex_woman.value);
 		string photo = Path.Combine(data, "face.png");
 		File.WriteAllBytes(photo, new Texture2D(40, 30).EncodeToPNG());
 		Do("photo " + photo);
-		Do("press Setting(Clone) ClickSetAvatarBt");
+		Do("click Setting(Clone)/texture_userAvatar");
 		Do("wait 1");
 		Assert.StartsWith(GameKey.ip_active + "/img/avatar/", PlayerPrefs.GetString("figureurl"));
 		Assert.Equal(40, Get<SettingManager>("Setting(Clone)").texture_userAvatar.mainTexture.width);
 		CloseTips();
-		Do("press Setting(Clone) Back");
+		Do("click Setting(Clone)/Buttons/Back");
 		Do("wait 1");
 		Login login = Get<Login>("Login(Clone)");
 		Assert.Equal("Alice", login.label_nickname.text);
@@ -401,21 +401,21 @@ public class AccountTests : IDisposable
 		Center();
 		RegisterPhone("13800138000", "pass4567");
 		LogInAndSync("13800138000", "pass4567");
-		Do("press Login(Clone) Setting");
+		Do("click Login(Clone)/userInfoPanel/Buttons/Setting");
 		Do("wait 0.5");
-		Do("press Setting(Clone) SettingPwd");
+		Do("click Setting(Clone)/Buttons/SettingPwd");
 		Do("wait 0.5");
 		Do("type SettingPwd(Clone)/setPassward/oldPasswardInput pass9999");
 		Do("type SettingPwd(Clone)/setPassward/newPasswardInput bobnew12");
 		Do("type SettingPwd(Clone)/setPassward/newPasswardAgainInput bobnew13");
-		Do("press SettingPwd(Clone) OnSetPassward");
+		Do("click SettingPwd(Clone)/setPassward/OK");
 		Do("type SettingPwd(Clone)/setPassward/newPasswardAgainInput bobnew12");
-		Do("press SettingPwd(Clone) OnSetPassward");
+		Do("click SettingPwd(Clone)/setPassward/OK");
 		Do("wait 1");
 		Assert.Equal(new[] { "code40013", "pwdNotSame" }, Tips().OrderBy(s => s));
 		CloseTips();
 		Do("type SettingPwd(Clone)/setPassward/oldPasswardInput pass4567");
-		Do("press SettingPwd(Clone) OnSetPassward");
+		Do("click SettingPwd(Clone)/setPassward/OK");
 		Do("wait 1");
 		Assert.Equal(new[] { "updatePwdSucceed" }, Tips());
 		CloseTips();
@@ -436,42 +436,42 @@ public class AccountTests : IDisposable
 		Center();
 		RegisterEmail("alice@example.com", "abc123");
 		LogInAndSync("alice@example.com", "abc123");
-		Do("press Login(Clone) Setting");
+		Do("click Login(Clone)/userInfoPanel/Buttons/Setting");
 		Do("wait 0.5");
-		Do("press Setting(Clone) ClickBindAccount");
+		Do("click Setting(Clone)/Buttons/ClickBindAccount");
 		Do("wait 0.5");
 		Do("type BindAccount(Clone)/phoneBindPanel/phoneInput 13900139000");
-		Do("press BindAccount(Clone) OnBind_Phone");
+		Do("click BindAccount(Clone)/phoneBindPanel/button_phoneBindSure");
 		Assert.Equal(new[] { "phoneCodeNull" }, Tips());
 		CloseTips();
-		Do("press BindAccount(Clone) ClickGetPhoneCode");
+		Do("click BindAccount(Clone)/phoneBindPanel/button_getPhoneCode");
 		Do("wait 1");
 		Do("type BindAccount(Clone)/phoneBindPanel/phoneCodeInput " + Code("phone 13900139000"));
-		Do("press BindAccount(Clone) OnBind_Phone");
+		Do("click BindAccount(Clone)/phoneBindPanel/button_phoneBindSure");
 		Do("wait 1");
 		Assert.Contains("code0", Tips());
 		CloseTips();
 		Assert.Null(World.Find("BindAccount(Clone)"));
 
-		Do("press Setting(Clone) Back");
+		Do("click Setting(Clone)/Buttons/Back");
 		Do("wait 1");
 		CloseTips();
 		LogIn("13900139000", "abc123");
 		Assert.Equal("1", PlayerPrefs.GetString("uid"));
-		Do("press Login(Clone) Setting");
+		Do("click Login(Clone)/userInfoPanel/Buttons/Setting");
 		Do("wait 0.5");
-		Do("press Setting(Clone) ClickBindAccount");
+		Do("click Setting(Clone)/Buttons/ClickBindAccount");
 		Do("wait 0.5");
-		Do("press BindAccount(Clone) ClickEmailBind");
+		Do("click BindAccount(Clone)/Tabs/button_EmailBind");
 		Do("type BindAccount(Clone)/emailBindPanel/emailInput alice2@example.com");
-		Do("press BindAccount(Clone) ClickGetEmailCode");
+		Do("click BindAccount(Clone)/emailBindPanel/button_getEmailCode");
 		Do("wait 1");
 		Do("type BindAccount(Clone)/emailBindPanel/input_emailCode " + Code("e-mail alice2@example.com"));
-		Do("press BindAccount(Clone) OnBind_Email");
+		Do("click BindAccount(Clone)/emailBindPanel/button_emailBindSure");
 		Do("wait 1");
 		Assert.Contains("code0", Tips());
 		CloseTips();
-		Do("press Setting(Clone) Back");
+		Do("click Setting(Clone)/Buttons/Back");
 		Do("wait 1");
 		CloseTips();
 		LogIn("alice2@example.com", "abc123");

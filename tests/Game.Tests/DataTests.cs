@@ -20,21 +20,22 @@ public class DataTests
 		World.Boot();
 	}
 
-	// First launch: the daily reward, the questionnaire closed, plants named and planted.
+	// First launch: the daily reward, the questionnaire answered, plants named and planted.
 	static void Garden(params string[] plants)
 	{
-		Do("wait 4", "press Reward(Clone) ClickGet", "press Questionnaire(Clone) Canle");
+		Do("wait 4", "click Reward(Clone)/Get", "click Questionnaire(Clone)/Question1/1", "click Questionnaire(Clone)/Question2/1", "click Questionnaire(Clone)/Question3/1",
+			"click Questionnaire(Clone)/Question4/1", "click Questionnaire(Clone)/Question5/1", "click Questionnaire(Clone)/button", "wait 1", "click Questionnaire(Clone)/tip/OK");
 		for (int i = 0; i < plants.Length; i++)
 		{
-			if (i > 0) Do("press GameMenu(Clone) IrrigationShow", "wait 2", "click Irrigation(Clone)/Buttons/IrrigationToChoose", "wait 2", "press ChoosePlants(Clone) ClickPlantsRight");
-			Do("press ChoosePlants(Clone) ClickCultivation", "wait 1", "type ChoosePlants(Clone)/takeTheName/Input " + plants[i], "press ChoosePlants(Clone) ClickDetermine", "wait 3");
+			if (i > 0) Do("click GameMenu(Clone)/Buttons/IrrigationShow", "wait 2", "click Irrigation(Clone)/Buttons/IrrigationToChoose", "wait 2", "click ChoosePlants(Clone)/Buttons/ClickPlantsRight");
+			Do("click ChoosePlants(Clone)/cultivationButton", "wait 1", "type ChoosePlants(Clone)/takeTheName/Input " + plants[i], "click ChoosePlants(Clone)/takeTheName/OK", "wait 3");
 		}
 	}
 
 	// A one-minute training with steady readings, back to the menu.
 	static float Train(int attention, int meditation)
 	{
-		Do("press GameMenu(Clone) StartTrainingSet", "wait 2", "press TrainingSet(Clone) StartTraining", "headset " + attention + " " + meditation, "wait 110",
+		Do("click GameMenu(Clone)/Buttons/StartTrainingSet", "wait 2", "click TrainingSet(Clone)/Buttons/StartTraining", "headset " + attention + " " + meditation, "wait 110",
 			"click GameTraining(Clone)/result/Buttons/TrainingBackIrrigation", "wait 2", "click Irrigation(Clone)/backButton", "wait 2");
 		return float.Parse(PlayerPrefs.GetString("handling"));
 	}
@@ -43,15 +44,15 @@ public class DataTests
 	// (or keep it local); then optionally the nickname and avatar through the settings.
 	static void SignUp(string phone, string nick = null, bool push = true, bool avatar = false)
 	{
-		Do("click GameMenu(Clone)/instals/Center", "wait 2", "press Login(Clone) ClickRegister", "wait 1", "type phoneRegisterPanel/phone_Input " + phone);
+		Do("click GameMenu(Clone)/instals/Center", "wait 2", "click Login(Clone)/loginPanel/Buttons/ClickRegister", "wait 1", "type phoneRegisterPanel/phone_Input " + phone);
 		TextWriter console = Console.Out;
 		StringWriter log = new StringWriter();
 		Console.SetOut(log);
-		try { Do("press Register(Clone) ClickGetPhoneCode", "wait 1"); }
+		try { Do("click Register(Clone)/phoneRegisterPanel/button_getPhoneCode", "wait 1"); }
 		finally { Console.SetOut(console); }
 		string code = Regex.Match(log.ToString(), Regex.Escape(phone) + @" \(register\): (\d+)").Groups[1].Value;
 		Do("click WebTip(Clone)/tipPanel/tipButton_sure1", "wait 2", "type phoneRegisterPanel/phoneCode_Input " + code, "type phoneRegisterPanel/passWard_Input pass" + phone,
-			"press Register(Clone) OnPhoneRegister", "wait 1", "click WebTip(Clone)/tipPanel/tipButton_sure1", "wait 2", "type loginPanel/inputName " + phone, "type loginPanel/inputPass pass" + phone, "click loginPanel/btLogin", "wait 3",
+			"click Register(Clone)/phoneRegisterPanel/sureBt_phone", "wait 1", "click WebTip(Clone)/tipPanel/tipButton_sure1", "wait 2", "type loginPanel/inputName " + phone, "type loginPanel/inputPass pass" + phone, "click loginPanel/btLogin", "wait 3",
 			"click Tip(Clone)/tipGameObject/" + (push ? "DoubleButton2" : "DoubleButton1"), "wait 3");
 		Assert.Equal("true", PlayerPrefs.GetString("isAutoLogin"));
 		Assert.Null(World.Find("WebTip(Clone)"));
@@ -318,7 +319,7 @@ public class DataTests
 		Train(70, 90);
 		XMLManager xml = World.Find("ThinkGear").GetComponent<XMLManager>();
 		int seeds = xml.GetFM()[1], crystals = xml.GetFM()[3];
-		Do("press GameMenu(Clone) ToDay", "wait 2", "press GameGrades(Clone) OnShare", "wait 1");
+		Do("click GameMenu(Clone)/Buttons/ToDay", "wait 2", "click GameGrades(Clone)/instals/OnShare", "wait 1");
 		Assert.Equal(seeds + 50, xml.GetFM()[1]);
 		Assert.Equal(crystals + 5, xml.GetFM()[3]);
 		Assert.Equal("firstShare", Label("Tip(Clone)/tipGameObject/tipLabel"));

@@ -125,10 +125,10 @@ public class GardenTests
 		{
 			if (World.Find("Questionnaire(Clone)") == null) { UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Questionnaire")); World.Do("wait 0.1"); }
 			Answer(c[0], c[1], c[2], c[3], c[4]);
-			World.Do("press Questionnaire(Clone) Over");
+			World.Do("click Questionnaire(Clone)/button");
 			int task = PlayerPrefs.GetInt("user_Task");
 			Assert.Equal(task / 10 * c[5] / 60 * 60, PlayerPrefs.GetInt("user_TaskMedTime"));
-			World.Do("press Questionnaire(Clone) Canle");
+			World.Do("click Questionnaire(Clone)/tip/OK");
 			World.Do("wait 1.5");
 		}
 	}
@@ -138,7 +138,7 @@ public class GardenTests
 	{
 		World.Start();
 		World.Do("wait 4");
-		World.Do("press ChoosePlants(Clone) ClickCultivation");
+		World.Do("click ChoosePlants(Clone)/cultivationButton");
 		World.Do("wait 1");
 		Assert.Equal(Vector3.one, World.Find("ChoosePlants(Clone)/takeTheName").transform.localScale);
 		World.Do("type ChoosePlants(Clone)/takeTheName/Input Rosy");
@@ -161,41 +161,42 @@ public class GardenTests
 	{
 		World.Start();
 		World.Do("wait 4");
+		World.Do("click GameHelp(Clone)/panelPlant/OK");
 		Assert.False(World.Find("ChoosePlants(Clone)").GetComponent<ChoosePlantsManager>().backUnlock1.activeSelf);
-		World.Do("press ChoosePlants(Clone) ClickPlantsLeft");
+		World.Do("click ChoosePlants(Clone)/Buttons/ClickPlantsLeft");
 		Assert.Equal("plantsName7", Text("ChoosePlants(Clone)/plantsTip1"));
-		World.Do("press ChoosePlants(Clone) ClickPlantsRight");
-		World.Do("press ChoosePlants(Clone) ClickPlantsRight");
-		World.Do("press ChoosePlants(Clone) ClickPlantsRight");
-		World.Do("press ChoosePlants(Clone) ClickCultivation");
+		World.Do("click ChoosePlants(Clone)/Buttons/ClickPlantsRight");
+		World.Do("click ChoosePlants(Clone)/Buttons/ClickPlantsRight");
+		World.Do("click ChoosePlants(Clone)/Buttons/ClickPlantsRight");
+		World.Do("click ChoosePlants(Clone)/cultivationButton");
 		Assert.Equal(new List<string> { "tipBuyFail" }, Tips());
 		Assert.Equal(Vector3.zero, World.Find("ChoosePlants(Clone)/takeTheName").transform.localScale);
 		TipButton("tipBuyFail");
 		Xml().WriteIntoXML(200, 2);
-		World.Do("press ChoosePlants(Clone) ClickBackGroundRight");
-		World.Do("press ChoosePlants(Clone) ClickCultivation");
+		World.Do("click ChoosePlants(Clone)/Buttons/ClickBackGroundRight");
+		World.Do("click ChoosePlants(Clone)/cultivationButton");
 		Assert.Equal(new List<string> { "tipBuyBG" }, Tips());
 		TipButton("tipBuyBG");
 		Assert.Equal(new List<string> { "tipBuyOK" }, Tips());
 		Assert.True(Xml().GetUnLockBackGround()[1]);
 		Assert.Equal(50, Xml().GetFM()[3]);
 		TipButton("tipBuyOK");
-		World.Do("press ChoosePlants(Clone) ClickCultivation");
+		World.Do("click ChoosePlants(Clone)/cultivationButton");
 		World.Do("type ChoosePlants(Clone)/takeTheName/Input Lotus");
 		World.Do("click ChoosePlants(Clone)/takeTheName/OK");
 		World.Do("wait 2");
 		Assert.Equal(2, Plants()[0].plant_id);
 		Assert.Equal(30, Xml().GetFM()[3]);
-		World.Do("press GameMenu(Clone) Shop");
+		World.Do("click GameMenu(Clone)/Buttons/Shop");
 		World.Do("wait 2");
 		Assert.Null(World.Find("ChoosePlants(Clone)/cultivationButton"));
-		World.Do("press ChoosePlants(Clone) ClickBackGroundRight");
-		World.Do("press ChoosePlants(Clone) ClickBackGroundRight");
-		World.Do("press ChoosePlants(Clone) ClickBuyBG");
+		World.Do("click ChoosePlants(Clone)/Buttons/ClickBackGroundRight");
+		World.Do("click ChoosePlants(Clone)/Buttons/ClickBackGroundRight");
+		World.Do("click ChoosePlants(Clone)/buyBGButton");
 		TipButton("tipBuyBG");
 		Assert.Contains("tipBuyFail", Tips());
 		Assert.False(Xml().GetUnLockBackGround()[2]);
-		World.Do("press ChoosePlants(Clone) ChooseBack");
+		World.Do("click ChoosePlants(Clone)/backBt");
 		World.Do("wait 2");
 		Assert.NotNull(World.Find("GameMenu(Clone)"));
 		Assert.Null(World.Find("ChoosePlants(Clone)"));
@@ -206,7 +207,7 @@ public class GardenTests
 	{
 		Garden(0, 10, new[] { 0, 1, 0, 0, 300, 0 }, new[] { 1, 0, 120, 0, 100, 0 });
 		Assert.NotNull(World.Find("GameMenu(Clone)/plants/yulu1(Clone)/DeadS"));
-		World.Do("press GameMenu(Clone) PlantsClick");
+		World.Do("click GameMenu(Clone)/plants");
 		Assert.Contains("tipPlantsDie", Tips());
 		TipButton("tipPlantsDie");
 		Assert.Contains("tipBuyFail", Tips());
@@ -214,19 +215,20 @@ public class GardenTests
 		TipButton("tipBuyFail");
 		Xml().WriteIntoXML(40, 2);
 		World.Do("wait 3");
-		World.Do("press GameMenu(Clone) PlantsClick");
+		World.Do("click GameMenu(Clone)/plants");
 		TipButton("tipPlantsDie");
 		Assert.Equal(0, Plants()[1].plant_thirsty);
 		Assert.Equal(10, Xml().GetFM()[3]);
 		Assert.NotNull(World.Find("GameMenu(Clone)/plants/yulu1(Clone)/PGY"));
 
-		World.Do("press GameMenu(Clone) DeleteClick");
+		World.Do("click GameMenu(Clone)/deleteButton");
 		TipButton("tipDeletePlants");
 		World.Do("wait 2");
 		Assert.Equal(new[] { "P1" }, Plants().ConvertAll(p => p.plant_name).ToArray());
 		Assert.Equal(1, Xml().GetFM()[0]);
 		Assert.NotNull(World.Find("GameMenu(Clone)/plants/pgy2(Clone)"));
-		World.Do("press GameMenu(Clone) DeleteClick");
+		World.Do("click GameMenu(Clone)/plants");
+		World.Do("click GameMenu(Clone)/deleteButton");
 		TipButton("tipDeletePlants");
 		World.Do("wait 2");
 		Assert.Empty(Plants());
@@ -271,7 +273,7 @@ public class GardenTests
 	public void MenuSettingsAndNavigation()
 	{
 		Garden(0, 0, new[] { 0, 0, 0, 0, 100, 0 });
-		World.Do("press GameMenu(Clone) Instal");
+		World.Do("click GameMenu(Clone)/Buttons/Instal");
 		World.Do("wait 1");
 		Assert.Equal(65f, World.Find("GameMenu(Clone)/instals").transform.localPosition.y);
 		World.Do("click GameMenu(Clone)/instals/language");
@@ -289,13 +291,13 @@ public class GardenTests
 		World.Do("wait 2");
 		Assert.Null(World.Find("GameMenu(Clone)"));
 		Assert.NotNull(World.Find("Irrigation(Clone)"));
-		World.Do("press Irrigation(Clone) IrrigationBack");
+		World.Do("click Irrigation(Clone)/backButton");
 		World.Do("wait 2");
 		World.Do("click GameMenu(Clone)/Buttons/StartTrainingSet");
 		World.Do("wait 2");
 		Assert.NotNull(World.Find("TrainingSet(Clone)"));
 		Assert.Null(World.Find("GameMenu(Clone)"));
-		World.Do("press TrainingSet(Clone) BackTrainSeting");
+		World.Do("click TrainingSet(Clone)/Buttons/BackTrainSeting");
 		World.Do("wait 2");
 		World.Do("click GameMenu(Clone)/instals/GameQuit");
 		Assert.True(EngineHost.quitRequested);
@@ -313,7 +315,7 @@ public class GardenTests
 	public void WateringTurnsSeedsIntoGrowth()
 	{
 		Garden(40, 0, new[] { 0, 0, 30, 10, 100, 0 });
-		World.Do("press GameMenu(Clone) IrrigationShow");
+		World.Do("click GameMenu(Clone)/Buttons/IrrigationShow");
 		World.Do("wait 2");
 		World.Do("click Irrigation(Clone)/irrigationButton");
 		World.Do("wait 1");
@@ -331,7 +333,7 @@ public class GardenTests
 	public void WateringLevelsUpYieldsCrystalsAndRunsOutOfSeeds()
 	{
 		Garden(8, 0, new[] { 5, 3, 0, 795, 800, 0 }, new[] { 0, 0, 0, 0, 100, 0 });
-		World.Do("press GameMenu(Clone) IrrigationShow");
+		World.Do("click GameMenu(Clone)/Buttons/IrrigationShow");
 		World.Do("wait 2");
 		Assert.Equal(2, World.Find("Irrigation(Clone)/PageDots").transform.childCount);
 		Move("left");
@@ -367,7 +369,7 @@ public class GardenTests
 	public void WateringADeadFlowerAsksForARevival()
 	{
 		Garden(50, 20, new[] { 1, 1, 120, 5, 300, 0 });
-		World.Do("press GameMenu(Clone) IrrigationShow");
+		World.Do("click GameMenu(Clone)/Buttons/IrrigationShow");
 		World.Do("wait 2");
 		TipButton("tipPlantsDie", false);
 		World.Do("click Irrigation(Clone)/irrigationButton");
@@ -381,7 +383,7 @@ public class GardenTests
 		TipButton("tipPlantsDie");
 		Assert.Equal(new[] { 50, 5, 0, 1 }, State(0));
 		Assert.Equal(0, Xml().GetFM()[3]);
-		World.Do("press Irrigation(Clone) IrrigationToChoose");
+		World.Do("click Irrigation(Clone)/Buttons/IrrigationToChoose");
 		World.Do("wait 2");
 		Assert.NotNull(World.Find("ChoosePlants(Clone)"));
 		Assert.Null(World.Find("Irrigation(Clone)"));
@@ -424,7 +426,7 @@ public class GardenTests
 	public void RevivingSchedulesTheReminders()
 	{
 		Garden(0, 30, new[] { 1, 0, 70, 0, 100, 0 }, new[] { 0, 0, 120, 0, 100, 0 });
-		World.Do("press GameMenu(Clone) PlantsClick");
+		World.Do("click GameMenu(Clone)/plants");
 		TipButton("tipPlantsDie");
 		Assert.Equal(new List<string> { "dead +2 20:00", "dead +5 20:00", "thirsty +3 20:00", "unlogin +7 20:00" }, Reminders());
 		Assert.Contains("cancel all", EngineHost.notifications);
@@ -450,7 +452,7 @@ public class GardenTests
 		World.Do("click GameHelp(Clone)/panelPlant/OK");
 		Assert.Equal(1, PlayerPrefs.GetInt("game_help_plant"));
 		Assert.Null(World.Find("GameHelp(Clone)"));
-		World.Do("press ChoosePlants(Clone) ClickCultivation");
+		World.Do("click ChoosePlants(Clone)/cultivationButton");
 		World.Do("click ChoosePlants(Clone)/takeTheName/OK");
 		World.Do("wait 2");
 		World.Do("click GameHelp(Clone)/panelMenu/OK");
@@ -499,11 +501,12 @@ public class GardenTests
 		bool night = PlayerPrefs.GetInt("NowTime") == 1;
 		AudioSource bg = Audio("ButtonsManager");
 		Assert.Equal("backGroundAudio0", bg.clip.name);
-		World.Do("press GameMenu(Clone) BackGroundRight");
+		World.Do("click GameMenu(Clone)/backGroundButton");
+		World.Do("click GameMenu(Clone)/backGroundRight");
 		Assert.Equal(night ? "backGroundAudio6" : "backGroundAudio2", bg.clip.name);
 		World.Do("wait " + (bg.clip.length + 1));
 		Assert.True(bg.isPlaying);
-		World.Do("press GameMenu(Clone) PlantsClick");
+		World.Do("click GameMenu(Clone)/plants");
 		AudioSource music = Audio("MusicManager");
 		Assert.Equal("plantsSay6", music.clip.name);
 		Assert.True(music.isPlaying);

@@ -248,8 +248,8 @@ public class TrainingTests
 		Assert.Equal("254", PlayerPrefs.GetString("meditation"));
 		// The results compare it with the session before: equal totals show the down arrow.
 		World.Do("click GameTraining(Clone)/result/Buttons/Again");
-		World.Do("press GameGrades(Clone) OnClick");
-		World.Do("press GameGrades(Clone) OnClick");
+		World.Do("click GameGrades(Clone)");
+		World.Do("click GameGrades(Clone)");
 		World.Do("wait 2");
 		Assert.Equal(new[] { "60", "60", "60", "2", "2" }, new[] { Text("GameGrades(Clone)/totalLable"), Text("GameGrades(Clone)/oldtotalLable"),
 			Text("GameGrades(Clone)/oldmedLable"), Text("GameGrades(Clone)/zentimeLabel"), Text("GameGrades(Clone)/oldzentimeLabel") });
@@ -447,16 +447,16 @@ public class TrainingTests
 		Assert.Equal("1", Text("GameGrades(Clone)/dabiaoLabel"));
 		Assert.Equal(new List<float> { 60, 0, 0 }, Get<WMG_Pie_Graph>("GameGrades(Clone)/PG").sliceValues);
 		// Taps on the page: deep-time page, then this session against the previous one.
-		World.Do("press GameGrades(Clone) OnClick");
+		World.Do("click GameGrades(Clone)");
 		Assert.NotNull(World.Find("GameGrades(Clone)/Camera/Anchor/Panel1/p2"));
 		Assert.Equal((100 - Math.Pow(60 - 1800, 2) / 32400f).ToString("0.0") + "%", Text("GameGrades(Clone)/exceedYim"));
-		World.Do("press GameGrades(Clone) OnClick");
+		World.Do("click GameGrades(Clone)");
 		World.Do("wait 2");
 		Assert.NotNull(World.Find("GameGrades(Clone)/Camera/Anchor/Panel1/p6"));
 		Assert.Equal("60", Text("GameGrades(Clone)/totalLable"));
 		Assert.Equal("60", Text("GameGrades(Clone)/deepLable"));
 		Assert.Equal("jiantshang", Sprite("GameGrades(Clone)/status1"));
-		World.Do("press GameGrades(Clone) OnClick");
+		World.Do("click GameGrades(Clone)");
 		Assert.NotNull(World.Find("GameGrades(Clone)/Camera/Anchor/Panel1/p1"));
 		// The swipe opens the chart on today; a tap on a bar shows that day.
 		World.Do("swipe up");
@@ -464,7 +464,7 @@ public class TrainingTests
 		Assert.True(Get<UISprite>(p5 + "day7/xian").enabled);
 		GameGradesManager gg = Get<GameGradesManager>("GameGrades(Clone)");
 		Assert.Equal("1", gg.histogramTipTime1.text);
-		World.Do("press GameGrades(Clone) HistogramClick " + p5 + "day2");
+		World.Do("click " + p5 + "day2");
 		Assert.False(Get<UISprite>(p5 + "day7/xian").enabled);
 		Assert.Equal(new[] { "5", "2.5", "50%", "0.8" }, new[] { Text("GameGrades(Clone)/histogramTip/histogramTipTime1"),
 			Text("GameGrades(Clone)/histogramTip/histogramTipTime2"), Text("GameGrades(Clone)/histogramTip/histogramTipTime3"),
