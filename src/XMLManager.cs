@@ -18,8 +18,8 @@ public class XMLManager : MonoBehaviour
 
     void Awake()
     {
-        // An empty "user_cur" falls back to "player1", and the chosen name is only written back to
-        // PlayerPrefs when a new save file has to be created.
+        // An empty "user_cur" falls back to "player1", and the chosen name is written back to
+        // PlayerPrefs, so the later reads and writes use the same file.
         string path = PlayerPrefs.GetString("user_cur") == string.Empty ? "player1" : PlayerPrefs.GetString("user_cur");
         if (!TYXml.XmlExist(path))
         {
@@ -27,9 +27,8 @@ public class XMLManager : MonoBehaviour
             // A fresh garden_set is serialized so every later XmlToObject call on this path has a
             // file to read.
             TYXml.ObjectToXml(path, new garden_set());//覆盖或新建
-
-            PlayerPrefs.SetString("user_cur", path);
         }
+        PlayerPrefs.SetString("user_cur", path);
 
         if (!IsExist())
         {
@@ -345,9 +344,8 @@ public class XMLManager : MonoBehaviour
         if (!TYXml.XmlExist(path))
         {
             TYXml.ObjectToXml(path, new garden_set());//覆盖或新建
-
-            PlayerPrefs.SetString("user_cur", path);
         }
+        PlayerPrefs.SetString("user_cur", path);
         garden_set ga = TYXml.XmlToObject(PlayerPrefs.GetString("user_cur"));
         if (ga != null)
         {

@@ -343,7 +343,7 @@ namespace Draretec
                     m_xn.InnerText = "0";
                 }
 
-                XmlNode xmlnode = xml.SelectSingleNode("/garden_set" + node);
+                XmlNode xmlnode = xml.SelectSingleNode("/garden_set/" + node);
                 if (xmlnode != null)
                 {
                     xmlnode.AppendChild(m_xn);
@@ -375,7 +375,7 @@ namespace Draretec
             XmlNode xn;
             if (!String.IsNullOrEmpty(childnode))
             {
-                xn = xml.SelectSingleNode("/garden_set/" + node + childnode);
+                xn = xml.SelectSingleNode("/garden_set/" + node + "/" + childnode);
 
             }
             else

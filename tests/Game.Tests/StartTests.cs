@@ -1,4 +1,5 @@
 using System.IO;
+using Draretec;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +17,16 @@ public class StartTests
 		int[] fm = xml.GetFM();
 		Assert.Equal(25, fm[1]);
 		Assert.Equal(7, fm[3]);
+		// A practice result: its nodes are found by name, and a node can be added under it.
+		xml.WriteIntoXML("2015-01-01", 60, 30, 10);
+		Assert.True(TYXml.NodeIsExist("player1", "practice_list", "practice_isPush"));
+		Assert.True(TYXml.XmlAddNode("player1", "practice_list"));
+		// Started again with the save but no current user stored (an older install): the save is kept and used.
+		PlayerPrefs.DeleteKey("user_cur");
+		World.Boot();
+		xml = new GameObject("ThinkGear").AddComponent<XMLManager>();
+		Assert.Single(xml.GetDate1());
+		Assert.Equal(25, xml.GetFM()[1]);
 	}
 
 	[Fact]
