@@ -169,9 +169,9 @@ public class XMLCreator {
 			if(playerFile.Exists)
 			{
 				XmlSerializer fs = new XmlSerializer(typeof(PlayerDataXML));
-				FileStream serializer =  new FileStream(playerFile.FullName, FileMode.Open, FileAccess.Read);
+				using FileStream serializer =  new FileStream(playerFile.FullName, FileMode.Open, FileAccess.Read);
 				
-				// A malformed file throws here and leaves the stream open; earlier xmlData is
+				// A malformed file throws here (the stream is still closed); earlier xmlData is
 				// replaced only when reading succeeds.
 				xmlData = fs.Deserialize(serializer) as PlayerDataXML;
 				serializer.Close();

@@ -123,7 +123,7 @@ public class XMLManager : MonoBehaviour
         {
             // Every plant whose plant_num equals id is updated, so duplicates all change; no match
             // changes only the seed count.
-            for (int i = 0; i < ga.plant_list.Length; i++)
+            for (int i = 0; ga.plant_list != null && i < ga.plant_list.Length; i++)
             {
                 if (ga.plant_list[i].plant_num == id)
                 {
@@ -146,7 +146,7 @@ public class XMLManager : MonoBehaviour
 
         if (ga != null)
         {
-            for (int i = 0; i < ga.plant_list.Length; i++)
+            for (int i = 0; ga.plant_list != null && i < ga.plant_list.Length; i++)
             {
                 if (ga.plant_list[i].plant_num == id)
                 {

@@ -30,7 +30,7 @@ namespace Draretec
                     directionInfo.Create();
                 }
                 XmlSerializer serializer = new XmlSerializer(typeof(garden_set));
-                TextWriter textWriter = new StreamWriter(dataPath + dataFolder + name);
+                using TextWriter textWriter = new StreamWriter(dataPath + dataFolder + name);
                 serializer.Serialize(textWriter, pObject);
                 textWriter.Close();
                 return true;
@@ -53,7 +53,7 @@ namespace Draretec
                 if (info.Exists)
                 {
                     XmlSerializer serializer = new XmlSerializer(typeof(garden_set));
-                    FileStream fileStream = new FileStream(dataPath + dataFolder + name, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                    using FileStream fileStream = new FileStream(dataPath + dataFolder + name, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                     garden_set garden = serializer.Deserialize(fileStream) as garden_set;
                     fileStream.Close();
                     return garden;
