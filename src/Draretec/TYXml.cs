@@ -30,7 +30,7 @@ namespace Draretec
                     directionInfo.Create();
                 }
                 XmlSerializer serializer = new XmlSerializer(typeof(garden_set));
-                TextWriter textWriter = new StreamWriter(dataPath + dataFolder + name);
+                using TextWriter textWriter = new StreamWriter(dataPath + dataFolder + name);
                 serializer.Serialize(textWriter, pObject);
                 textWriter.Close();
                 return true;
@@ -53,7 +53,7 @@ namespace Draretec
                 if (info.Exists)
                 {
                     XmlSerializer serializer = new XmlSerializer(typeof(garden_set));
-                    FileStream fileStream = new FileStream(dataPath + dataFolder + name, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                    using FileStream fileStream = new FileStream(dataPath + dataFolder + name, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                     garden_set garden = serializer.Deserialize(fileStream) as garden_set;
                     fileStream.Close();
                     return garden;
@@ -343,7 +343,7 @@ namespace Draretec
                     m_xn.InnerText = "0";
                 }
 
-                XmlNode xmlnode = xml.SelectSingleNode("/garden_set" + node);
+                XmlNode xmlnode = xml.SelectSingleNode("/garden_set/" + node);
                 if (xmlnode != null)
                 {
                     xmlnode.AppendChild(m_xn);
@@ -375,7 +375,7 @@ namespace Draretec
             XmlNode xn;
             if (!String.IsNullOrEmpty(childnode))
             {
-                xn = xml.SelectSingleNode("/garden_set/" + node + childnode);
+                xn = xml.SelectSingleNode("/garden_set/" + node + "/" + childnode);
 
             }
             else
