@@ -522,12 +522,12 @@ public class GameManager : MonoBehaviour
                 PlayerPrefs.SetInt("train_deepMedTime", deepMedTime);
                 PlayerPrefs.SetInt("train_zenTime", zenTime);
 
-				// Counts the label up to s in steps of s/30, one step per frame, so the count-up
-				// lasts about 30 frames whatever the total is. It is clamped so the last shown
-				// value is exactly s.
+				// Counts the label up to s in steps of s/30 (at least 1), one step per frame, so the
+				// count-up lasts about 30 frames, or s frames when s is under 30. It is clamped so the
+				// last shown value is exactly s.
 				for (int i = 0; i < s; )
 				{
-					i += s / 30;
+					i += Mathf.Max(s / 30, 1);
 					if (i > s)
 					{
 						i = s;

@@ -21,13 +21,15 @@ public class TrainingTests
 		World.Do("click Tip(Clone)/tipGameObject/singleButton");
 	}
 
-	// From the menu: the settings screen, the slider (when given), then the session is started.
-	static GameManager Begin(string slider = null)
+	// From the menu: the settings screen, the slider (when given), then the session is started
+	// (with a length in seconds in place of the slider's, when given).
+	static GameManager Begin(string slider = null, int seconds = 0)
 	{
 		World.Do("click GameMenu(Clone)/Buttons/StartTrainingSet");
 		World.Do("wait 2");
 		if (slider != null) World.Do("type TrainingSet(Clone)/uis " + slider);
 		World.Do("click TrainingSet(Clone)/Buttons/StartTraining");
+		if (seconds > 0) GameManager.timeCount = seconds;
 		World.Do("wait 3");
 		return Get<GameManager>("GameTraining(Clone)");
 	}
@@ -191,10 +193,10 @@ public class TrainingTests
 	}
 
 	// Runs a session of the given slider length at a steady reading, cut short after its first tick.
-	static void ShortSession(string slider, int med)
+	static void ShortSession(string slider, int med, int seconds = 0)
 	{
 		World.Do("headset 40 " + med);
-		GameManager g = Begin(slider);
+		GameManager g = Begin(slider, seconds);
 		for (int f = 0; f < 900 && g.medList.Count == 0; f++) World.Do("wait 0.03");
 		GameManager.timeCount = 1;
 		World.Do("wait 24");
@@ -225,6 +227,11 @@ public class TrainingTests
 		ShortSession("0.07", 45);
 		Assert.Equal("cainiao", Sprite("GameTraining(Clone)/result/evaluate"));
 		Assert.Equal("+153", Text("GameTraining(Clone)/result/scoreCount"));
+		ToMenu();
+		// Under a minute: 0 + (int)(60 * 0.1 * 0.625) = 3 seeds, counted up to the end; then the brain spectrum.
+		ShortSession(null, 60, 30);
+		Assert.Equal("+3", Text("GameTraining(Clone)/result/scoreCount"));
+		Assert.NotNull(World.Find("GameTraining(Clone)/result/eegPu"));
 	}
 
 	[Fact]
