@@ -184,7 +184,10 @@ public class EEGCurveManager : MonoBehaviour {
 					jm4.SetActive(false);
 				}
 				
-				// Clearing isShow lets ShowEEGCure rebuild the curve on the next connection.
+				// The curve stops, and clearing isShow lets ShowEEGCure start it again on the next
+				// connection.
+				StopCoroutine("UpdateRawVector");
+				StopCoroutine("UpdataHeadsetData");
 				isShow = false;
 			}
 			yield return null;

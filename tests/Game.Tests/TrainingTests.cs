@@ -405,6 +405,13 @@ public class TrainingTests
 		World.Do("headset 40 70");
 		World.Do("wait 1");
 		Assert.True(raw.enabled);
+		// After the reconnection the curve still takes one new point a frame.
+		EEGCurveManager curve = Get<EEGCurveManager>("Ometer(Clone)/Camera/EEGCurve");
+		World.Do("headset 70 40");
+		int frame = Time.frameCount, moved = 0;
+		World.Do("wait 0.3");
+		foreach (Vector2 p in curve.linepoints) if (p.y == curve.linepoints[curve.segments].y) moved++;
+		Assert.InRange(moved, 1, Time.frameCount - frame + 1);
 		World.Do("click Ometer(Clone)/Camera/EEGCurve/detection/Close");
 		World.Do("wait 1");
 		Assert.Null(World.Find("Ometer(Clone)/Camera/EEGCurve/detection"));
