@@ -271,9 +271,9 @@ public class IrrigationManager : MonoBehaviour
                 {
                     tip = Instantiate(Resources.Load("Prefabs/Tip")) as GameObject;
                     tip.GetComponent<TipManager>().Init("tipPlantsDie", 30, "buttonOK", "buttonNO", this.gameObject, this.gameObject, "DeadTipOK", "DeadTipCancel", false);
-                    initIrrigation = false;
-                    return;
                 }
+                initIrrigation = false;
+                return;
             }
             else
             {

@@ -371,6 +371,10 @@ public class GardenTests
 		Garden(50, 20, new[] { 1, 1, 120, 5, 300, 0 });
 		World.Do("click GameMenu(Clone)/Buttons/IrrigationShow");
 		World.Do("wait 2");
+		// The revive tip is open: the water button leaves the dead flower as it is.
+		World.Do("click Irrigation(Clone)/irrigationButton");
+		World.Do("wait 4");
+		Assert.Equal(new[] { 50, 5, 120, 1 }, State(0));
 		TipButton("tipPlantsDie", false);
 		World.Do("click Irrigation(Clone)/irrigationButton");
 		World.Do("wait 1");
