@@ -44,6 +44,8 @@ public class VoiceManager : MonoBehaviour {
 	/// Stops the music.
 	/// </summary>
 	void StopMusic(){
+		// Voices still queued behind the stopped clip are dropped too.
+		StopAllCoroutines();
 		audio.Stop();
 	}
 
@@ -91,8 +93,10 @@ public class VoiceManager : MonoBehaviour {
 	/// M.
 	/// </param>
 	IEnumerator PlayVoice(int m){
-		// Waits out what is left of the current clip: for a 10 s clip at 4 s, that is 6 s.
-		yield return new WaitForSeconds(audio.clip.length - audio.time);
+		// Waits out what is left of the current clip: for a 10 s clip at 4 s, that is 6 s. A voice
+		// queued earlier may start meanwhile; then its clip is waited out as well, so queued voices
+		// play one after another in order.
+		do yield return new WaitForSeconds(audio.clip.length - audio.time); while (audio.isPlaying);
 		audio.clip = voices[m];
 		audio.Play();
 	}

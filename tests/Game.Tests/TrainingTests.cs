@@ -304,6 +304,18 @@ public class TrainingTests
 		Assert.InRange(voices[2], 7, 9);
 		Assert.InRange(voices[3], 10, 11);
 		Assert.Equal(new[] { 13, 12 }, voices.GetRange(4, 2));
+		// Voices asked for while one plays follow one after another; a stop drops those still waiting.
+		AudioSource voice = Get<AudioSource>("VoiceManager");
+		foreach (int v in new[] { 1, 2, 3 }) Messenger.Broadcast("SetVoice", v);
+		World.Do("wait 1.5");
+		Assert.Equal("Voice2", voice.clip.name);
+		World.Do("wait 1");
+		Assert.Equal("Voice3", voice.clip.name);
+		Messenger.Broadcast("SetVoice", 4);
+		Messenger.Broadcast("StopMusic");
+		World.Do("wait 1");
+		Assert.False(voice.isPlaying);
+		Assert.Equal("Voice3", voice.clip.name);
 		Assert.Empty(EngineHost.errors);
 	}
 
