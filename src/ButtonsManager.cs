@@ -63,15 +63,11 @@ public class ButtonsManager : MonoBehaviour
     /// </summary>
     IEnumerator DownPrice()
     {
-        WWW www = new WWW("http://www.elrorix.com/unity/garden/flower_price.txt.");
+        WWW www = new WWW("http://www.elrorix.com/unity/garden/flower_price.txt");
         yield return www;
-        if (www.error!=null)
-        {
-            // On a network error the coroutine ends here, so the local prices below are not copied
-            // into plantsPropertys during this run.
-            yield break;
-        }
-        string priceStr = www.text;
+        // On a network error the text is taken as empty, so only the local prices below are
+        // copied into plantsPropertys.
+        string priceStr = www.error != null ? String.Empty : www.text;
         string[] priceStrs = new string[8];
         priceStrs = priceStr.Split(',');
         // The text must hold at least 8 comma-separated fields: a version followed by 7 prices. If
@@ -103,8 +99,8 @@ public class ButtonsManager : MonoBehaviour
         //本地数据
         for (int i = 0; i < 7; i++)
         {
-            // A price key that was never stored reads as 0.
-            PlayerHelp.plantsPropertys[i, 0] = PlayerPrefs.GetInt("Price" + i);
+            // A price key that was never stored keeps the built-in price.
+            PlayerHelp.plantsPropertys[i, 0] = PlayerPrefs.GetInt("Price" + i, PlayerHelp.plantsPropertys[i, 0]);
         }
     }
     #endregion

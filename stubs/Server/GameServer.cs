@@ -113,7 +113,7 @@ public partial class GameServer
 		routes["/api/v1/getcdhydata"] = Signed((r, u) => u.Save == null ? J(NoSave, "no save stored") : Ok("pull", "data", u.Save));
 		routes["/api/v1/addbadge"] = Signed(AddBadge);
 		routes["/api/v1/getbadge"] = Signed(ListBadges);
-		routes["/unity/garden/flower_price.txt."] = r => Environment.GetEnvironmentVariable("GAME_PRICES") is string p ? (Encoding.UTF8.GetBytes(p), "text/plain; charset=utf-8") : null;
+		routes["/unity/garden/flower_price.txt"] = r => Environment.GetEnvironmentVariable("GAME_PRICES") is string p ? (Encoding.UTF8.GetBytes(p), "text/plain; charset=utf-8") : null;
 		AddStatRoutes();
 	}
 
