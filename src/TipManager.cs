@@ -48,12 +48,12 @@ public class TipManager : MonoBehaviour {
 		tipLabel.text = Localization.Get(tip);
 		this.singleButtonLabel.text = Localization.Get(singleButtonLabel);
 		if(isHappy){
-			audio.clip = win;
+			GetComponent<AudioSource>().clip = win;
 		}else{
-			audio.clip = low;
+			GetComponent<AudioSource>().clip = low;
 		}
 
-		audio.Play();
+		GetComponent<AudioSource>().Play();
 	}
 	
 	/// <summary>
@@ -104,12 +104,12 @@ public class TipManager : MonoBehaviour {
 		DoubleButton2.GetComponent<UIButtonMessage>().functionName = DoubleButtonFunction2;
 
 		if(isHappy){
-			audio.clip = win;
+			GetComponent<AudioSource>().clip = win;
 		}else{
-			audio.clip = low;
+			GetComponent<AudioSource>().clip = low;
 		}
 		
-		audio.Play();
+		GetComponent<AudioSource>().Play();
 
 	}
 
