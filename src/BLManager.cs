@@ -354,7 +354,7 @@ public class BLManager : MonoBehaviour {
             paichujinzhang = paichujinzhang + 6;
             return 6;
         }
-        else if (att > 50 && att <= 60 && med >= 80 && med < 90)
+        else if (att >= 50 && att <= 60 && med >= 80 && med < 90)
         {
             paichujinzhang = paichujinzhang + 12;
             return 12;

@@ -32,7 +32,7 @@ public class ConstantRot : MonoBehaviour
         {
             if (lockX)
             {
-                rotX = this.transform.eulerAngles.x;
+                rotX = this.transform.localEulerAngles.x;
             }
             else
             {
@@ -40,7 +40,7 @@ public class ConstantRot : MonoBehaviour
             }
             if (lockY)
             {
-                rotY = this.transform.eulerAngles.y;
+                rotY = this.transform.localEulerAngles.y;
             }
             else
             {
@@ -48,7 +48,7 @@ public class ConstantRot : MonoBehaviour
             }
             if (lockZ)
             {
-                rotZ = this.transform.eulerAngles.z;
+                rotZ = this.transform.localEulerAngles.z;
             }
             else
             {

@@ -22,6 +22,11 @@ public class LoadingManager : MonoBehaviour
     {
         DestroyImmediate(gameObject);
     }
+
+    void OnDestroy()
+    {
+        Messenger.RemoveListener<int>("SetLoading", SetLoading);
+    }
     void SetLoading(int time)
     {
         // Values under 5 show the first loading text and sprite, any other value the second.

@@ -156,8 +156,11 @@ public class PGY : MonoBehaviour {
 	/// </summary>
 	public void Dead () {
 		
-		// Each call adds a new cy instance under DeadS.
+		// Each call adds a new cy instance under DeadS. Deactivating stops the blink and click
+		// coroutines, so their flags are cleared for the revived plant to start them again.
 		gameObject.SetActive(false);
+		isWink = false;
+		isClick = false;
 		DeadS.SetActive (true);
 		cy = Instantiate (Resources.Load ("Plants/cy")) as GameObject;
 		cy.transform.parent = DeadS.transform;

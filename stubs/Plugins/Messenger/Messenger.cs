@@ -13,6 +13,7 @@ public static class Messenger
 	public static void AddListener<T>(string eventType, Callback<T> handler) { Add(eventType, handler); }
 
 	public static void RemoveListener(string eventType, Callback handler) { Remove(eventType, handler); }
+	public static void RemoveListener<T>(string eventType, Callback<T> handler) { Remove(eventType, handler); }
 
 	// An event nobody listens to does nothing; listeners of another signature throw.
 	public static void Broadcast(string eventType)
