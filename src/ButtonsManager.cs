@@ -333,16 +333,16 @@ public class ButtonsManager : MonoBehaviour
         {
             // If the same clip is already playing, the else branch still calls Play, which
             // restarts it from the beginning.
-            if (audio.isPlaying && audio.clip != backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")])//如果在播放下一首音乐
+            if (GetComponent<AudioSource>().isPlaying && GetComponent<AudioSource>().clip != backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")])//如果在播放下一首音乐
             {
-                audio.Stop();
-                audio.clip = backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")];
-                audio.Play();
+                GetComponent<AudioSource>().Stop();
+                GetComponent<AudioSource>().clip = backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")];
+                GetComponent<AudioSource>().Play();
             }
             else
             {
-                audio.clip = backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")];
-                audio.Play();
+                GetComponent<AudioSource>().clip = backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")];
+                GetComponent<AudioSource>().Play();
             }
         }
         else
@@ -350,68 +350,68 @@ public class ButtonsManager : MonoBehaviour
             switch (PlayerPrefs.GetInt("BackGroundCount"))
             {
                 case 1 :
-                    if (audio.isPlaying && audio.clip != backGroundAudios[6])//如果在播放下一首音乐夜幕降临
+                    if (GetComponent<AudioSource>().isPlaying && GetComponent<AudioSource>().clip != backGroundAudios[6])//如果在播放下一首音乐夜幕降临
                     {
-                        audio.Stop();
-                        audio.clip = backGroundAudios[6];
-                        audio.Play();
+                        GetComponent<AudioSource>().Stop();
+                        GetComponent<AudioSource>().clip = backGroundAudios[6];
+                        GetComponent<AudioSource>().Play();
                     }
                     else
                     {
-                        audio.clip = backGroundAudios[6];
-                        audio.Play();
+                        GetComponent<AudioSource>().clip = backGroundAudios[6];
+                        GetComponent<AudioSource>().Play();
                     }
                     break;
                 case 2 :
-                    if (audio.isPlaying && audio.clip != backGroundAudios[7])//如果在播放下一首音乐
+                    if (GetComponent<AudioSource>().isPlaying && GetComponent<AudioSource>().clip != backGroundAudios[7])//如果在播放下一首音乐
                     {
-                        audio.Stop();
-                        audio.clip = backGroundAudios[6];
-                        audio.Play();
+                        GetComponent<AudioSource>().Stop();
+                        GetComponent<AudioSource>().clip = backGroundAudios[6];
+                        GetComponent<AudioSource>().Play();
                     }
                     else
                     {
-                        audio.clip = backGroundAudios[6];
-                        audio.Play();
+                        GetComponent<AudioSource>().clip = backGroundAudios[6];
+                        GetComponent<AudioSource>().Play();
                     }
                     break;
                 case 4 :
-                    if (audio.isPlaying && audio.clip != backGroundAudios[7])//如果在播放下一首音乐
+                    if (GetComponent<AudioSource>().isPlaying && GetComponent<AudioSource>().clip != backGroundAudios[7])//如果在播放下一首音乐
                     {
-                        audio.Stop();
-                        audio.clip = backGroundAudios[7];
-                        audio.Play();
+                        GetComponent<AudioSource>().Stop();
+                        GetComponent<AudioSource>().clip = backGroundAudios[7];
+                        GetComponent<AudioSource>().Play();
                     }
                     else
                     {
-                        audio.clip = backGroundAudios[7];
-                        audio.Play();
+                        GetComponent<AudioSource>().clip = backGroundAudios[7];
+                        GetComponent<AudioSource>().Play();
                     }
                     break;
                 case 5 :
-                    if (audio.isPlaying && audio.clip != backGroundAudios[8])//如果在播放下一首音乐
+                    if (GetComponent<AudioSource>().isPlaying && GetComponent<AudioSource>().clip != backGroundAudios[8])//如果在播放下一首音乐
                     {
-                        audio.Stop();
-                        audio.clip = backGroundAudios[8];
-                        audio.Play();
+                        GetComponent<AudioSource>().Stop();
+                        GetComponent<AudioSource>().clip = backGroundAudios[8];
+                        GetComponent<AudioSource>().Play();
                     }
                     else
                     {
-                        audio.clip = backGroundAudios[8];
-                        audio.Play();
+                        GetComponent<AudioSource>().clip = backGroundAudios[8];
+                        GetComponent<AudioSource>().Play();
                     }
                     break;
                 default :
-                    if (audio.isPlaying && audio.clip != backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")])//如果在播放下一首音乐
+                    if (GetComponent<AudioSource>().isPlaying && GetComponent<AudioSource>().clip != backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")])//如果在播放下一首音乐
                     {
-                        audio.Stop();
-                        audio.clip = backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")];
-                        audio.Play();
+                        GetComponent<AudioSource>().Stop();
+                        GetComponent<AudioSource>().clip = backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")];
+                        GetComponent<AudioSource>().Play();
                     }
                     else
                     {
-                        audio.clip = backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")];
-                        audio.Play();
+                        GetComponent<AudioSource>().clip = backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")];
+                        GetComponent<AudioSource>().Play();
                     }
                     break;
             }
@@ -420,7 +420,7 @@ public class ButtonsManager : MonoBehaviour
     }
     void StopBackGrounAudio()
     {
-        audio.Stop();
+        GetComponent<AudioSource>().Stop();
     }
    
     #region 事件

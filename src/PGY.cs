@@ -66,8 +66,8 @@ public class PGY : MonoBehaviour {
 
 	}
 	public void Choose () {
-		animation.Stop ();
-		animation.Play ("Choose");
+		GetComponent<Animation>().Stop ();
+		GetComponent<Animation>().Play ("Choose");
 			
 	}
 	/// <summary>
@@ -89,9 +89,9 @@ public class PGY : MonoBehaviour {
 		if (eyesP1 != null) {
 			eyesP1.GetComponent<MeshRenderer>().material = eyesM [0];
 		}
-		animation.Stop ();
-		animation["Shake"].wrapMode = WrapMode.Loop;
-		animation.Play ("Shake");
+		GetComponent<Animation>().Stop ();
+		GetComponent<Animation>()["Shake"].wrapMode = WrapMode.Loop;
+		GetComponent<Animation>().Play ("Shake");
 		// isWink stops a second blink loop from starting on the same plant.
 		if (!isWink)
 		StartCoroutine (Wink ());
@@ -131,9 +131,9 @@ public class PGY : MonoBehaviour {
 		// Only the resting frame changes to the withered face. The blink frames stay the peace
 		// images.
 		eyes [0] = Resources.Load ("Plants/biaoqing/peace" + 4)as Texture2D;
-		animation.Stop ();
-		animation["Wither"].wrapMode = WrapMode.Loop;
-		animation.Play ("Wither");
+		GetComponent<Animation>().Stop ();
+		GetComponent<Animation>()["Wither"].wrapMode = WrapMode.Loop;
+		GetComponent<Animation>().Play ("Wither");
 		if (!isWink)
 		StartCoroutine (Wink ());
 	}
@@ -141,15 +141,15 @@ public class PGY : MonoBehaviour {
 	/// 花园场景内  摇摆结束后开始枯萎
 	/// </summary>
 	public void ShakeForWither () {
-		animation.Stop ();
-		animation.Play ("ShakeForWither");
+		GetComponent<Animation>().Stop ();
+		GetComponent<Animation>().Play ("ShakeForWither");
 	}
 	/// <summary>
 	/// 在花园场景花朵从枯萎恢复的动画
 	/// </summary>
 	public void WitherForShake () {
-		animation.Stop ();
-		animation.Play ("WitherForShake");
+		GetComponent<Animation>().Stop ();
+		GetComponent<Animation>().Play ("WitherForShake");
 	}
 	/// <summary>
 	/// 花朵死亡动画
@@ -189,7 +189,7 @@ public class PGY : MonoBehaviour {
 	{
 		Choose ();
 		// Waits for the full Choose clip before the looping Shake replaces it.
-		yield return new WaitForSeconds (animation ["Choose"].length);
+		yield return new WaitForSeconds (GetComponent<Animation>() ["Choose"].length);
 		Shake ();
 	}
 	/// <summary>
@@ -230,9 +230,9 @@ public class PGY : MonoBehaviour {
 		if (mouthP1 != null) {
 			mouthP1.GetComponent<MeshRenderer>().material=mouthM[2];
 		}
-		animation.Stop ();
-		animation.Play ("Click");
-		yield return new WaitForSeconds (animation["Click"].length);
+		GetComponent<Animation>().Stop ();
+		GetComponent<Animation>().Play ("Click");
+		yield return new WaitForSeconds (GetComponent<Animation>()["Click"].length);
 		Shake ();
 		yield return new WaitForSeconds (1f);
 		isClick = false;

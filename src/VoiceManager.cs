@@ -46,14 +46,14 @@ public class VoiceManager : MonoBehaviour {
 	void StopMusic(){
 		// Voices still queued behind the stopped clip are dropped too.
 		StopAllCoroutines();
-		audio.Stop();
+		GetComponent<AudioSource>().Stop();
 	}
 
 	/// <summary>
 	/// Pauses the music.
 	/// </summary>
 	void PauseMusic(){
-		audio.Pause();
+		GetComponent<AudioSource>().Pause();
 	}
 
 	/// <summary>
@@ -62,8 +62,8 @@ public class VoiceManager : MonoBehaviour {
 	void PlayVoice(){
 		// Resumes only a clip that was paused partway; a clip that is stopped or has finished is
 		// not restarted.
-		if(audio.time > 0 && audio.time<audio.clip.length){
-			audio.Play();
+		if(GetComponent<AudioSource>().time > 0 && GetComponent<AudioSource>().time<GetComponent<AudioSource>().clip.length){
+			GetComponent<AudioSource>().Play();
 		}
 	}
 
@@ -75,11 +75,11 @@ public class VoiceManager : MonoBehaviour {
 	/// </param>
 	void SetVoice(int count){
 		// If a clip is playing, the new one is queued until it ends instead of cutting it off.
-		if(audio.isPlaying){
+		if(GetComponent<AudioSource>().isPlaying){
 			StartCoroutine(PlayVoice(count));
 		}else{
-			audio.clip = voices[count];
-			audio.Play();
+			GetComponent<AudioSource>().clip = voices[count];
+			GetComponent<AudioSource>().Play();
 		}
 	}
 
@@ -96,9 +96,9 @@ public class VoiceManager : MonoBehaviour {
 		// Waits out what is left of the current clip: for a 10 s clip at 4 s, that is 6 s. A voice
 		// queued earlier may start meanwhile; then its clip is waited out as well, so queued voices
 		// play one after another in order.
-		do yield return new WaitForSeconds(audio.clip.length - audio.time); while (audio.isPlaying);
-		audio.clip = voices[m];
-		audio.Play();
+		do yield return new WaitForSeconds(GetComponent<AudioSource>().clip.length - GetComponent<AudioSource>().time); while (GetComponent<AudioSource>().isPlaying);
+		GetComponent<AudioSource>().clip = voices[m];
+		GetComponent<AudioSource>().Play();
 	}
 
 }
