@@ -63,15 +63,11 @@ public class ButtonsManager : MonoBehaviour
     /// </summary>
     IEnumerator DownPrice()
     {
-        WWW www = new WWW("http://www.elrorix.com/unity/garden/flower_price.txt.");
+        WWW www = new WWW("http://www.elrorix.com/unity/garden/flower_price.txt");
         yield return www;
-        if (www.error!=null)
-        {
-            // On a network error the coroutine ends here, so the local prices below are not copied
-            // into plantsPropertys during this run.
-            yield break;
-        }
-        string priceStr = www.text;
+        // On a network error the text is taken as empty, so only the local prices below are
+        // copied into plantsPropertys.
+        string priceStr = www.error != null ? String.Empty : www.text;
         string[] priceStrs = new string[8];
         priceStrs = priceStr.Split(',');
         // The text must hold at least 8 comma-separated fields: a version followed by 7 prices. If
@@ -103,8 +99,8 @@ public class ButtonsManager : MonoBehaviour
         //本地数据
         for (int i = 0; i < 7; i++)
         {
-            // A price key that was never stored reads as 0.
-            PlayerHelp.plantsPropertys[i, 0] = PlayerPrefs.GetInt("Price" + i);
+            // A price key that was never stored keeps the built-in price.
+            PlayerHelp.plantsPropertys[i, 0] = PlayerPrefs.GetInt("Price" + i, PlayerHelp.plantsPropertys[i, 0]);
         }
     }
     #endregion
@@ -337,16 +333,16 @@ public class ButtonsManager : MonoBehaviour
         {
             // If the same clip is already playing, the else branch still calls Play, which
             // restarts it from the beginning.
-            if (audio.isPlaying && audio.clip != backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")])//如果在播放下一首音乐
+            if (GetComponent<AudioSource>().isPlaying && GetComponent<AudioSource>().clip != backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")])//如果在播放下一首音乐
             {
-                audio.Stop();
-                audio.clip = backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")];
-                audio.Play();
+                GetComponent<AudioSource>().Stop();
+                GetComponent<AudioSource>().clip = backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")];
+                GetComponent<AudioSource>().Play();
             }
             else
             {
-                audio.clip = backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")];
-                audio.Play();
+                GetComponent<AudioSource>().clip = backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")];
+                GetComponent<AudioSource>().Play();
             }
         }
         else
@@ -354,68 +350,68 @@ public class ButtonsManager : MonoBehaviour
             switch (PlayerPrefs.GetInt("BackGroundCount"))
             {
                 case 1 :
-                    if (audio.isPlaying && audio.clip != backGroundAudios[6])//如果在播放下一首音乐夜幕降临
+                    if (GetComponent<AudioSource>().isPlaying && GetComponent<AudioSource>().clip != backGroundAudios[6])//如果在播放下一首音乐夜幕降临
                     {
-                        audio.Stop();
-                        audio.clip = backGroundAudios[6];
-                        audio.Play();
+                        GetComponent<AudioSource>().Stop();
+                        GetComponent<AudioSource>().clip = backGroundAudios[6];
+                        GetComponent<AudioSource>().Play();
                     }
                     else
                     {
-                        audio.clip = backGroundAudios[6];
-                        audio.Play();
+                        GetComponent<AudioSource>().clip = backGroundAudios[6];
+                        GetComponent<AudioSource>().Play();
                     }
                     break;
                 case 2 :
-                    if (audio.isPlaying && audio.clip != backGroundAudios[7])//如果在播放下一首音乐
+                    if (GetComponent<AudioSource>().isPlaying && GetComponent<AudioSource>().clip != backGroundAudios[7])//如果在播放下一首音乐
                     {
-                        audio.Stop();
-                        audio.clip = backGroundAudios[6];
-                        audio.Play();
+                        GetComponent<AudioSource>().Stop();
+                        GetComponent<AudioSource>().clip = backGroundAudios[6];
+                        GetComponent<AudioSource>().Play();
                     }
                     else
                     {
-                        audio.clip = backGroundAudios[6];
-                        audio.Play();
+                        GetComponent<AudioSource>().clip = backGroundAudios[6];
+                        GetComponent<AudioSource>().Play();
                     }
                     break;
                 case 4 :
-                    if (audio.isPlaying && audio.clip != backGroundAudios[7])//如果在播放下一首音乐
+                    if (GetComponent<AudioSource>().isPlaying && GetComponent<AudioSource>().clip != backGroundAudios[7])//如果在播放下一首音乐
                     {
-                        audio.Stop();
-                        audio.clip = backGroundAudios[7];
-                        audio.Play();
+                        GetComponent<AudioSource>().Stop();
+                        GetComponent<AudioSource>().clip = backGroundAudios[7];
+                        GetComponent<AudioSource>().Play();
                     }
                     else
                     {
-                        audio.clip = backGroundAudios[7];
-                        audio.Play();
+                        GetComponent<AudioSource>().clip = backGroundAudios[7];
+                        GetComponent<AudioSource>().Play();
                     }
                     break;
                 case 5 :
-                    if (audio.isPlaying && audio.clip != backGroundAudios[8])//如果在播放下一首音乐
+                    if (GetComponent<AudioSource>().isPlaying && GetComponent<AudioSource>().clip != backGroundAudios[8])//如果在播放下一首音乐
                     {
-                        audio.Stop();
-                        audio.clip = backGroundAudios[8];
-                        audio.Play();
+                        GetComponent<AudioSource>().Stop();
+                        GetComponent<AudioSource>().clip = backGroundAudios[8];
+                        GetComponent<AudioSource>().Play();
                     }
                     else
                     {
-                        audio.clip = backGroundAudios[8];
-                        audio.Play();
+                        GetComponent<AudioSource>().clip = backGroundAudios[8];
+                        GetComponent<AudioSource>().Play();
                     }
                     break;
                 default :
-                    if (audio.isPlaying && audio.clip != backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")])//如果在播放下一首音乐
+                    if (GetComponent<AudioSource>().isPlaying && GetComponent<AudioSource>().clip != backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")])//如果在播放下一首音乐
                     {
-                        audio.Stop();
-                        audio.clip = backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")];
-                        audio.Play();
+                        GetComponent<AudioSource>().Stop();
+                        GetComponent<AudioSource>().clip = backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")];
+                        GetComponent<AudioSource>().Play();
                     }
                     else
                     {
-                        audio.clip = backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")];
-                        audio.Play();
+                        GetComponent<AudioSource>().clip = backGroundAudios[PlayerPrefs.GetInt("BackGroundCount")];
+                        GetComponent<AudioSource>().Play();
                     }
                     break;
             }
@@ -424,7 +420,7 @@ public class ButtonsManager : MonoBehaviour
     }
     void StopBackGrounAudio()
     {
-        audio.Stop();
+        GetComponent<AudioSource>().Stop();
     }
    
     #region 事件

@@ -21,13 +21,15 @@ public class TrainingTests
 		World.Do("click Tip(Clone)/tipGameObject/singleButton");
 	}
 
-	// From the menu: the settings screen, the slider (when given), then the session is started.
-	static GameManager Begin(string slider = null)
+	// From the menu: the settings screen, the slider (when given), then the session is started
+	// (with a length in seconds in place of the slider's, when given).
+	static GameManager Begin(string slider = null, int seconds = 0)
 	{
 		World.Do("click GameMenu(Clone)/Buttons/StartTrainingSet");
 		World.Do("wait 2");
 		if (slider != null) World.Do("type TrainingSet(Clone)/uis " + slider);
 		World.Do("click TrainingSet(Clone)/Buttons/StartTraining");
+		if (seconds > 0) GameManager.timeCount = seconds;
 		World.Do("wait 3");
 		return Get<GameManager>("GameTraining(Clone)");
 	}
@@ -191,10 +193,10 @@ public class TrainingTests
 	}
 
 	// Runs a session of the given slider length at a steady reading, cut short after its first tick.
-	static void ShortSession(string slider, int med)
+	static void ShortSession(string slider, int med, int seconds = 0)
 	{
 		World.Do("headset 40 " + med);
-		GameManager g = Begin(slider);
+		GameManager g = Begin(slider, seconds);
 		for (int f = 0; f < 900 && g.medList.Count == 0; f++) World.Do("wait 0.03");
 		GameManager.timeCount = 1;
 		World.Do("wait 24");
@@ -225,6 +227,11 @@ public class TrainingTests
 		ShortSession("0.07", 45);
 		Assert.Equal("cainiao", Sprite("GameTraining(Clone)/result/evaluate"));
 		Assert.Equal("+153", Text("GameTraining(Clone)/result/scoreCount"));
+		ToMenu();
+		// Under a minute: 0 + (int)(60 * 0.1 * 0.625) = 3 seeds, counted up to the end; then the brain spectrum.
+		ShortSession(null, 60, 30);
+		Assert.Equal("+3", Text("GameTraining(Clone)/result/scoreCount"));
+		Assert.NotNull(World.Find("GameTraining(Clone)/result/eegPu"));
 	}
 
 	[Fact]
@@ -297,6 +304,18 @@ public class TrainingTests
 		Assert.InRange(voices[2], 7, 9);
 		Assert.InRange(voices[3], 10, 11);
 		Assert.Equal(new[] { 13, 12 }, voices.GetRange(4, 2));
+		// Voices asked for while one plays follow one after another; a stop drops those still waiting.
+		AudioSource voice = Get<AudioSource>("VoiceManager");
+		foreach (int v in new[] { 1, 2, 3 }) Messenger.Broadcast("SetVoice", v);
+		World.Do("wait 1.5");
+		Assert.Equal("Voice2", voice.clip.name);
+		World.Do("wait 1");
+		Assert.Equal("Voice3", voice.clip.name);
+		Messenger.Broadcast("SetVoice", 4);
+		Messenger.Broadcast("StopMusic");
+		World.Do("wait 1");
+		Assert.False(voice.isPlaying);
+		Assert.Equal("Voice3", voice.clip.name);
 		Assert.Empty(EngineHost.errors);
 	}
 
@@ -398,6 +417,13 @@ public class TrainingTests
 		World.Do("headset 40 70");
 		World.Do("wait 1");
 		Assert.True(raw.enabled);
+		// After the reconnection the curve still takes one new point a frame.
+		EEGCurveManager curve = Get<EEGCurveManager>("Ometer(Clone)/Camera/EEGCurve");
+		World.Do("headset 70 40");
+		int frame = Time.frameCount, moved = 0;
+		World.Do("wait 0.3");
+		foreach (Vector2 p in curve.linepoints) if (p.y == curve.linepoints[curve.segments].y) moved++;
+		Assert.InRange(moved, 1, Time.frameCount - frame + 1);
 		World.Do("click Ometer(Clone)/Camera/EEGCurve/detection/Close");
 		World.Do("wait 1");
 		Assert.Null(World.Find("Ometer(Clone)/Camera/EEGCurve/detection"));
