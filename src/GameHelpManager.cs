@@ -32,7 +32,7 @@ public class GameHelpManager : MonoBehaviour {
 			panelSet.SetActive(true);
 			// The help button stays unclickable until OverFirstTip runs, so the first tip is
 			// dismissed before anything else.
-			btTipSet.collider.enabled = false;
+			btTipSet.GetComponent<Collider>().enabled = false;
 		}
 		if (helpWhich == "GameTrain") {
 			spritBg.SetActive(false);
@@ -64,7 +64,7 @@ public class GameHelpManager : MonoBehaviour {
 
 	void OverFirstTip(){
 		tipFirstSet.SetActive (false);
-		btTipSet.collider.enabled = true;
+		btTipSet.GetComponent<Collider>().enabled = true;
 	}
 
 	void OverTrainHelp(){

@@ -34,58 +34,58 @@ public class MusicManager : MonoBehaviour
     void SetPlantsSay(string name)
     {
         // Plant voices play once on the same AudioSource, so they replace any background track.
-        audio.loop = false;
+        GetComponent<AudioSource>().loop = false;
         // Names follow PlayerHelp.plantsName, and plantsSay must be filled in that order.
         switch (name)
         {
             case "pgy":
-                audio.clip = plantsSay[0];
-                audio.Play();
+                GetComponent<AudioSource>().clip = plantsSay[0];
+                GetComponent<AudioSource>().Play();
                 break;
             case "yulu":
-                audio.clip = plantsSay[1];
-                audio.Play();
+                GetComponent<AudioSource>().clip = plantsSay[1];
+                GetComponent<AudioSource>().Play();
                 break;
             case "hehua":
-                audio.clip = plantsSay[2];
-                audio.Play();
+                GetComponent<AudioSource>().clip = plantsSay[2];
+                GetComponent<AudioSource>().Play();
                 break;
             case "jqy":
-                audio.clip = plantsSay[3];
-                audio.Play();
+                GetComponent<AudioSource>().clip = plantsSay[3];
+                GetComponent<AudioSource>().Play();
                 break;
             case "zhuzi":
-                audio.clip = plantsSay[4];
-                audio.Play();
+                GetComponent<AudioSource>().clip = plantsSay[4];
+                GetComponent<AudioSource>().Play();
                 break;
             case "yangtao":
-                audio.clip = plantsSay[5];
-                audio.Play();
+                GetComponent<AudioSource>().clip = plantsSay[5];
+                GetComponent<AudioSource>().Play();
                 break;
             case "yxm":
-                audio.clip = plantsSay[6];
-                audio.Play();
+                GetComponent<AudioSource>().clip = plantsSay[6];
+                GetComponent<AudioSource>().Play();
                 break;
         }
     }
     void SetBackGroundMusic()
     {
-        audio.loop = true;
+        GetComponent<AudioSource>().loop = true;
         // With "IsBL" equal to 1 the music starts muted, and Stereo may raise it later.
         if (PlayerPrefs.GetInt("IsBL") == 1)
         {
-            audio.volume = 0f;
+            GetComponent<AudioSource>().volume = 0f;
         }
 
-        audio.clip = backGroundMusic[PlayerPrefs.GetInt("SongCount")];
+        GetComponent<AudioSource>().clip = backGroundMusic[PlayerPrefs.GetInt("SongCount")];
         musicCount = PlayerPrefs.GetInt("SongCount");
-        audio.Play();
+        GetComponent<AudioSource>().Play();
     }
     void StopMusic()
     {
-        if (audio.isPlaying)
+        if (GetComponent<AudioSource>().isPlaying)
         {
-            audio.Stop();
+            GetComponent<AudioSource>().Stop();
         }
     }
     void Stereo(int med)
@@ -93,7 +93,7 @@ public class MusicManager : MonoBehaviour
         // Volume falls as med rises: med 40 gives 0.6, and med 100 gives silence.
         if (PlayerPrefs.GetInt("IsBL") == 1 || ThinkGearManager.instance.isDemo)
         {
-            audio.volume = 1 - (float)med / 100f;
+            GetComponent<AudioSource>().volume = 1 - (float)med / 100f;
         }
     }
 
@@ -104,8 +104,8 @@ public class MusicManager : MonoBehaviour
         float mm = m / 10;
         for (int i = 0; i < 10; i++)
         {
-            audio.volume += mm;
-            audio.panLevel += mm;
+            GetComponent<AudioSource>().volume += mm;
+            GetComponent<AudioSource>().panLevel += mm;
 
             yield return new WaitForSeconds(mm);
         }

@@ -23,20 +23,20 @@ public class ParticleCollector : MonoBehaviour {
 	public void Play (Vector3 tarPos) {
 		isPlaying = true;
 		targetPosition = tarPos;
-		particleEmitter.emit = true;
+		GetComponent<ParticleEmitter>().emit = true;
 		StartCoroutine ("UpdateMove");
 		Color[] cls = pa.colorAnimation;
 		pa.colorAnimation = cls;
-		if (audio != null) {
-			audio.Play ();
+		if (GetComponent<AudioSource>() != null) {
+			GetComponent<AudioSource>().Play ();
 		}
 	}
 	
 	public void Stop () {
 		isPlaying = false;
-		particleEmitter.emit = false;
-		if (audio != null) {
-			audio.Stop();
+		GetComponent<ParticleEmitter>().emit = false;
+		if (GetComponent<AudioSource>() != null) {
+			GetComponent<AudioSource>().Stop();
 		}
 	}
 
@@ -44,8 +44,8 @@ public class ParticleCollector : MonoBehaviour {
 	{
 		while (this.isPlaying)
 		{
-			particleEmitter.Emit (MAX_PARTICLE_THRESHHOLD);
-			float delayControlTime = particleEmitter.maxEnergy * 0.8f;
+			GetComponent<ParticleEmitter>().Emit (MAX_PARTICLE_THRESHHOLD);
+			float delayControlTime = GetComponent<ParticleEmitter>().maxEnergy * 0.8f;
 			yield return new WaitForSeconds(delayControlTime);
 			yield return new WaitForSeconds(1.0f - delayControlTime + 0.1f);
 		}
@@ -61,7 +61,7 @@ public class ParticleCollector : MonoBehaviour {
 		while (this.isPlaying)
 		{
 			// particles returns a copy, so the changes only apply once it is written back below.
-			Particle[] pars = particleEmitter.particles;
+			Particle[] pars = GetComponent<ParticleEmitter>().particles;
 			
 			for (int pIndex = 0; pIndex < pars.Length; pIndex++)
 			{
@@ -87,7 +87,7 @@ public class ParticleCollector : MonoBehaviour {
 					pars[pIndex].velocity = pars[pIndex].velocity.normalized * maxVelocity;
 				}
 			}
-			particleEmitter.particles = pars;
+			GetComponent<ParticleEmitter>().particles = pars;
 			yield return null;
 		}
 	}

@@ -200,13 +200,6 @@ namespace UnityEngine
 		public static GameObject Find(string name) { return EngineHost.FindByPath(name); }
 
 		internal override void DestroyNow() { EngineHost.DestroyObject(this); }
-
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 	}
 
 	public class Component : Object
@@ -245,13 +238,6 @@ namespace UnityEngine
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { go.SendMessageUpwards(methodName, value, options); }
 
 		internal override void DestroyNow() { EngineHost.DestroyComponent(this); }
-
-		public AudioSource audio { get { return go.GetComponent<AudioSource>(); } }
-		public Animation animation { get { return go.GetComponent<Animation>(); } }
-		public Collider collider { get { return go.GetComponent<Collider>(); } }
-		public Renderer renderer { get { return go.GetComponent<Renderer>(); } }
-		public Camera camera { get { return go.GetComponent<Camera>(); } }
-		public ParticleEmitter particleEmitter { get { return go.GetComponent<ParticleEmitter>(); } }
 	}
 
 	public class Behaviour : Component
