@@ -322,8 +322,7 @@ public class BindAccount : MonoBehaviour
 			else 
 			{
 		
-				string curPhoneCode = BackgroundFunction.DecryptDES(BackgroundFunction.DecryptDES(jd["phone_code"].Str));
-				Debug.Log("phone_code received");
+				Debug.Log("phone code sent");
 				button_getPhoneCode.enabled = false;
 				StartCoroutine(LogTime(button_getPhoneCode));
 				GameController.instance.ShowTip(Localization.Get("sendPhoneCodeSucceed"),WebTipMessage.tipType.type2);

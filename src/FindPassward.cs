@@ -104,17 +104,8 @@ public class FindPassward : MonoBehaviour {
 			return;
 		}
 
-		if( string.IsNullOrEmpty( currentPhoneCode )) {
+		if( string.IsNullOrEmpty( phoneCode )) {
 			GameController.instance.ShowTip(Localization.Get("phoneCodeNull"), WebTipMessage.tipType.type2);
-
-			sureBt_phone.enabled = true;
-			sureBtLabel_phone.text = Localization.Get ("sureButton");
-			
-			return;
-		}
-
-		if( currentPhoneCode != phoneCode ) {
-			GameController.instance.ShowTip( Localization.Get("phoneCodeError"), WebTipMessage.tipType.type2 );
 
 			sureBt_phone.enabled = true;
 			sureBtLabel_phone.text = Localization.Get ("sureButton");
@@ -482,10 +473,6 @@ public class FindPassward : MonoBehaviour {
 
 				yield break;
 			}
-			currentPhoneCode = jd["phone_code"].ToString();
-
-			currentPhoneCode = BackgroundFunction.DecryptDES( BackgroundFunction.DecryptDES( jd["phone_code"].Str ));
-
 			StartCoroutine("LogTime", button_getPhoneCode );
 			
 			GameController.instance.ShowTip( Localization.Get("sendPhoneCodeSucceed"), WebTipMessage.tipType.type2 );

@@ -321,14 +321,7 @@ public class RegisterManager : MonoBehaviour {
 			return;
 		}
 
-		if (!string.IsNullOrEmpty (currentPhoneCode)) {
-			if (currentPhoneCode != phoneCode) {
-				GameController.instance.ShowTip (Localization.Get("phoneCodeError"), WebTipMessage.tipType.type2);
-				sureBt_phone.enabled = true;
-				sureBtLabel_phone.text = Localization.Get("sureButton");
-				return;
-			}
-		} else {
+		if (string.IsNullOrEmpty (phoneCode)) {
 			GameController.instance.ShowTip (Localization.Get("phoneCodeNull"), WebTipMessage.tipType.type2);
 			sureBt_phone.enabled = true;
 			sureBtLabel_phone.text = Localization.Get("sureButton");
@@ -455,10 +448,6 @@ public class RegisterManager : MonoBehaviour {
 				button_getPhoneCode.enabled = true;
 
 			}else{
-				print (jd ["phone_code"].Str);
-				currentPhoneCode = BackgroundFunction.DecryptDES (BackgroundFunction.DecryptDES (jd ["phone_code"].Str));
-				print (currentPhoneCode);
-
 				button_getPhoneCode.enabled = false;
 				StartCoroutine ("LogTime", button_getPhoneCode);
 				GameController.instance.ShowTip (Localization.Get("sendPhoneCodeSucceed"), WebTipMessage.tipType.type2);

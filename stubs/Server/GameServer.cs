@@ -11,7 +11,7 @@
 //   strips every backslash.
 // - Codes are 6 random digits, printed on the console "as sent", kept per purpose and address
 //   (phone: register/find/bind; e-mail: the mailboxType) and used up by the call that checks them.
-//   The phone-code calls also answer phone_code = Encode(Encode(code)).
+//   The phone-code calls answer no code: it is checked here only.
 // - A token is Encode(Encode("uid|account|unix time")), issued at login and valid for the server's life.
 //   Signed calls need a known token and signature = BackgroundFunction.Sha1's rule (ServerCrypto.Signature); the timestamp's age
 //   is not checked. The e-mail code call is signed only for mailboxType "UpdateMailbox".
@@ -384,8 +384,8 @@ public partial class GameServer
 		if (purpose == "register" && owner != null) return J(Exists, "phone already registered");
 		if (purpose == "find" && owner == null) return J(NoAccount, "no account with this phone");
 		if (purpose == "bind" && owner != null && owner != u) return J(Taken, "phone bound to another account");
-		string code = NewCode("phone:" + purpose + ":" + phone, "phone " + phone + " (" + purpose + ")");
-		return Ok("code sent", "phone_code", ServerCrypto.DesEncode2(code));
+		NewCode("phone:" + purpose + ":" + phone, "phone " + phone + " (" + purpose + ")");
+		return Ok("code sent");
 	}
 
 	object SendMailCode(Req r)

@@ -153,8 +153,10 @@ public class AccountTests : IDisposable
 		Do("click Register(Clone)/phoneRegisterPanel/button_getPhoneCode");
 		Do("wait 1");
 		Do("type Register(Clone)/phoneRegisterPanel/phoneCode_Input 000000");
+		Do("type Register(Clone)/phoneRegisterPanel/passWard_Input pass4567");
 		Do("click Register(Clone)/phoneRegisterPanel/sureBt_phone");
-		Assert.Contains("phoneCodeError", Tips());
+		Do("wait 1");
+		Assert.Contains("code40012", Tips());
 		CloseTips();
 		Do("click Register(Clone)/Buttons/Back");
 		RegisterPhone("13800138000", "pass4567");
@@ -249,7 +251,8 @@ public class AccountTests : IDisposable
 		Do("type FindPassward(Clone)/phoneFindPanel/phoneCodeInput 000000");
 		Do("type FindPassward(Clone)/phoneFindPanel/passwardPhoneInput newpass1");
 		Do("click FindPassward(Clone)/phoneFindPanel/sureBt_phone");
-		Assert.Equal(new[] { "phoneCodeError", "phoneCodeNull", "sendPhoneCodeSucceed" }, Tips().OrderBy(s => s));
+		Do("wait 1");
+		Assert.Equal(new[] { "code40012", "phoneCodeNull", "sendPhoneCodeSucceed" }, Tips().OrderBy(s => s));
 		CloseTips();
 		Do("type FindPassward(Clone)/phoneFindPanel/phoneCodeInput " + Code("phone 13800138000"));
 		Do("click FindPassward(Clone)/phoneFindPanel/sureBt_phone");
@@ -489,8 +492,7 @@ public class AccountTests : IDisposable
 		code.AddField("phone", "13700137000");
 		WWW sent = new WWW(GameKey.url_phoneCode_register, code);
 		Do("wait 0.1");
-		string phoneCode = JSONObject.Parse(sent.text)["phone_code"].Str;
-		Assert.Equal(Code("phone 13700137000"), BackgroundFunction.DecryptDES(BackgroundFunction.DecryptDES(phoneCode)));
+		Assert.Null(JSONObject.Parse(sent.text)["phone_code"]);
 
 		WWWForm reg = new WWWForm();
 		reg.AddField("PhoneCode", BackgroundFunction.EncryptAES(BackgroundFunction.EncryptAES(Code("phone 13700137000"))));
