@@ -400,7 +400,7 @@ public class Login : MonoBehaviour {
                     {
                         DestroyImmediate(tip);
                     }
-                    PlayerPrefs.SetString("upass", inputPass.value);
+                    PlayerPrefs.SetString("upass", string.Empty);// the password is not kept on the device: the token signs in again
                     Debug.Log(jd["token"].Str);
                     Debug.Log("BackgroundFunction.DecryptDES(jd[Token]ToString() = " + BackgroundFunction.DecryptDES(jd["token"].Str));
                     string user_info = BackgroundFunction.DecryptDES(BackgroundFunction.DecryptDES(jd["token"].Str));
@@ -425,6 +425,10 @@ public class Login : MonoBehaviour {
                     //这里做了本地游戏文件改名 当uid为null时 使用该文件
                     string user_current = PlayerPrefs.GetString("user_cur");
                     Debug.Log("user_current = " + user_current);
+                    if (user_current != "player1")
+                    {
+                        user_current = uid;// only the file played before any sign-in is renamed: an account keeps to its own file
+                    }
                     if (TYXml.XmlExist(user_current))
                     {
                         Draretec.GameData.garden_set _data = TYXml.XmlToObject(user_current);
@@ -438,7 +442,7 @@ public class Login : MonoBehaviour {
                         TYXml.XmlRename(user_current, uid);
                     }
                     //这里做了本地游戏文件改名 当uid为null时 使用该文件
-                    UserRecord(uid, uname, upass, group_id, nick_name, avatar, sex, uid);
+                    UserRecord(uid, uname, string.Empty, group_id, nick_name, avatar, sex, uid);
                     PlayerPrefs.SetString("Token", token);
                     Debug.Log("login token = " + PlayerPrefs.GetString("Token"));
                     label_nickname.text = PlayerPrefs.GetString("unick");

@@ -175,6 +175,7 @@ public class AccountTests : IDisposable
 		string uid = PlayerPrefs.GetString("uid");
 		Assert.Equal("1", uid);
 		Assert.Equal("alice@example.com", PlayerPrefs.GetString("uname"));
+		Assert.Equal("", PlayerPrefs.GetString("upass"));
 		Assert.NotEqual("", PlayerPrefs.GetString("Token"));
 		Assert.True(File.Exists(Path.Combine(data, "UserFile", uid)));
 		Assert.False(File.Exists(Path.Combine(data, "UserFile", "player1")));
@@ -202,6 +203,13 @@ public class AccountTests : IDisposable
 		Assert.Equal("false", PlayerPrefs.GetString("isAutoLogin"));
 		Restart();
 		Assert.True(Get<Login>("Login(Clone)").loginPanel.activeSelf);
+
+		// Another account on the same device keeps to its own file.
+		RegisterEmail("bob@example.com", "abc123");
+		LogInAndSync("bob@example.com", "abc123");
+		Assert.Equal("2", PlayerPrefs.GetString("user_cur"));
+		Assert.True(File.Exists(Path.Combine(data, "UserFile", uid)));
+		Assert.Equal(1, Draretec.TYXml.XmlToObject(uid).user_id);
 	}
 
 	[Fact]
