@@ -332,6 +332,8 @@ public class BindAccount : MonoBehaviour
 		catch (Exception ex) 
 		{
 			Debug.Log("error:"+ex.Message);
+			GameController.instance.ShowTip(Localization.Get ("webErrorTip"),WebTipMessage.tipType.type2);
+			button_getPhoneCode.enabled = true;
 		}
 		yield break;
 	}
@@ -425,6 +427,8 @@ public class BindAccount : MonoBehaviour
 		catch (Exception ex) 
 		{
 			Debug.Log("error:"+ex.Message);
+			GameController.instance.ShowTip(Localization.Get ("webErrorTip"),WebTipMessage.tipType.type2);
+			button_getEmailCode.enabled = true;
 		}
 		
 		yield break;

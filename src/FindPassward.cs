@@ -194,6 +194,9 @@ public class FindPassward : MonoBehaviour {
 			}
 		} catch (System.Exception ex) {
 			Debug.Log("error:" + ex.Message);
+			GameController.instance.ShowTip( Localization.Get ("webErrorTip"), WebTipMessage.tipType.type2 );
+			sureBt_phone.enabled = true;
+			sureBtLabel_phone.text = Localization.Get ("sureButton");
 		}
 	}
 
@@ -321,6 +324,9 @@ public class FindPassward : MonoBehaviour {
 			}
 		} catch (System.Exception ex) {
 			Debug.Log("error:" + ex.Message);
+			GameController.instance.ShowTip( Localization.Get ("webErrorTip"), WebTipMessage.tipType.type2 );
+			sureBt_email.enabled = true;
+			sureBtLabel_email.text = Localization.Get ("send");
 		}
 		
 	}

@@ -78,6 +78,7 @@ public class Login : MonoBehaviour {
 	private string nickName;
     [HideInInspector]
     private bool isActivated = true;
+	private Coroutine loginRoutine;
 
 	void Awake()
 	{
@@ -240,7 +241,7 @@ public class Login : MonoBehaviour {
 			loading = Instantiate(loadingPanel) as GameObject;
 		}
 		Debug.LogError("GetWxInfo");
-		string[] s = info.Split(',');
+		string[] s = info.Split(new char[] { ',' }, 4);
 		unionid = s[0].ToString();
 		headimgurl = s[1].ToString();
 		wxSex = s[2].ToString();
@@ -261,7 +262,7 @@ public class Login : MonoBehaviour {
 			Debug.Log(entry.Key + "   " +entry.Value.Str);
 		}
 		
-		StartCoroutine(login(url, form, LoginType.weixin));
+		loginRoutine = StartCoroutine(login(url, form, LoginType.weixin));
 
 	}
 
@@ -322,7 +323,7 @@ public class Login : MonoBehaviour {
             form.AddField(entry.Key, entry.Value.Str);
             Debug.Log(entry.Key + "   " + entry.Value.Str);
         }
-        StartCoroutine(login(url, form, LoginType.elrorix));
+        loginRoutine = StartCoroutine(login(url, form, LoginType.elrorix));
 	}
 
 	IEnumerator login(string url, WWWForm form, LoginType type)    //登录并匹配信息
@@ -465,6 +466,7 @@ public class Login : MonoBehaviour {
                     }
                     btLogin.enabled = true;
                     btLogin.transform.FindChild("Label").GetComponent<UILabel>().text = Localization.Get("loginBt");
+                    yield break;
                     #endregion
                 }
 			}
@@ -483,6 +485,7 @@ public class Login : MonoBehaviour {
             StopCoroutine("NoResponse");  
 			btLogin.enabled = true;
 			btLogin.transform.FindChild("Label").GetComponent<UILabel>().text = Localization.Get("loginBt");
+			yield break;
 		}
 
 		//账号登录后 把 本地xml 更新到 服务区
@@ -592,10 +595,10 @@ public class Login : MonoBehaviour {
 				GameController.instance.ShowTip(Localization.Get("NoResponse"), WebTipMessage.tipType.type2);
 				loginPanel.SetActive(true);
 				userInfoPanel.SetActive(false);
-				StopCoroutine("login");
+				StopCoroutine(loginRoutine);
 				btLogin.enabled = true;
 				btLogin.transform.FindChild("Label").GetComponent<UILabel>().text = Localization.Get("loginBt");
-				StopCoroutine("login");
+				StopCoroutine(loginRoutine);
 				break;
 			}
 
@@ -722,6 +725,7 @@ public class Login : MonoBehaviour {
 			catch (Exception e)
 			{
 				Debug.Log("error:" + e.Message);
+				GameController.instance.ShowTip(Localization.Get("webErrorTip"),WebTipMessage.tipType.type2);
 			}
 		}
 		else

@@ -214,6 +214,9 @@ public class RegisterManager : MonoBehaviour {
 			} 
 		} catch (System.Exception ex) {
 			Debug.Log ("error:" + ex.Message);
+			GameController.instance.ShowTip (Localization.Get("webErrorTip"), WebTipMessage.tipType.type2);
+			sureBt_email.enabled = true;
+			sureBtLabel_email.text = Localization.Get("sureButton");
 		}
 
 	}
@@ -393,6 +396,9 @@ public class RegisterManager : MonoBehaviour {
 
 		} catch (System.Exception ex) {
 			Debug.Log ("error:" + ex.Message);
+			GameController.instance.ShowTip (Localization.Get("webErrorTip"), WebTipMessage.tipType.type2);
+			sureBt_phone.enabled = true;
+			sureBtLabel_phone.text = Localization.Get("sureButton");
 		}
 
 	}

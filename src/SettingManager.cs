@@ -197,6 +197,7 @@ public class SettingManager : MonoBehaviour {
 
 			}catch(System.Exception ex){
 				Debug.Log("GetAvatarPath pushAvatar Exception:" + ex.Message);
+				GameController.instance.ShowTip (Localization.Get("webErrorTip"), WebTipMessage.tipType.type2);
 			}
 		}else{
 			Debug.Log ("GetAvatarPath pushAvatar web error : " + www.error);

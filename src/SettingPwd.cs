@@ -132,7 +132,7 @@ public class SettingPwd : MonoBehaviour {
 			JSONObject jd =JSONObject.Parse(GameController.instance.GetJson(web.text));
 			print (jd["code"].ToString ());
 			// A missing or non-numeric "code" throws here and ends up in the catch below, which
-			// only logs and shows no tip.
+			// shows the web error tip.
 			int error=int.Parse(jd["code"].ToString ());
 			
 			Debug.Log (error);
@@ -160,7 +160,7 @@ public class SettingPwd : MonoBehaviour {
 		catch(Exception ex)
 		{
 			Debug.Log("error:"+ex.Message);
-			
+			GameController.instance.ShowTip(Localization.Get("webErrorTip"), WebTipMessage.tipType.type2);
 		}		
 	}
 	
