@@ -322,8 +322,7 @@ public class BindAccount : MonoBehaviour
 			else 
 			{
 		
-				string curPhoneCode = BackgroundFunction.DecryptDES(BackgroundFunction.DecryptDES(jd["phone_code"].Str));
-				Debug.Log("phone_code received");
+				Debug.Log("phone code sent");
 				button_getPhoneCode.enabled = false;
 				StartCoroutine(LogTime(button_getPhoneCode));
 				GameController.instance.ShowTip(Localization.Get("sendPhoneCodeSucceed"),WebTipMessage.tipType.type2);
@@ -333,6 +332,8 @@ public class BindAccount : MonoBehaviour
 		catch (Exception ex) 
 		{
 			Debug.Log("error:"+ex.Message);
+			GameController.instance.ShowTip(Localization.Get ("webErrorTip"),WebTipMessage.tipType.type2);
+			button_getPhoneCode.enabled = true;
 		}
 		yield break;
 	}
@@ -426,6 +427,8 @@ public class BindAccount : MonoBehaviour
 		catch (Exception ex) 
 		{
 			Debug.Log("error:"+ex.Message);
+			GameController.instance.ShowTip(Localization.Get ("webErrorTip"),WebTipMessage.tipType.type2);
+			button_getEmailCode.enabled = true;
 		}
 		
 		yield break;

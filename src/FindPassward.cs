@@ -104,17 +104,8 @@ public class FindPassward : MonoBehaviour {
 			return;
 		}
 
-		if( string.IsNullOrEmpty( currentPhoneCode )) {
+		if( string.IsNullOrEmpty( phoneCode )) {
 			GameController.instance.ShowTip(Localization.Get("phoneCodeNull"), WebTipMessage.tipType.type2);
-
-			sureBt_phone.enabled = true;
-			sureBtLabel_phone.text = Localization.Get ("sureButton");
-			
-			return;
-		}
-
-		if( currentPhoneCode != phoneCode ) {
-			GameController.instance.ShowTip( Localization.Get("phoneCodeError"), WebTipMessage.tipType.type2 );
 
 			sureBt_phone.enabled = true;
 			sureBtLabel_phone.text = Localization.Get ("sureButton");
@@ -203,6 +194,9 @@ public class FindPassward : MonoBehaviour {
 			}
 		} catch (System.Exception ex) {
 			Debug.Log("error:" + ex.Message);
+			GameController.instance.ShowTip( Localization.Get ("webErrorTip"), WebTipMessage.tipType.type2 );
+			sureBt_phone.enabled = true;
+			sureBtLabel_phone.text = Localization.Get ("sureButton");
 		}
 	}
 
@@ -330,6 +324,9 @@ public class FindPassward : MonoBehaviour {
 			}
 		} catch (System.Exception ex) {
 			Debug.Log("error:" + ex.Message);
+			GameController.instance.ShowTip( Localization.Get ("webErrorTip"), WebTipMessage.tipType.type2 );
+			sureBt_email.enabled = true;
+			sureBtLabel_email.text = Localization.Get ("send");
 		}
 		
 	}
@@ -482,10 +479,6 @@ public class FindPassward : MonoBehaviour {
 
 				yield break;
 			}
-			currentPhoneCode = jd["phone_code"].ToString();
-
-			currentPhoneCode = BackgroundFunction.DecryptDES( BackgroundFunction.DecryptDES( jd["phone_code"].Str ));
-
 			StartCoroutine("LogTime", button_getPhoneCode );
 			
 			GameController.instance.ShowTip( Localization.Get("sendPhoneCodeSucceed"), WebTipMessage.tipType.type2 );

@@ -78,6 +78,7 @@ public class Login : MonoBehaviour {
 	private string nickName;
     [HideInInspector]
     private bool isActivated = true;
+	private Coroutine loginRoutine;
 
 	void Awake()
 	{
@@ -240,7 +241,7 @@ public class Login : MonoBehaviour {
 			loading = Instantiate(loadingPanel) as GameObject;
 		}
 		Debug.LogError("GetWxInfo");
-		string[] s = info.Split(',');
+		string[] s = info.Split(new char[] { ',' }, 4);
 		unionid = s[0].ToString();
 		headimgurl = s[1].ToString();
 		wxSex = s[2].ToString();
@@ -261,7 +262,7 @@ public class Login : MonoBehaviour {
 			Debug.Log(entry.Key + "   " +entry.Value.Str);
 		}
 		
-		StartCoroutine(login(url, form, LoginType.weixin));
+		loginRoutine = StartCoroutine(login(url, form, LoginType.weixin));
 
 	}
 
@@ -322,7 +323,7 @@ public class Login : MonoBehaviour {
             form.AddField(entry.Key, entry.Value.Str);
             Debug.Log(entry.Key + "   " + entry.Value.Str);
         }
-        StartCoroutine(login(url, form, LoginType.elrorix));
+        loginRoutine = StartCoroutine(login(url, form, LoginType.elrorix));
 	}
 
 	IEnumerator login(string url, WWWForm form, LoginType type)    //登录并匹配信息
@@ -400,7 +401,7 @@ public class Login : MonoBehaviour {
                     {
                         DestroyImmediate(tip);
                     }
-                    PlayerPrefs.SetString("upass", inputPass.value);
+                    PlayerPrefs.SetString("upass", string.Empty);// the password is not kept on the device: the token signs in again
                     Debug.Log(jd["token"].Str);
                     Debug.Log("BackgroundFunction.DecryptDES(jd[Token]ToString() = " + BackgroundFunction.DecryptDES(jd["token"].Str));
                     string user_info = BackgroundFunction.DecryptDES(BackgroundFunction.DecryptDES(jd["token"].Str));
@@ -425,6 +426,10 @@ public class Login : MonoBehaviour {
                     //这里做了本地游戏文件改名 当uid为null时 使用该文件
                     string user_current = PlayerPrefs.GetString("user_cur");
                     Debug.Log("user_current = " + user_current);
+                    if (user_current != "player1")
+                    {
+                        user_current = uid;// only the file played before any sign-in is renamed: an account keeps to its own file
+                    }
                     if (TYXml.XmlExist(user_current))
                     {
                         Draretec.GameData.garden_set _data = TYXml.XmlToObject(user_current);
@@ -438,7 +443,7 @@ public class Login : MonoBehaviour {
                         TYXml.XmlRename(user_current, uid);
                     }
                     //这里做了本地游戏文件改名 当uid为null时 使用该文件
-                    UserRecord(uid, uname, upass, group_id, nick_name, avatar, sex, uid);
+                    UserRecord(uid, uname, string.Empty, group_id, nick_name, avatar, sex, uid);
                     PlayerPrefs.SetString("Token", token);
                     Debug.Log("login token = " + PlayerPrefs.GetString("Token"));
                     label_nickname.text = PlayerPrefs.GetString("unick");
@@ -461,6 +466,7 @@ public class Login : MonoBehaviour {
                     }
                     btLogin.enabled = true;
                     btLogin.transform.FindChild("Label").GetComponent<UILabel>().text = Localization.Get("loginBt");
+                    yield break;
                     #endregion
                 }
 			}
@@ -479,6 +485,7 @@ public class Login : MonoBehaviour {
             StopCoroutine("NoResponse");  
 			btLogin.enabled = true;
 			btLogin.transform.FindChild("Label").GetComponent<UILabel>().text = Localization.Get("loginBt");
+			yield break;
 		}
 
 		//账号登录后 把 本地xml 更新到 服务区
@@ -588,10 +595,10 @@ public class Login : MonoBehaviour {
 				GameController.instance.ShowTip(Localization.Get("NoResponse"), WebTipMessage.tipType.type2);
 				loginPanel.SetActive(true);
 				userInfoPanel.SetActive(false);
-				StopCoroutine("login");
+				StopCoroutine(loginRoutine);
 				btLogin.enabled = true;
 				btLogin.transform.FindChild("Label").GetComponent<UILabel>().text = Localization.Get("loginBt");
-				StopCoroutine("login");
+				StopCoroutine(loginRoutine);
 				break;
 			}
 
@@ -718,6 +725,7 @@ public class Login : MonoBehaviour {
 			catch (Exception e)
 			{
 				Debug.Log("error:" + e.Message);
+				GameController.instance.ShowTip(Localization.Get("webErrorTip"),WebTipMessage.tipType.type2);
 			}
 		}
 		else
