@@ -173,13 +173,13 @@ public class GameGradesManager : MonoBehaviour
         eegSlider.SetTextureOffset("_MainTex", uvAnimationRate);
         date1.Clear();
 
-        // Keeps at most seven entries, one for each of the seven bar slots in days. Every loop
-        // over date1 indexes days with the same index.
+        // Keeps at most seven entries, the newest ones, one for each of the seven bar slots in
+        // days. Every loop over date1 indexes days with the same index.
         if (xmlManager.GetDate1().Count > 7)
         {
             for (int i = 0; i < 7; i++)
             {
-                date1.Add(xmlManager.GetDate1()[i]);
+                date1.Add(xmlManager.GetDate1()[xmlManager.GetDate1().Count - 7 + i]);
             }
         }
         else

@@ -472,12 +472,19 @@ public class TrainingTests
 		World.Do("swipe down");
 		World.Do("wait 1");
 		Assert.False(Get<UISprite>(p5 + "day2/xian").enabled);
-		// Back to the menu; its ToDay opens the screen again.
+		// Back to the menu; its ToDay opens the screen again, on the newest seven days when the save
+		// holds an eighth, older one.
 		World.Do("click GameGrades(Clone)/Buttons/GradesBack");
 		World.Do("wait 2");
 		Assert.Null(World.Find("GameGrades(Clone)"));
+		garden_set ga = TYXml.XmlToObject(PlayerPrefs.GetString("user_cur"));
+		var days = new List<garden_practice>(ga.practice_list);
+		days.Insert(0, new garden_practice { practice_date = DateTime.Now.Date.AddDays(-9), practice_total = 60 });
+		ga.practice_list = days.ToArray();
+		TYXml.ObjectToXml(PlayerPrefs.GetString("user_cur"), ga);
 		World.Do("click GameMenu(Clone)/Buttons/ToDay");
 		World.Do("wait 3");
+		Assert.Equal(DateTime.Now.Date.AddDays(-6).ToString("MM-dd"), Text(p5 + "day1/label"));
 		Assert.Equal("今天", Text(p5 + "day7/label"));
 		Assert.Empty(EngineHost.errors);
 	}
