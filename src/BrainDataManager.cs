@@ -2129,9 +2129,9 @@ public class BrainDataManager : MonoBehaviour
 						brainData_week_avg.Clear();
 						
 						DateTime day = System.DateTime.Today;
-						// DayOfWeek counts Sunday as 0, so on Sunday no day entries are read. On
-						// Wednesday it reads 3.
-						int dayOfWeek = (int)day.DayOfWeek;			//今天是星期几
+						// The week starts on Monday: on Wednesday 3 day entries are read, and on
+						// Sunday, which DayOfWeek counts as 0, all 7.
+						int dayOfWeek = day.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)day.DayOfWeek;			//今天是星期几
 						
 						
 						string[] key_day_avg = {"avg_strength","avg_consistency","avg_focus","avg_calmness","avg_control","avg_handling","avg_meditation"};

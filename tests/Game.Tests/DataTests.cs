@@ -262,6 +262,11 @@ public class DataTests
 		WMG_Series mine = World.Find("Grid_year/item_DataPanel5/DataObj/LineGraph/Series0").GetComponent<WMG_Series>();
 		Assert.Equal((float)Math.Round(handling), mine.pointValues[DateTime.Today.Month - 1].y, 0);
 		Assert.StartsWith("禅定花园", Label("Grid_year/item_DataPanel5/DataObj/AppData/Data1/Label"));
+		// The week: a point a day from Monday to today (a Sunday is the seventh), the session on today's.
+		Do("click weekButton", "wait 1", "click Grid_week/item5", "wait 2");
+		WMG_Series week = World.Find("Grid_week/item_DataPanel5/DataObj/LineGraph/Series0").GetComponent<WMG_Series>();
+		Assert.Equal(((int)DateTime.Today.DayOfWeek + 6) % 7 + 1, week.pointValues.Count);
+		Assert.Equal((float)Math.Round(handling), week.pointValues[week.pointValues.Count - 1].y, 0);
 		// Ranking: both accounts, Alice first; the head-to-head against a tapped row.
 		Do("click Button_ranked", "wait 3");
 		Assert.Equal("Alice", Label("Grid_ranked/item0/label_nickName"));
