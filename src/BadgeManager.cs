@@ -130,6 +130,13 @@ public class BadgeManager : MonoBehaviour {
             catch (Exception e)
             {
                 Debug.Log("error : " + e.Message);
+                // An answer that cannot be read shows the error tip, as a failed request does.
+                GameController.instance.StopNoResponse();
+                if (loading != null)
+                {
+                    DestroyImmediate(loading);
+                }
+                GameController.instance.ShowTip(Localization.Get("webErrorTip"), WebTipMessage.tipType.type2, new EventDelegate(Back));
             }
 
         }

@@ -4272,9 +4272,15 @@ public class BrainDataManager : MonoBehaviour
 		
 		if (web.error==null) 
 		{
+			// A body that is no JSON object or a value that does not parse shows the error tip, as
+			// the other statistics do. The downloads below wait outside the try.
+			int code = -1;
+			string msg = null;
+			try
+			{
 			JSONObject jo = JSONObject.Parse(web.text);
-			int code = int.Parse(jo["code"].ToString());
-			string msg = jo["msg"].Str;
+			code = int.Parse(jo["code"].ToString());
+			msg = jo["msg"].Str;
 			if(code == 0)
 			{
 				Boomlagoon.JSON.JSONArray ja = Boomlagoon.JSON.JSONArray.Parse (jo["data"].ToString());
@@ -4520,16 +4526,33 @@ public class BrainDataManager : MonoBehaviour
 				{
 					ranked_user.meditation = 0;
 				}
+			}
+			}
+			catch (System.Exception ex)
+			{
+				Debug.Log ("排行榜统计 抛出异常 : "+ex.Message );
+				ShowTip(Localization.Get("webErrorTip"),true);
+				if(loading != null)
+				{
+					Destroy(loading);
+				}
+				yield break;
+			}
+			if(code == 0)
+			{
 				// The list, then the user's avatar, then the first PK panel must complete in this
-				// order. The PK panel uses texture_userAvatar, and the list must have at least one
-				// entry for ranked[0].
+				// order. The PK panel uses texture_userAvatar, and is left out when the list is
+				// empty, as there is no ranked[0] to face.
 				yield return StartCoroutine(SetRanked(ranked,grid_ranked));
 				
 				
 				yield return StartCoroutine(GetRankedUserAvatar(ranked_user.avatar));
 				
 				
-				yield return StartCoroutine(SetUserPKInfo(rankedPK_other,rankedPK_user,ranked[0],ranked_user));
+				if(ranked.Count > 0)
+				{
+					yield return StartCoroutine(SetUserPKInfo(rankedPK_other,rankedPK_user,ranked[0],ranked_user));
+				}
 				if(loading != null)
 				{
 					Destroy(loading);

@@ -1,6 +1,9 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -66,6 +69,17 @@ public class DataTests
 		}
 		Do("click Setting(Clone)/Buttons/SettingInfo", "wait 1", "click WebTip(Clone)/tipPanel/tipButton_sure1", "wait 2");
 		Assert.Null(World.Find("WebTip(Clone)"));
+	}
+
+	// A Wi-Fi sign-in page on the address of the stopped server: every request gets its HTML.
+	static HttpListener Portal()
+	{
+		HttpListener l = new HttpListener();
+		l.Prefixes.Add(Environment.GetEnvironmentVariable("GAME_SERVER") + "/");
+		l.Start();
+		byte[] page = Encoding.UTF8.GetBytes("<html><body>Sign in to use this Wi-Fi</body></html>");
+		Task.Run(async () => { while (l.IsListening) { try { HttpListenerResponse r = (await l.GetContextAsync()).Response; r.ContentType = "text/html"; r.OutputStream.Write(page, 0, page.Length); r.Close(); } catch (Exception) { break; } } });
+		return l;
 	}
 
 	// The game center of the signed-in user (the menu's Center), then its personal center.
@@ -158,8 +172,21 @@ public class DataTests
 		Assert.Equal("500+", Label("Ranking(Clone)/currentRank"));
 		Assert.Equal("elrorix", Label("Ranking(Clone)/UserName"));
 		Assert.Equal(0, World.Find("myGrid_plantCredits").transform.childCount);
-		Do("click Ranking(Clone)/backBt", "wait 1");
+		Do("click Ranking(Clone)/backBt", "wait 1", "click PersonalCenter(Clone)/Buttons/ClickBrainData", "wait 2");
 		World.server.Stop();
+		// A Wi-Fi sign-in page answering in its place: the brain statistics' ranking and the badges
+		// show the error tip and leave no loading overlay.
+		using (Portal())
+		{
+			Do("click Button_ranked", "wait 2");
+			Assert.Equal("webErrorTip", Label("WebTip(Clone)/tipPanel/tipLabel"));
+			Assert.Null(World.Find("WebLoading(Clone)"));
+			Do("click WebTip(Clone)/tipPanel/tipButton_sure1", "click brainDataPanel/Buttons/BackToUserCenter", "wait 1", "click PersonalCenter(Clone)/Buttons/ClickBadge", "wait 2");
+			Assert.Equal("webErrorTip", Label("WebTip(Clone)/tipPanel/tipLabel"));
+			Assert.Null(World.Find("WebLoading(Clone)"));
+			Do("click WebTip(Clone)/tipPanel/tipButton_sure1", "wait 2");
+			Assert.NotNull(World.Find("PersonalCenter(Clone)"));
+		}
 		// With the server gone each screen shows the error, leaves no loading overlay and its OK
 		// goes back to the personal center.
 		foreach (string screen in new[] { "ClickRanking", "ClickBadge" })
