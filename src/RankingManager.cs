@@ -889,11 +889,50 @@ public class RankingManager : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// Strips every backslash and unwraps quoted objects. For example, "data":"{...}" becomes
-    /// "data":{...}, and ''{ becomes {. Backslashes inside real string values are removed too.
+    /// Unwraps quoted objects, the whole text too. For example, "data":"{...}" becomes
+    /// "data":{...}, and ''{ becomes {. The text is read as JSON, so escapes in real string values
+    /// (\" or \u4e2d) are kept. Only a text that is no JSON as it stands has every backslash
+    /// stripped first, as before.
     /// </summary>
     public string GetJson(string js)
     {
-        return js.Replace("\\", string.Empty).Replace("\"{", "{").Replace("}\"", "}").Replace("''{", "{");
+        JSONArray body = JSONArray.Parse("[" + js.Replace("''{", "{") + "]");
+        if (body == null || body.Length != 1)
+        {
+            return js.Replace("\\", string.Empty).Replace("\"{", "{").Replace("}\"", "}").Replace("''{", "{");
+        }
+        return Unwrap(body[0]).ToString();
+    }
+
+    /// <summary>
+    /// A string that holds a JSON object becomes that object, in objects and arrays at any depth.
+    /// </summary>
+    static JSONValue Unwrap(JSONValue v)
+    {
+        if (v.Type == JSONValueType.String && v.Str.StartsWith("{"))
+        {
+            JSONObject inner = JSONObject.Parse(v.Str);
+            if (inner != null)
+            {
+                v = inner;
+            }
+        }
+        if (v.Type == JSONValueType.Object)
+        {
+            JSONObject o = new JSONObject();
+            foreach (KeyValuePair<string, JSONValue> pair in v.Obj)
+            {
+                o.Add(pair.Key, Unwrap(pair.Value));
+            }
+            v = o;
+        }
+        else if (v.Type == JSONValueType.Array)
+        {
+            for (int i = 0; i < v.Array.Length; i++)
+            {
+                v.Array[i] = Unwrap(v.Array[i]);
+            }
+        }
+        return v;
     }
 }

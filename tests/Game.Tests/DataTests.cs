@@ -158,6 +158,13 @@ public class DataTests
 		Assert.True(World.Find("myScrollView_plantCredits").activeInHierarchy);
 		Do("click Ranking(Clone)/backBt", "wait 1");
 		Assert.NotNull(World.Find("PersonalCenter(Clone)"));
+		// A nickname with quotes, which the server escapes, shows as typed.
+		Do("click PersonalCenter(Clone)/Buttons/Back", "wait 1", "click Login(Clone)/userInfoPanel/Buttons/Setting", "wait 1", "type Setting(Clone)/input_nickname A \"B\"",
+			"click Setting(Clone)/Buttons/SettingInfo", "wait 1", "click WebTip(Clone)/tipPanel/tipButton_sure1", "wait 2");
+		PersonalCenter();
+		Do("click PersonalCenter(Clone)/Buttons/ClickRanking", "wait 2");
+		Assert.Equal("A \"B\"", Label("Ranking(Clone)/UserName"));
+		Assert.Equal("A \"B\"", World.Find("myGrid_plantCredits").transform.GetChild(1).Find("nickNameLabel").GetComponent<UILabel>().text);
 		Assert.Empty(EngineHost.errors);
 	}
 
