@@ -4638,6 +4638,10 @@ public class BrainDataManager : MonoBehaviour
 							playerAvatar = defaultAvatar;
 						}
 					}
+					else
+					{
+						playerAvatar = defaultAvatar;
+					}
 				}
 				else
 				{
@@ -4697,6 +4701,10 @@ public class BrainDataManager : MonoBehaviour
 					{
 						playerAvatar = defaultAvatar;
 					}
+				}
+				else
+				{
+					playerAvatar = defaultAvatar;
 				}
 			}
 			else

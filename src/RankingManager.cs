@@ -281,7 +281,7 @@ public class RankingManager : MonoBehaviour
                             plantCredits.Avatar = string.Empty;
                         }
                         // These four fields are read without a null check. A missing key throws,
-                        // and the catch below only logs the exception.
+                        // and the catch below shows the error tip.
                         plantCredits.ID = jj.Obj["id"].ToString();
                         plantCredits.User_Id = jj.Obj["user_id"].ToString();
                         plantCredits.Plant_Count = jj.Obj["plant_count"].ToString();
@@ -326,6 +326,12 @@ public class RankingManager : MonoBehaviour
             catch (Exception ex)
             {
                 print("plantCreditsRaking Exception : " + ex.Message);
+                if (loading != null)
+                {
+                    DestroyImmediate(loading);
+                }
+                GameController.instance.StopNoResponse();
+                GameController.instance.ShowTip(Localization.Get("webErrorTip"), WebTipMessage.tipType.type2, new EventDelegate(Back));
             }
         }
         else
@@ -385,6 +391,10 @@ public class RankingManager : MonoBehaviour
                         {
                             avtar_plantCredits[i] = defaultAvatar;
                         }
+                    }
+                    else
+                    {
+                        avtar_plantCredits[i] = defaultAvatar;
                     }
                 }
                 else
@@ -638,6 +648,12 @@ public class RankingManager : MonoBehaviour
             catch (Exception ex)
             {
                 print("error : " + ex.Message);
+                if (loading != null)
+                {
+                    DestroyImmediate(loading);
+                }
+                GameController.instance.StopNoResponse();
+                GameController.instance.ShowTip(Localization.Get("webErrorTip"), WebTipMessage.tipType.type2, new EventDelegate(Back));
             }
         }
         else
@@ -699,6 +715,7 @@ public class RankingManager : MonoBehaviour
                     else
                     {
                         print("avatar format is support gif format !");
+                        avtar_deepRelax[i] = defaultAvatar;
                     }
                 }
                 else
