@@ -14,7 +14,9 @@ public class BrainDataTip : MonoBehaviour {
 	public GameObject prefab_tip;
 	private GameObject tip;
 	private Texture2D[] tex;
+	private float fixedStep;
 	void Start() {
+		fixedStep = Time.fixedDeltaTime;
 		// Cards are named brainTip1..brainTip8; PlayerGif matches these exact names to pick text
 		// and frames.
 		for (int i = 0; i < 8; i++) {
@@ -154,7 +156,8 @@ public class BrainDataTip : MonoBehaviour {
 
 			}
 			// fixedDeltaTime is global, so this sets the physics step for the whole game to 0.06
-			// s; each frame then shows for about 60 ms, roughly 16 frames per second.
+			// s while the tip is open (OnDestroy puts the old step back); each frame then shows for
+			// about 60 ms, roughly 16 frames per second.
 			Time.fixedDeltaTime = (float)0.06;
 			yield return new WaitForFixedUpdate();
 
@@ -173,6 +176,10 @@ public class BrainDataTip : MonoBehaviour {
 	public void Back() {
 		// Destroying the object also stops the PlayerGif coroutine.
 		Destroy (gameObject);
+	}
+
+	void OnDestroy() {
+		Time.fixedDeltaTime = fixedStep;
 	}
 
 

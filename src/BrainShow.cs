@@ -135,6 +135,7 @@ public class BrainShow : MonoBehaviour
 		AppDataPanel.SetActive (false);
 		titleLabel.gameObject.SetActive (false);
 
+		StopCoroutine ("BrainShowItemData");
 		StartCoroutine ("BrainShowItemData");
 	}
 	public void APPDataBt()
