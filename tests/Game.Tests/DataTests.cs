@@ -1,6 +1,9 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -66,6 +69,17 @@ public class DataTests
 		}
 		Do("click Setting(Clone)/Buttons/SettingInfo", "wait 1", "click WebTip(Clone)/tipPanel/tipButton_sure1", "wait 2");
 		Assert.Null(World.Find("WebTip(Clone)"));
+	}
+
+	// A Wi-Fi sign-in page on the address of the stopped server: every request gets its HTML.
+	static HttpListener Portal()
+	{
+		HttpListener l = new HttpListener();
+		l.Prefixes.Add(Environment.GetEnvironmentVariable("GAME_SERVER") + "/");
+		l.Start();
+		byte[] page = Encoding.UTF8.GetBytes("<html><body>Sign in to use this Wi-Fi</body></html>");
+		Task.Run(async () => { while (l.IsListening) { try { HttpListenerResponse r = (await l.GetContextAsync()).Response; r.ContentType = "text/html"; r.OutputStream.Write(page, 0, page.Length); r.Close(); } catch (Exception) { break; } } });
+		return l;
 	}
 
 	// The game center of the signed-in user (the menu's Center), then its personal center.
@@ -144,6 +158,13 @@ public class DataTests
 		Assert.True(World.Find("myScrollView_plantCredits").activeInHierarchy);
 		Do("click Ranking(Clone)/backBt", "wait 1");
 		Assert.NotNull(World.Find("PersonalCenter(Clone)"));
+		// A nickname with quotes, which the server escapes, shows as typed.
+		Do("click PersonalCenter(Clone)/Buttons/Back", "wait 1", "click Login(Clone)/userInfoPanel/Buttons/Setting", "wait 1", "type Setting(Clone)/input_nickname A \"B\"",
+			"click Setting(Clone)/Buttons/SettingInfo", "wait 1", "click WebTip(Clone)/tipPanel/tipButton_sure1", "wait 2");
+		PersonalCenter();
+		Do("click PersonalCenter(Clone)/Buttons/ClickRanking", "wait 2");
+		Assert.Equal("A \"B\"", Label("Ranking(Clone)/UserName"));
+		Assert.Equal("A \"B\"", World.Find("myGrid_plantCredits").transform.GetChild(1).Find("nickNameLabel").GetComponent<UILabel>().text);
 		Assert.Empty(EngineHost.errors);
 	}
 
@@ -158,8 +179,21 @@ public class DataTests
 		Assert.Equal("500+", Label("Ranking(Clone)/currentRank"));
 		Assert.Equal("elrorix", Label("Ranking(Clone)/UserName"));
 		Assert.Equal(0, World.Find("myGrid_plantCredits").transform.childCount);
-		Do("click Ranking(Clone)/backBt", "wait 1");
+		Do("click Ranking(Clone)/backBt", "wait 1", "click PersonalCenter(Clone)/Buttons/ClickBrainData", "wait 2");
 		World.server.Stop();
+		// A Wi-Fi sign-in page answering in its place: the brain statistics' ranking and the badges
+		// show the error tip and leave no loading overlay.
+		using (Portal())
+		{
+			Do("click Button_ranked", "wait 2");
+			Assert.Equal("webErrorTip", Label("WebTip(Clone)/tipPanel/tipLabel"));
+			Assert.Null(World.Find("WebLoading(Clone)"));
+			Do("click WebTip(Clone)/tipPanel/tipButton_sure1", "click brainDataPanel/Buttons/BackToUserCenter", "wait 1", "click PersonalCenter(Clone)/Buttons/ClickBadge", "wait 2");
+			Assert.Equal("webErrorTip", Label("WebTip(Clone)/tipPanel/tipLabel"));
+			Assert.Null(World.Find("WebLoading(Clone)"));
+			Do("click WebTip(Clone)/tipPanel/tipButton_sure1", "wait 2");
+			Assert.NotNull(World.Find("PersonalCenter(Clone)"));
+		}
 		// With the server gone each screen shows the error, leaves no loading overlay and its OK
 		// goes back to the personal center.
 		foreach (string screen in new[] { "ClickRanking", "ClickBadge" })
@@ -262,6 +296,11 @@ public class DataTests
 		WMG_Series mine = World.Find("Grid_year/item_DataPanel5/DataObj/LineGraph/Series0").GetComponent<WMG_Series>();
 		Assert.Equal((float)Math.Round(handling), mine.pointValues[DateTime.Today.Month - 1].y, 0);
 		Assert.StartsWith("禅定花园", Label("Grid_year/item_DataPanel5/DataObj/AppData/Data1/Label"));
+		// The week: a point a day from Monday to today (a Sunday is the seventh), the session on today's.
+		Do("click weekButton", "wait 1", "click Grid_week/item5", "wait 2");
+		WMG_Series week = World.Find("Grid_week/item_DataPanel5/DataObj/LineGraph/Series0").GetComponent<WMG_Series>();
+		Assert.Equal(((int)DateTime.Today.DayOfWeek + 6) % 7 + 1, week.pointValues.Count);
+		Assert.Equal((float)Math.Round(handling), week.pointValues[week.pointValues.Count - 1].y, 0);
 		// Ranking: both accounts, Alice first; the head-to-head against a tapped row.
 		Do("click Button_ranked", "wait 3");
 		Assert.Equal("Alice", Label("Grid_ranked/item0/label_nickName"));
