@@ -41,7 +41,7 @@ public class XMLManager : MonoBehaviour
         }
     }
 
-    public void WriteIntoXML(int id, string name, int ep, int status, int level, int breed, int demandEP, int f)
+    public void WriteIntoXML(int id, string name, int ep, int status, int level, int breed, int demandEP, int plantCount)
     {
         gardenPlant.Clear();
         // Each writer re-reads the whole save, changes it and rewrites it, so a write always
@@ -71,7 +71,7 @@ public class XMLManager : MonoBehaviour
             // Any change resets isPushed to 0, marking the save as not yet pushed.
             ga.isPushed = 0;
 
-            ga.plant_count = f;
+            ga.plant_count = plantCount;
 
             gardenPlant.Add(plant);
 
@@ -85,7 +85,7 @@ public class XMLManager : MonoBehaviour
     /// style picks the field: 0 seeds, 2 gems, 4 flower count; 1 and 3 change nothing but still
     /// clear isPushed and rewrite the file.
     /// </summary>
-    public void WriteIntoXML(int m, int style)//种子，宝石，花的数量
+    public void WriteIntoXML(int count, int style)//种子，宝石，花的数量
     {
         
         garden_set ga = TYXml.XmlToObject(PlayerPrefs.GetString("user_cur"));
@@ -95,17 +95,17 @@ public class XMLManager : MonoBehaviour
             switch (style)
             {
                 case 0://种子
-                    ga.plant_seed = m;
+                    ga.plant_seed = count;
                     break;
                 case 1://米粒
                     break;
                 case 2://宝石
-                    ga.plant_ruby = m;
+                    ga.plant_ruby = count;
                     break;
                 case 3://水滴
                     break;
                 case 4://花的数量
-                    ga.plant_count = m;
+                    ga.plant_count = count;
                     break;
             }
             ga.isPushed = 0;
@@ -113,7 +113,7 @@ public class XMLManager : MonoBehaviour
         }
     }
 
-    public void WriteIntoXML(int m, int id, int ep, int status, int level, int demandEP)//种子，level，ep，status
+    public void WriteIntoXML(int seed, int id, int ep, int status, int level, int demandEP)//种子，level，ep，status
     {
         
 
@@ -133,13 +133,13 @@ public class XMLManager : MonoBehaviour
                     ga.plant_list[i].plant_ep_need = demandEP;
                 }
             }
-            ga.plant_seed = m;
+            ga.plant_seed = seed;
             ga.isPushed = 0;
             TYXml.ObjectToXml(PlayerPrefs.GetString("user_cur"), ga);
         }
     }
 
-    public void WriteIntoXML(int m,int id, string name)//ruby_cur
+    public void WriteIntoXML(int rubyCur,int id, string name)//ruby_cur
     {
 
         garden_set ga = TYXml.XmlToObject(PlayerPrefs.GetString("user_cur"));
@@ -150,7 +150,7 @@ public class XMLManager : MonoBehaviour
             {
                 if (ga.plant_list[i].plant_num == id)
                 {
-                    ga.plant_list[i].plant_ruby_cur = m;
+                    ga.plant_list[i].plant_ruby_cur = rubyCur;
                 }
             }
             ga.isPushed = 0;
@@ -158,13 +158,13 @@ public class XMLManager : MonoBehaviour
         }
     }
 
-    public void WriteIntoXML(string y)//写入日期
+    public void WriteIntoXML(string date)//写入日期
     {
-        TYXml.XmlUpdateNode(PlayerPrefs.GetString("user_cur"), "update_date", y);
+        TYXml.XmlUpdateNode(PlayerPrefs.GetString("user_cur"), "update_date", date);
     }
 
    
-    public void WriteIntoXML(int y,string type)//写入当前解锁的最后一个背景
+    public void WriteIntoXML(int background,string type)//写入当前解锁的最后一个背景
     {
         garden_set ga = TYXml.XmlToObject(PlayerPrefs.GetString("user_cur"));
         if (ga == null)
@@ -177,7 +177,7 @@ public class XMLManager : MonoBehaviour
         string temp = ga.plant_bgunlock;
         if (type == "BackGround")
         {
-            temp = temp + "@" + y;
+            temp = temp + "@" + background;
             // String.Remove returns a new string and the result is discarded here, so temp keeps
             // its last character.
             temp.Remove(temp.Length - 1);
@@ -205,8 +205,6 @@ public class XMLManager : MonoBehaviour
         {
             gardenPractice = ga.practice_list.ToList<garden_practice>();//获取当前日期的列表
         }
-        int count = gardenPractice.Count;
-
         if (ga.practice_list != null)
         {
             Debug.Log("如果有7日成绩，移除最后一项，将训练num重新赋值        gardenPractice.Count == " + gardenPractice.Count);
@@ -409,14 +407,12 @@ public class XMLManager : MonoBehaviour
 
     public string GetUName()
     {
-        string unlockedBack = TYXml.XmlGetNode(PlayerPrefs.GetString("user_cur"), "user_name", null);
-        return unlockedBack;
+        return TYXml.XmlGetNode(PlayerPrefs.GetString("user_cur"), "user_name", null);
     }
 
     public string GetYesterday()
     {
-        string yestoday = TYXml.XmlGetNode(PlayerPrefs.GetString("user_cur"), "update_date", null);
-        return yestoday;
+        return TYXml.XmlGetNode(PlayerPrefs.GetString("user_cur"), "update_date", null);
     }
 
     public int GetDaBiao()
