@@ -168,13 +168,13 @@ public class XMLCreator {
 			
 			if(playerFile.Exists)
 			{
-				XmlSerializer fs = new XmlSerializer(typeof(PlayerDataXML));
-				using FileStream serializer =  new FileStream(playerFile.FullName, FileMode.Open, FileAccess.Read);
+				XmlSerializer serializer = new XmlSerializer(typeof(PlayerDataXML));
+				using FileStream fs =  new FileStream(playerFile.FullName, FileMode.Open, FileAccess.Read);
 				
 				// A malformed file throws here (the stream is still closed); earlier xmlData is
 				// replaced only when reading succeeds.
-				xmlData = fs.Deserialize(serializer) as PlayerDataXML;
-				serializer.Close();
+				xmlData = serializer.Deserialize(fs) as PlayerDataXML;
+				fs.Close();
 				
 				
 				return true;

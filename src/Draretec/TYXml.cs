@@ -24,10 +24,10 @@ namespace Draretec
             try
             {
                 string dataPath = Application.isEditor ? Application.dataPath : Application.persistentDataPath;
-                DirectoryInfo directionInfo = new DirectoryInfo(dataPath + dataFolder);
-                if (!directionInfo.Exists)
+                DirectoryInfo directoryInfo = new DirectoryInfo(dataPath + dataFolder);
+                if (!directoryInfo.Exists)
                 {
-                    directionInfo.Create();
+                    directoryInfo.Create();
                 }
                 XmlSerializer serializer = new XmlSerializer(typeof(garden_set));
                 using TextWriter textWriter = new StreamWriter(dataPath + dataFolder + name);
@@ -293,10 +293,10 @@ namespace Draretec
                 xml.XmlResolver = null;
                 xml.Load(dataPath);
 
-                XmlNode xmlnode1 = xml.SelectSingleNode("/garden_set/isPushed");
-                if (xmlnode1 != null)
+                XmlNode isPushedNode = xml.SelectSingleNode("/garden_set/isPushed");
+                if (isPushedNode != null)
                 {
-                    xmlnode1.InnerText = "0";
+                    isPushedNode.InnerText = "0";
                 }
                 XmlNode xmlnode = xml.SelectSingleNode("/garden_set");
                 XmlNodeList xmlnodelist = xml.SelectNodes("/garden_set/" + node);
@@ -337,16 +337,16 @@ namespace Draretec
                 XmlDocument xml = new XmlDocument();
                 xml.XmlResolver = null;
                 xml.Load(dataPath);
-                XmlNode m_xn = xml.CreateNode(XmlNodeType.Element, "practice_isPush", null);
-                if (m_xn != null)
+                XmlNode isPushNode = xml.CreateNode(XmlNodeType.Element, "practice_isPush", null);
+                if (isPushNode != null)
                 {
-                    m_xn.InnerText = "0";
+                    isPushNode.InnerText = "0";
                 }
 
                 XmlNode xmlnode = xml.SelectSingleNode("/garden_set/" + node);
                 if (xmlnode != null)
                 {
-                    xmlnode.AppendChild(m_xn);
+                    xmlnode.AppendChild(isPushNode);
                     xml.Save(dataPath);
                     return true;
                 }
@@ -393,13 +393,11 @@ namespace Draretec
         #region comvert xml string to byte array
         public static string UTF8ByteArrayToString(byte[] characters)
         {
-            string constructedString = Encoding.UTF8.GetString(characters);
-            return (constructedString);
+            return Encoding.UTF8.GetString(characters);
         }
         public static byte[] StringToUTF8ByteArray(string pXmlString)
         {
-            byte[] byteArray = Encoding.UTF8.GetBytes(pXmlString);
-            return byteArray;
+            return Encoding.UTF8.GetBytes(pXmlString);
         }
         #endregion
 
@@ -434,8 +432,7 @@ namespace Draretec
             fileStream.Read(bytes, 0, bytes.Length);
             fileStream.Close();
             // 把 byte[] 转换成 Stream 
-            Stream stream = new MemoryStream(bytes);
-            return stream;
+            return new MemoryStream(bytes);
         }
         #endregion
     }
