@@ -116,10 +116,7 @@ public class Login : MonoBehaviour {
 	//临时解决json转化问题
 	public string GetJson(string js)
 	{
-		string jsString;
-		jsString = js.Replace("\\",string.Empty).Replace("\"{","{").Replace("}\"","}").Replace("''{","{");
-
-		return jsString;
+		return js.Replace("\\",string.Empty).Replace("\"{","{").Replace("}\"","}").Replace("''{","{");
 	}
 	void AutoLogin()         
 	{
@@ -241,11 +238,11 @@ public class Login : MonoBehaviour {
 			loading = Instantiate(loadingPanel) as GameObject;
 		}
 		Debug.LogError("GetWxInfo");
-		string[] s = info.Split(new char[] { ',' }, 4);
-		unionid = s[0].ToString();
-		headimgurl = s[1].ToString();
-		wxSex = s[2].ToString();
-		nickName = s[3].ToString();
+		string[] wxFields = info.Split(new char[] { ',' }, 4);
+		unionid = wxFields[0];
+		headimgurl = wxFields[1];
+		wxSex = wxFields[2];
+		nickName = wxFields[3];
 		Debug.Log("接受的微信返回的用户信息unionid：" + unionid +"headimgurl:"+headimgurl+"wxSex:"+wxSex);
 		string url = GameKey.url_weixinglogin;
 		JSONObject _data = new JSONObject();
@@ -406,13 +403,13 @@ public class Login : MonoBehaviour {
                     Debug.Log("BackgroundFunction.DecryptDES(jd[Token]ToString() = " + BackgroundFunction.DecryptDES(jd["token"].Str));
                     string user_info = BackgroundFunction.DecryptDES(BackgroundFunction.DecryptDES(jd["token"].Str));
                     Debug.Log("user_info = " + user_info);
-                    string[] s = user_info.Split('|');
-                    int s1 = int.Parse(s[0]);
-                    string s2 = s[1];
-                    string s3 = s[2];
+                    string[] userFields = user_info.Split('|');
+                    int userId = int.Parse(userFields[0]);
+                    string s2 = userFields[1];
+                    string s3 = userFields[2];
 
-                    Debug.Log("uid = " + s1);
-                    uid = s1.ToString();
+                    Debug.Log("uid = " + userId);
+                    uid = userId.ToString();
                     Debug.Log("after login msg:" + msg);
                     GameKey.isLogin = true;
                     if (inputName.value.Length > 1)
@@ -1130,9 +1127,8 @@ public class Login : MonoBehaviour {
 				newsLength = -newsLength;
 				GameObject newsGame = newsLabel.gameObject.transform.parent.gameObject;
 				float time = newsLabel.width / 40f;
-				float lang = newsLength;
 				Vector3 vec = newsLabel.gameObject.transform.parent.transform.localPosition;
-				TweenPosition tw = TweenPosition.Begin(newsGame, time, new Vector3(lang, vec.y));
+				TweenPosition tw = TweenPosition.Begin(newsGame, time, new Vector3(newsLength, vec.y));
 				tw.style = UITweener.Style.Loop;
 				yield break;
 			}
