@@ -764,7 +764,7 @@ public class Login : MonoBehaviour {
         {
             UploadBadge("坚毅禅修者");
         }
-        if (plantCount >= 7)
+        if (plantCount >= PlayerHelp.plantsName.Length)
         {
             for (int i = 0; i < xmldata.plant_list.Length; i++)
             {
