@@ -60,14 +60,12 @@ public class FindPassward : MonoBehaviour {
 		emailFindPanel.SetActive (false);
 
 		Color phoneFindColor = phoneFindBt.GetComponent<UITexture>().color;
-		Color emailFindColor = phoneFindBt.GetComponent<UITexture>().color;
 		phoneFindBt.GetComponent<UITexture>().color = new Color(phoneFindColor.r, phoneFindColor.g, phoneFindColor.b , 0.5f);
 		emailFindBt.GetComponent<UITexture>().color = new Color(phoneFindColor.r, phoneFindColor.g, phoneFindColor.b , 0.82f);
 	}
 
 	public void ClickEmailFind() {
 		Color phoneFindColor = phoneFindBt.GetComponent<UITexture>().color;
-		Color emailFindColor = phoneFindBt.GetComponent<UITexture>().color;
 
 		phoneFindPanel.SetActive (false);
 		emailFindPanel.SetActive (true);
