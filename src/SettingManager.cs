@@ -154,20 +154,20 @@ public class SettingManager : MonoBehaviour {
 		}
 	}
 
-	void PushAvatar(Texture2D tt){
+	void PushAvatar(Texture2D avatar){
 
 		WWWForm form = new WWWForm ();
 		string nonce = BackgroundFunction.CreateRandomString ();
 		string timestamp = BackgroundFunction.CreateTimestamp ().ToString ();
 		string signature = BackgroundFunction.Sha1 (PlayerPrefs.GetString ("Token"),nonce,timestamp);
 
-		byte[] imageData = tt.EncodeToPNG();
+		byte[] imageData = avatar.EncodeToPNG();
 
 		form.AddField ("token", PlayerPrefs.GetString ("Token"));
 		form.AddField ("nonce",  nonce);
 		form.AddField ("timestamp", timestamp);
 		form.AddField ("signature", signature);
-		form.AddBinaryData ("filedata", tt.EncodeToPNG(), "mindGardenAvatar.png", "image/png");
+		form.AddBinaryData ("filedata", imageData, "mindGardenAvatar.png", "image/png");
 
 		print ("上传用户选择的图片 nonce = " + nonce + "      timestamp = " + timestamp + "     signature = " + signature);
 		StartCoroutine (pushUserAvatar (form));
