@@ -9,8 +9,8 @@ public class GameError {
 	}
 	private static string errorTipKey;
 
-	public static string GetTip( gameError i) {
-		switch( i ) {
+	public static string GetTip( gameError error) {
+		switch( error ) {
 		case gameError.非法请求或签名验证失败:
 			errorTipKey = "12";
 			break;

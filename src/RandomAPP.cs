@@ -8,18 +8,18 @@ public class RandomAPP : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		System.Random r = new System.Random();
-		ArrayList rdm = new ArrayList();
+		System.Random random = new System.Random();
+		ArrayList names = new ArrayList();
 		// Each name is drawn once and removed, so sprites get a random order with no repeats;
 		// appName needs at least appSprite.Length entries.
 		for(int i=0;i<appSprite.Length;i++){
-			rdm.Add(appName[i]);
+			names.Add(appName[i]);
 		}
 		for(int i=0;i<appSprite.Length;i++){
-			int num = r.Next(0,rdm.Count);
-			print(gameObject.name +" index = "+ num);
-			appSprite[i].spriteName = rdm[num]as string;
-			rdm.Remove(rdm[num]);
+			int index = random.Next(0,names.Count);
+			print(gameObject.name +" index = "+ index);
+			appSprite[i].spriteName = names[index]as string;
+			names.Remove(names[index]);
 		}
 	}
 }

@@ -10,24 +10,24 @@ namespace Draretec
 		{
 			StringBuilder sb=new StringBuilder();
 			
-			int num=1;
+			int runLength=1;
 			str=str.Trim()+" ";
 			for(int i=0;i<str.Length-1;i++){
 				if(str[i+1]==str[i])
 				{
-					num++;
+					runLength++;
 					         
-					if(num>15)
+					if(runLength>15)
 					{
 						sb.Append(str[i]);
 						sb.Append((char)(48+15));
-						num=1;
+						runLength=1;
 					}
 					
 				}else{
 					sb.Append(str[i]);
-					sb.Append((char)(48+num));
-					num=1;
+					sb.Append((char)(48+runLength));
+					runLength=1;
 				}
 			}
 			
@@ -50,11 +50,11 @@ namespace Draretec
 			StringBuilder sb=new StringBuilder();
 			for(int i=0;i<str.Length;i=i+2)
 			{
-				char s=str[i];
-				int makeup=str[i+1]-48;
-				for(int j=0;j<makeup;j++)
+				char letter=str[i];
+				int runLength=str[i+1]-48;
+				for(int j=0;j<runLength;j++)
 				{
-					sb.Append(s);
+					sb.Append(letter);
 				}
 				
 			}
