@@ -158,8 +158,7 @@ public class BrainShow : MonoBehaviour
 	IEnumerator GetBS ()
 	{
 		string randomStr = BackgroundFunction.CreateRandomString();
-		long a = BackgroundFunction.CreateTimestamp();
-		string timestamp = a.ToString();
+		string timestamp = BackgroundFunction.CreateTimestamp().ToString();
 		string signature = BackgroundFunction.CreateSignature(PlayerPrefs.GetString("Token"), randomStr, timestamp);
 		print("url = "+GameKey.url_BrainShow+"nonce="+randomStr+"&timestamp="+timestamp);
 		WWW web = new WWW (GameKey.url_BrainShow+"token="+PlayerPrefs.GetString("Token")+"&nonce="+randomStr+"&timestamp="+timestamp+"&signature="+signature);
@@ -231,7 +230,6 @@ public class BrainShow : MonoBehaviour
 	IEnumerator Round( UISprite bs, float data)
 	{
 		float fill = 0;
-		int count = 0;
 		while(fill < 1)
 		{
 			fill += 0.01f;
@@ -239,7 +237,7 @@ public class BrainShow : MonoBehaviour
 			bs.fillAmount = fill;
 			if(fill >data/100)
 			{
-				bs.fillAmount = (float)data/100;
+				bs.fillAmount = data/100;
 				break;
 			}
 			yield return null;
