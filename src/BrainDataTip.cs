@@ -158,7 +158,7 @@ public class BrainDataTip : MonoBehaviour {
 			// fixedDeltaTime is global, so this sets the physics step for the whole game to 0.06
 			// s while the tip is open (OnDestroy puts the old step back); each frame then shows for
 			// about 60 ms, roughly 16 frames per second.
-			Time.fixedDeltaTime = (float)0.06;
+			Time.fixedDeltaTime = 0.06f;
 			yield return new WaitForFixedUpdate();
 
 		}
