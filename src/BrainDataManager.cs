@@ -491,9 +491,7 @@ public class BrainDataManager : MonoBehaviour
 
 		string randomStr = BackgroundFunction.CreateRandomString ();
 
-		long timestamp_long = BackgroundFunction.CreateTimestamp ();
-
-		string timestamp = timestamp_long.ToString ();
+		string timestamp = BackgroundFunction.CreateTimestamp ().ToString ();
 
 		string signatureStr = BackgroundFunction.CreateSignature (tokenStr, randomStr, timestamp);
 
@@ -1117,9 +1115,7 @@ public class BrainDataManager : MonoBehaviour
 			
 			string randomStr = BackgroundFunction.CreateRandomString ();
 			
-			long timestamp_long = BackgroundFunction.CreateTimestamp ();
-			
-			string timestamp = timestamp_long.ToString ();
+			string timestamp = BackgroundFunction.CreateTimestamp ().ToString ();
 			
 			string signatureStr = BackgroundFunction.CreateSignature (tokenStr, randomStr, timestamp);
 			
@@ -1608,9 +1604,7 @@ public class BrainDataManager : MonoBehaviour
 			
 			string randomStr = BackgroundFunction.CreateRandomString ();
 			
-			long timestamp_long = BackgroundFunction.CreateTimestamp ();
-			
-			string timestamp = timestamp_long.ToString ();
+			string timestamp = BackgroundFunction.CreateTimestamp ().ToString ();
 			
 			string signatureStr = BackgroundFunction.CreateSignature (tokenStr, randomStr, timestamp);
 			
@@ -1640,11 +1634,9 @@ public class BrainDataManager : MonoBehaviour
 						// selects lineGraph or lineGraph1 for the month view.
 						weekInMonth = ja.Length;
 
-						int WeekNumInMonth = weekInMonth;
-						
 						if(ja.Length > 0)
 						{
-							for(int i=0;i<WeekNumInMonth;i++)
+							for(int i=0;i<weekInMonth;i++)
 							{
 								Boomlagoon.JSON.JSONValue jv = ja[i];
 								// Month entries are only checked for the key being present.
@@ -2095,9 +2087,7 @@ public class BrainDataManager : MonoBehaviour
 			
 			string randomStr = BackgroundFunction.CreateRandomString ();
 			
-			long timestamp_long = BackgroundFunction.CreateTimestamp ();
-			
-			string timestamp = timestamp_long.ToString ();
+			string timestamp = BackgroundFunction.CreateTimestamp ().ToString ();
 			
 			string signatureStr = BackgroundFunction.CreateSignature (tokenStr, randomStr, timestamp);
 
@@ -2134,7 +2124,6 @@ public class BrainDataManager : MonoBehaviour
 						int dayOfWeek = day.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)day.DayOfWeek;			//今天是星期几
 						
 						
-						string[] key_day_avg = {"avg_strength","avg_consistency","avg_focus","avg_calmness","avg_control","avg_handling","avg_meditation"};
 						
 
 						if(ja.Length > 0)
@@ -2573,9 +2562,7 @@ public class BrainDataManager : MonoBehaviour
 			
 			string randomStr = BackgroundFunction.CreateRandomString ();
 			
-			long timestamp_long = BackgroundFunction.CreateTimestamp ();
-			
-			string timestamp = timestamp_long.ToString ();
+			string timestamp = BackgroundFunction.CreateTimestamp ().ToString ();
 			
 			string signatureStr = BackgroundFunction.CreateSignature (tokenStr, randomStr, timestamp);
 			
