@@ -764,9 +764,9 @@ public class BrainDataManager : MonoBehaviour
 					// becomes 0.5. The slot order strength, consistency, focus, calmness, control,
 					// handling, meditation must match adviceApp_brainData and the advice key
 					// suffixes 1 to 7.
-					totalData_avg = new float[7]{avg_strength/98200f,avg_consistency/98200f,avg_focus/98200f,avg_calmness/98200f,avg_control/98200f,avg_handling/98200f,avg_meditation/98200f};
-					totalData_max = new float[7]{max_strength/98200f,max_consistency/98200f,max_focus/98200f,max_calmness/98200f,max_control/98200f,max_handling/98200f,max_meditation/98200f};
-					totalData_user = new float[7]{user_strength/98200f,user_consistency/98200f,user_focus/98200f,user_calmness/98200f,user_control/98200f,user_handling/98200f,user_meditation/98200f};
+					totalData_avg = new float[7]{avg_strength/GameHelp.totalExp,avg_consistency/GameHelp.totalExp,avg_focus/GameHelp.totalExp,avg_calmness/GameHelp.totalExp,avg_control/GameHelp.totalExp,avg_handling/GameHelp.totalExp,avg_meditation/GameHelp.totalExp};
+					totalData_max = new float[7]{max_strength/GameHelp.totalExp,max_consistency/GameHelp.totalExp,max_focus/GameHelp.totalExp,max_calmness/GameHelp.totalExp,max_control/GameHelp.totalExp,max_handling/GameHelp.totalExp,max_meditation/GameHelp.totalExp};
+					totalData_user = new float[7]{user_strength/GameHelp.totalExp,user_consistency/GameHelp.totalExp,user_focus/GameHelp.totalExp,user_calmness/GameHelp.totalExp,user_control/GameHelp.totalExp,user_handling/GameHelp.totalExp,user_meditation/GameHelp.totalExp};
 					
 					SetTotalBrainData(TotalDataInfo.sliderType.avg,totalData_avg);
 					SetTotalBrainData(TotalDataInfo.sliderType.max,totalData_max);
@@ -3063,14 +3063,14 @@ public class BrainDataManager : MonoBehaviour
 					grid.transform.FindChild("item"+i).GetComponent<DataInfo>().label_addExp.text = "+"+((int)(addExp[i])).ToString();
 					// The add bar covers the old total plus the period's gain on the same 98200
 					// scale. With total 9820 and gain 9820 it fills to 0.2.
-					grid.transform.FindChild("item"+i).GetComponent<DataInfo>().sprite_addExp.fillAmount = (totalExp[i]+addExp[i])/98200f;
+					grid.transform.FindChild("item"+i).GetComponent<DataInfo>().sprite_addExp.fillAmount = (totalExp[i]+addExp[i])/GameHelp.totalExp;
 				}
 				if(totalExp[i] >= 0)
 				{
 					grid.transform.FindChild("item"+i).GetComponent<DataInfo>().label_exp.text = ((int)(totalExp[i])).ToString();
 					// Same 98200 scale as the total-data sliders, so 9820 experience fills a tenth
 					// of the bar.
-					grid.transform.FindChild("item"+i).GetComponent<DataInfo>().sprite_totalExp.fillAmount = totalExp[i]/98200f;
+					grid.transform.FindChild("item"+i).GetComponent<DataInfo>().sprite_totalExp.fillAmount = totalExp[i]/GameHelp.totalExp;
 					LevelLabelPos(((int)(totalExp[i])).ToString(),grid.transform.FindChild("item"+i).GetComponent<DataInfo>().label_level);
 				}
 			}
@@ -4721,23 +4721,23 @@ public class BrainDataManager : MonoBehaviour
 			// PK bars use the same 98200 scale as the total-data sliders. The user's avatar comes
 			// from GetRankedUserAvatar.
 			obj_user.GetComponent<RankedPKInfo>().SetInfo(texture_userAvatar,rankedData_user.nick_name,
-			                                              rankedData_user.strength/98200f,
-			                                              rankedData_user.consistency/98200f,
-			                                              rankedData_user.focus/98200f,
-			                                              rankedData_user.calmness/98200f,
-			                                              rankedData_user.control/98200f,
-			                                              rankedData_user.handling/98200f,
-			                                              rankedData_user.meditation/98200f);
+			                                              rankedData_user.strength/GameHelp.totalExp,
+			                                              rankedData_user.consistency/GameHelp.totalExp,
+			                                              rankedData_user.focus/GameHelp.totalExp,
+			                                              rankedData_user.calmness/GameHelp.totalExp,
+			                                              rankedData_user.control/GameHelp.totalExp,
+			                                              rankedData_user.handling/GameHelp.totalExp,
+			                                              rankedData_user.meditation/GameHelp.totalExp);
 			
 			
 			obj_other.GetComponent<RankedPKInfo>().SetInfo(playerAvatar,rankedData_other.nick_name,
-			                                               rankedData_other.strength/98200f,
-			                                               rankedData_other.consistency/98200f,
-			                                               rankedData_other.focus/98200f,
-			                                               rankedData_other.calmness/98200f,
-			                                               rankedData_other.control/98200f,
-			                                               rankedData_other.handling/98200f,
-			                                               rankedData_other.meditation/98200f);
+			                                               rankedData_other.strength/GameHelp.totalExp,
+			                                               rankedData_other.consistency/GameHelp.totalExp,
+			                                               rankedData_other.focus/GameHelp.totalExp,
+			                                               rankedData_other.calmness/GameHelp.totalExp,
+			                                               rankedData_other.control/GameHelp.totalExp,
+			                                               rankedData_other.handling/GameHelp.totalExp,
+			                                               rankedData_other.meditation/GameHelp.totalExp);
 		}
 
 #endregion
