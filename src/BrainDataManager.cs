@@ -4132,7 +4132,7 @@ public class BrainDataManager : MonoBehaviour
 			// The level label sits after the experience number and moves 14 units right per digit.
 			// For "1234" the x position is -154+4*14 = -98. The y position is kept.
 			label_level.transform.localPosition = new Vector3(-154+exp.Length*14,label_level.transform.localPosition.y);
-			int temp = 0;
+			int levelStartExp = 0;
 			// Holds maxLevel+1 entries so that both level 0 and level maxLevel have a slot.
 			int[] exp_levelTotal = new int[maxLevel+1];
 			string curLevel = "0";
@@ -4155,14 +4155,14 @@ public class BrainDataManager : MonoBehaviour
 				exp_levelTotal[i] = onelevel_exp;
 				
 				
-				// temp is the running total of experience needed to reach level i. The totals are
-				// 0, 100, 560 and 1740 for levels 0 to 3.
-				temp += exp_levelTotal[i];
+				// levelStartExp is the running total of experience needed to reach level i. The
+				// totals are 0, 100, 560 and 1740 for levels 0 to 3.
+				levelStartExp += exp_levelTotal[i];
 				
-				// exp falls in level i when temp <= exp < temp + cost of level i+1. For example,
-				// 300 is at least 100 and below 560, so it shows LV1. If no level up to maxLevel
-				// matches, curLevel keeps its initial "0".
-				if(int.Parse(exp) >= temp && int.Parse(exp) < (temp+30*((i+1)*(i+1)*(i+1)+5*(i+1)))-80)
+				// exp falls in level i when levelStartExp <= exp < levelStartExp + cost of level
+				// i+1. For example, 300 is at least 100 and below 560, so it shows LV1. If no level
+				// up to maxLevel matches, curLevel keeps its initial "0".
+				if(int.Parse(exp) >= levelStartExp && int.Parse(exp) < (levelStartExp+30*((i+1)*(i+1)*(i+1)+5*(i+1)))-80)
 				{
 					curLevel = i.ToString();
 					break;
