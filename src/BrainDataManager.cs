@@ -491,9 +491,7 @@ public class BrainDataManager : MonoBehaviour
 
 		string randomStr = BackgroundFunction.CreateRandomString ();
 
-		long timestamp_long = BackgroundFunction.CreateTimestamp ();
-
-		string timestamp = timestamp_long.ToString ();
+		string timestamp = BackgroundFunction.CreateTimestamp ().ToString ();
 
 		string signatureStr = BackgroundFunction.CreateSignature (tokenStr, randomStr, timestamp);
 
@@ -766,9 +764,9 @@ public class BrainDataManager : MonoBehaviour
 					// becomes 0.5. The slot order strength, consistency, focus, calmness, control,
 					// handling, meditation must match adviceApp_brainData and the advice key
 					// suffixes 1 to 7.
-					totalData_avg = new float[7]{avg_strength/98200f,avg_consistency/98200f,avg_focus/98200f,avg_calmness/98200f,avg_control/98200f,avg_handling/98200f,avg_meditation/98200f};
-					totalData_max = new float[7]{max_strength/98200f,max_consistency/98200f,max_focus/98200f,max_calmness/98200f,max_control/98200f,max_handling/98200f,max_meditation/98200f};
-					totalData_user = new float[7]{user_strength/98200f,user_consistency/98200f,user_focus/98200f,user_calmness/98200f,user_control/98200f,user_handling/98200f,user_meditation/98200f};
+					totalData_avg = new float[7]{avg_strength/GameHelp.totalExp,avg_consistency/GameHelp.totalExp,avg_focus/GameHelp.totalExp,avg_calmness/GameHelp.totalExp,avg_control/GameHelp.totalExp,avg_handling/GameHelp.totalExp,avg_meditation/GameHelp.totalExp};
+					totalData_max = new float[7]{max_strength/GameHelp.totalExp,max_consistency/GameHelp.totalExp,max_focus/GameHelp.totalExp,max_calmness/GameHelp.totalExp,max_control/GameHelp.totalExp,max_handling/GameHelp.totalExp,max_meditation/GameHelp.totalExp};
+					totalData_user = new float[7]{user_strength/GameHelp.totalExp,user_consistency/GameHelp.totalExp,user_focus/GameHelp.totalExp,user_calmness/GameHelp.totalExp,user_control/GameHelp.totalExp,user_handling/GameHelp.totalExp,user_meditation/GameHelp.totalExp};
 					
 					SetTotalBrainData(TotalDataInfo.sliderType.avg,totalData_avg);
 					SetTotalBrainData(TotalDataInfo.sliderType.max,totalData_max);
@@ -1117,9 +1115,7 @@ public class BrainDataManager : MonoBehaviour
 			
 			string randomStr = BackgroundFunction.CreateRandomString ();
 			
-			long timestamp_long = BackgroundFunction.CreateTimestamp ();
-			
-			string timestamp = timestamp_long.ToString ();
+			string timestamp = BackgroundFunction.CreateTimestamp ().ToString ();
 			
 			string signatureStr = BackgroundFunction.CreateSignature (tokenStr, randomStr, timestamp);
 			
@@ -1608,9 +1604,7 @@ public class BrainDataManager : MonoBehaviour
 			
 			string randomStr = BackgroundFunction.CreateRandomString ();
 			
-			long timestamp_long = BackgroundFunction.CreateTimestamp ();
-			
-			string timestamp = timestamp_long.ToString ();
+			string timestamp = BackgroundFunction.CreateTimestamp ().ToString ();
 			
 			string signatureStr = BackgroundFunction.CreateSignature (tokenStr, randomStr, timestamp);
 			
@@ -1640,11 +1634,9 @@ public class BrainDataManager : MonoBehaviour
 						// selects lineGraph or lineGraph1 for the month view.
 						weekInMonth = ja.Length;
 
-						int WeekNumInMonth = weekInMonth;
-						
 						if(ja.Length > 0)
 						{
-							for(int i=0;i<WeekNumInMonth;i++)
+							for(int i=0;i<weekInMonth;i++)
 							{
 								Boomlagoon.JSON.JSONValue jv = ja[i];
 								// Month entries are only checked for the key being present.
@@ -2095,9 +2087,7 @@ public class BrainDataManager : MonoBehaviour
 			
 			string randomStr = BackgroundFunction.CreateRandomString ();
 			
-			long timestamp_long = BackgroundFunction.CreateTimestamp ();
-			
-			string timestamp = timestamp_long.ToString ();
+			string timestamp = BackgroundFunction.CreateTimestamp ().ToString ();
 			
 			string signatureStr = BackgroundFunction.CreateSignature (tokenStr, randomStr, timestamp);
 
@@ -2134,7 +2124,6 @@ public class BrainDataManager : MonoBehaviour
 						int dayOfWeek = day.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)day.DayOfWeek;			//今天是星期几
 						
 						
-						string[] key_day_avg = {"avg_strength","avg_consistency","avg_focus","avg_calmness","avg_control","avg_handling","avg_meditation"};
 						
 
 						if(ja.Length > 0)
@@ -2573,9 +2562,7 @@ public class BrainDataManager : MonoBehaviour
 			
 			string randomStr = BackgroundFunction.CreateRandomString ();
 			
-			long timestamp_long = BackgroundFunction.CreateTimestamp ();
-			
-			string timestamp = timestamp_long.ToString ();
+			string timestamp = BackgroundFunction.CreateTimestamp ().ToString ();
 			
 			string signatureStr = BackgroundFunction.CreateSignature (tokenStr, randomStr, timestamp);
 			
@@ -3076,14 +3063,14 @@ public class BrainDataManager : MonoBehaviour
 					grid.transform.FindChild("item"+i).GetComponent<DataInfo>().label_addExp.text = "+"+((int)(addExp[i])).ToString();
 					// The add bar covers the old total plus the period's gain on the same 98200
 					// scale. With total 9820 and gain 9820 it fills to 0.2.
-					grid.transform.FindChild("item"+i).GetComponent<DataInfo>().sprite_addExp.fillAmount = (totalExp[i]+addExp[i])/98200f;
+					grid.transform.FindChild("item"+i).GetComponent<DataInfo>().sprite_addExp.fillAmount = (totalExp[i]+addExp[i])/GameHelp.totalExp;
 				}
 				if(totalExp[i] >= 0)
 				{
 					grid.transform.FindChild("item"+i).GetComponent<DataInfo>().label_exp.text = ((int)(totalExp[i])).ToString();
 					// Same 98200 scale as the total-data sliders, so 9820 experience fills a tenth
 					// of the bar.
-					grid.transform.FindChild("item"+i).GetComponent<DataInfo>().sprite_totalExp.fillAmount = totalExp[i]/98200f;
+					grid.transform.FindChild("item"+i).GetComponent<DataInfo>().sprite_totalExp.fillAmount = totalExp[i]/GameHelp.totalExp;
 					LevelLabelPos(((int)(totalExp[i])).ToString(),grid.transform.FindChild("item"+i).GetComponent<DataInfo>().label_level);
 				}
 			}
@@ -4145,7 +4132,7 @@ public class BrainDataManager : MonoBehaviour
 			// The level label sits after the experience number and moves 14 units right per digit.
 			// For "1234" the x position is -154+4*14 = -98. The y position is kept.
 			label_level.transform.localPosition = new Vector3(-154+exp.Length*14,label_level.transform.localPosition.y);
-			int temp = 0;
+			int levelStartExp = 0;
 			// Holds maxLevel+1 entries so that both level 0 and level maxLevel have a slot.
 			int[] exp_levelTotal = new int[maxLevel+1];
 			string curLevel = "0";
@@ -4168,14 +4155,14 @@ public class BrainDataManager : MonoBehaviour
 				exp_levelTotal[i] = onelevel_exp;
 				
 				
-				// temp is the running total of experience needed to reach level i. The totals are
-				// 0, 100, 560 and 1740 for levels 0 to 3.
-				temp += exp_levelTotal[i];
+				// levelStartExp is the running total of experience needed to reach level i. The
+				// totals are 0, 100, 560 and 1740 for levels 0 to 3.
+				levelStartExp += exp_levelTotal[i];
 				
-				// exp falls in level i when temp <= exp < temp + cost of level i+1. For example,
-				// 300 is at least 100 and below 560, so it shows LV1. If no level up to maxLevel
-				// matches, curLevel keeps its initial "0".
-				if(int.Parse(exp) >= temp && int.Parse(exp) < (temp+30*((i+1)*(i+1)*(i+1)+5*(i+1)))-80)
+				// exp falls in level i when levelStartExp <= exp < levelStartExp + cost of level
+				// i+1. For example, 300 is at least 100 and below 560, so it shows LV1. If no level
+				// up to maxLevel matches, curLevel keeps its initial "0".
+				if(int.Parse(exp) >= levelStartExp && int.Parse(exp) < (levelStartExp+30*((i+1)*(i+1)*(i+1)+5*(i+1)))-80)
 				{
 					curLevel = i.ToString();
 					break;
@@ -4734,23 +4721,23 @@ public class BrainDataManager : MonoBehaviour
 			// PK bars use the same 98200 scale as the total-data sliders. The user's avatar comes
 			// from GetRankedUserAvatar.
 			obj_user.GetComponent<RankedPKInfo>().SetInfo(texture_userAvatar,rankedData_user.nick_name,
-			                                              rankedData_user.strength/98200f,
-			                                              rankedData_user.consistency/98200f,
-			                                              rankedData_user.focus/98200f,
-			                                              rankedData_user.calmness/98200f,
-			                                              rankedData_user.control/98200f,
-			                                              rankedData_user.handling/98200f,
-			                                              rankedData_user.meditation/98200f);
+			                                              rankedData_user.strength/GameHelp.totalExp,
+			                                              rankedData_user.consistency/GameHelp.totalExp,
+			                                              rankedData_user.focus/GameHelp.totalExp,
+			                                              rankedData_user.calmness/GameHelp.totalExp,
+			                                              rankedData_user.control/GameHelp.totalExp,
+			                                              rankedData_user.handling/GameHelp.totalExp,
+			                                              rankedData_user.meditation/GameHelp.totalExp);
 			
 			
 			obj_other.GetComponent<RankedPKInfo>().SetInfo(playerAvatar,rankedData_other.nick_name,
-			                                               rankedData_other.strength/98200f,
-			                                               rankedData_other.consistency/98200f,
-			                                               rankedData_other.focus/98200f,
-			                                               rankedData_other.calmness/98200f,
-			                                               rankedData_other.control/98200f,
-			                                               rankedData_other.handling/98200f,
-			                                               rankedData_other.meditation/98200f);
+			                                               rankedData_other.strength/GameHelp.totalExp,
+			                                               rankedData_other.consistency/GameHelp.totalExp,
+			                                               rankedData_other.focus/GameHelp.totalExp,
+			                                               rankedData_other.calmness/GameHelp.totalExp,
+			                                               rankedData_other.control/GameHelp.totalExp,
+			                                               rankedData_other.handling/GameHelp.totalExp,
+			                                               rankedData_other.meditation/GameHelp.totalExp);
 		}
 
 #endregion
