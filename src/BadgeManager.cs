@@ -69,8 +69,7 @@ public class BadgeManager : MonoBehaviour {
         }
         GameController.instance.StartNoResponse(new EventDelegate(Back));
         string randomStr =  BackgroundFunction.CreateRandomString();
-        long timeS =  BackgroundFunction.CreateTimestamp();
-        string timestamp = timeS.ToString();
+        string timestamp = BackgroundFunction.CreateTimestamp().ToString();
         // The signature hashes the same token, nonce and timestamp that are sent, so all three
         // must stay identical in the URL.
         string signature =   BackgroundFunction.Sha1(PlayerPrefs.GetString("Token"), randomStr, timestamp);
@@ -222,7 +221,7 @@ public class BadgeManager : MonoBehaviour {
             {
                 if (getBadgeTexture.error == null)
                 {
-                    badgeItem.GetComponent<GetBadge>().badgeTexture[badgeTextureNum].mainTexture = getBadgeTexture.texture as Texture;
+                    badgeItem.GetComponent<GetBadge>().badgeTexture[badgeTextureNum].mainTexture = getBadgeTexture.texture;
 
                     badgeItem.GetComponent<GetBadge>().badgeTexture[badgeTextureNum].gameObject.SetActive(true);
                     if (Localization.language == "Chinese")
@@ -274,7 +273,7 @@ public class BadgeManager : MonoBehaviour {
                 else if (Localization.language == "fan") { }
                 if (getBadgeTexture.error == null)
                 {
-                    badgeItem.GetComponent<GetBadge>().badgeTexture[badgeTextureNum].mainTexture = getBadgeTexture.texture as Texture;
+                    badgeItem.GetComponent<GetBadge>().badgeTexture[badgeTextureNum].mainTexture = getBadgeTexture.texture;
 
                     badgeItem.GetComponent<GetBadge>().badgeTexture[badgeTextureNum].gameObject.SetActive(true);
                     if (Localization.language == "Chinese")
@@ -304,10 +303,10 @@ public class BadgeManager : MonoBehaviour {
                 {
 
                     Debug.Log("badgeIndex = " + badgeTextureNum + "      i == " + i + "      j= " + j);
-                    float usetLocalPosy = badgeItem.GetComponent<GetBadge>().badgeTexture[j - 1].transform.FindChild("TipPanel").localPosition.x;
-                    float maskTexture = badgeItem.GetComponent<GetBadge>().badgeTexture[j - 1].transform.FindChild("TipPanel/MarkTexture").localPosition.x;
-                    badgeItem.GetComponent<GetBadge>().badgeTexture[j - 1].transform.FindChild("TipPanel").localPosition = new Vector3(usetLocalPosy, 558f, 0f);
-                    badgeItem.GetComponent<GetBadge>().badgeTexture[j - 1].transform.FindChild("TipPanel/MarkTexture").localPosition = new Vector3(maskTexture, -440f, 0f);
+                    float tipPanelX = badgeItem.GetComponent<GetBadge>().badgeTexture[j - 1].transform.FindChild("TipPanel").localPosition.x;
+                    float markTextureX = badgeItem.GetComponent<GetBadge>().badgeTexture[j - 1].transform.FindChild("TipPanel/MarkTexture").localPosition.x;
+                    badgeItem.GetComponent<GetBadge>().badgeTexture[j - 1].transform.FindChild("TipPanel").localPosition = new Vector3(tipPanelX, 558f, 0f);
+                    badgeItem.GetComponent<GetBadge>().badgeTexture[j - 1].transform.FindChild("TipPanel/MarkTexture").localPosition = new Vector3(markTextureX, -440f, 0f);
                     badgeItem.GetComponent<GetBadge>().badgeTexture[j - 1].transform.FindChild("TipPanel/MarkTexture").localRotation = Quaternion.identity;
                 }
             }
