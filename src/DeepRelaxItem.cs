@@ -26,9 +26,6 @@ public class DeepRelaxItem : MonoBehaviour {
 		int hour = playTime / 3600;
 		int minute = (playTime % 3600) / 60;
 		int seconds = playTime % 60;
-		// The product is always a multiple of 100, so this is always zero and is not part of the
-		// output.
-		int millisencond = (playTime * 100) % 100;
 		return hour.ToString("00")+":"+minute.ToString("00")+":"+seconds.ToString("00");
 	}
 	

@@ -85,7 +85,6 @@ public class PersonalCenterManager : MonoBehaviour {
 	/// </summary>
 	public void AfterPictureCut(string result)
 	{
-		Texture2D texture = Base64StrToTex(result);
-		userAvater.mainTexture = texture;
+		userAvater.mainTexture = Base64StrToTex(result);
 	}
 }
