@@ -460,14 +460,14 @@ public class RankingManager : MonoBehaviour
         }
     }
 
-    private void PlantCreditsRecord(GameObject pi, Texture2D t, Texture2D avtarTexture, string nickName, string credits, string count, Texture2D bg)
+    private void PlantCreditsRecord(GameObject item, Texture2D medal, Texture2D avtarTexture, string nickName, string credits, string count, Texture2D bg)
     {
-        pi.GetComponent<PlantCreditsItem>().Init(t, avtarTexture, nickName, credits, count, bg);
+        item.GetComponent<PlantCreditsItem>().Init(medal, avtarTexture, nickName, credits, count, bg);
     }
 
-    private void PlantCreditsRecord(GameObject pi, Texture2D avtarTexture, string nickName, string credits, string count, string ranked)
+    private void PlantCreditsRecord(GameObject item, Texture2D avtarTexture, string nickName, string credits, string count, string ranked)
     {
-        pi.GetComponent<PlantCreditsItem>().Init(avtarTexture, nickName, credits, count, ranked);
+        item.GetComponent<PlantCreditsItem>().Init(avtarTexture, nickName, credits, count, ranked);
     }
     #endregion
 
@@ -476,14 +476,14 @@ public class RankingManager : MonoBehaviour
     /// Overload for the top three rows. It passes trophy art and background instead of a rank
     /// label.
     /// </summary>
-    private void DeepRelaxRecord(GameObject pi, Texture2D t, Texture2D avtarTexture, string nickName, string relaxTime, Texture2D national, Texture2D bg)
+    private void DeepRelaxRecord(GameObject item, Texture2D medal, Texture2D avtarTexture, string nickName, string relaxTime, Texture2D national, Texture2D bg)
     {
-        pi.GetComponent<DeepRelaxItem>().Init(t, avtarTexture, nickName, relaxTime, national, bg);
+        item.GetComponent<DeepRelaxItem>().Init(medal, avtarTexture, nickName, relaxTime, national, bg);
     }
 
-    private void DeepRelaxRecord(GameObject pi, Texture2D avtarTexture, string nickName, string relaxTime, Texture2D national, string ranked)
+    private void DeepRelaxRecord(GameObject item, Texture2D avtarTexture, string nickName, string relaxTime, Texture2D national, string ranked)
     {
-        pi.GetComponent<DeepRelaxItem>().Init(avtarTexture, nickName, relaxTime, national, ranked);
+        item.GetComponent<DeepRelaxItem>().Init(avtarTexture, nickName, relaxTime, national, ranked);
     }
 
     public void RelaxRank()
