@@ -29,8 +29,8 @@ public class GameGradesManager : MonoBehaviour
     public GameObject[] days = new GameObject[7];
     public UISprite[] games = new UISprite[3];
     public BoxCollider page;
-    private string[] today = new string[] { "星期日", "星期一", "星期二", "星期三", "星期四", "星期五", "星期六" };
-    private string[] today1 = new string[] { "Sun", "Mon", "Tues", "Wed", "Thur", "Fri", "Sat" };
+    private string[] weekdayNames = new string[] { "星期日", "星期一", "星期二", "星期三", "星期四", "星期五", "星期六" };
+    private string[] weekdayNamesEn = new string[] { "Sun", "Mon", "Tues", "Wed", "Thur", "Fri", "Sat" };
     public bool isWatch;
     public bool isStart;
     public int gameCount;
@@ -101,7 +101,7 @@ public class GameGradesManager : MonoBehaviour
         }
         // Bars start inert and without crowns. SetHistogram then enables only the days that have
         // data.
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < days.Length; i++)
         {
             days[i].GetComponent<BoxCollider>().enabled = false;
             days[i].transform.FindChild("crown").gameObject.SetActive(false);
@@ -129,7 +129,6 @@ public class GameGradesManager : MonoBehaviour
     IEnumerator BrainTween()
     {
         float fill = 0;
-        int count = 0;
         // Fills the brain sprite by 1% per frame, about 100 frames, and only then starts swipe
         // tracking.
         while (fill < 1)
@@ -192,11 +191,11 @@ public class GameGradesManager : MonoBehaviour
         todayLable.text = System.DateTime.Now.Date.ToString("yyyy-MM-dd");
         if (Localization.language == "Chinese")
         {
-            weekLable.text = today[System.Convert.ToInt32(System.DateTime.Now.DayOfWeek.ToString("d"))].ToString();
+            weekLable.text = weekdayNames[System.Convert.ToInt32(System.DateTime.Now.DayOfWeek.ToString("d"))].ToString();
         }
         else
         {
-            weekLable.text = today1[System.Convert.ToInt32(System.DateTime.Now.DayOfWeek.ToString("d"))].ToString();
+            weekLable.text = weekdayNamesEn[System.Convert.ToInt32(System.DateTime.Now.DayOfWeek.ToString("d"))].ToString();
         }
 
         if (date1 != null)
@@ -257,21 +256,20 @@ public class GameGradesManager : MonoBehaviour
     }
     IEnumerator StartInit()
     {
-        int daobiao = xmlManager.GetDaBiao();
-        int daobiao1 = 0;
-        int task = 0;
+        int dabiao = xmlManager.GetDaBiao();
+        int shownDabiao = 0;
+        int shownTask = 0;
         // The stored task time is in seconds and is shown in minutes.
-        int task1 = PlayerPrefs.GetInt("user_TaskMedTime") / 60;
-        float medTotalTime1 = 0;
+        int taskMinutes = PlayerPrefs.GetInt("user_TaskMedTime") / 60;
+        float shownMedMinutes = 0;
         // Goal for today, compared with medTimeToday below. Both are read in the same units, and
-        // the crown at 277 appears once the goal is reached.
+        // the crown appears once the goal is reached.
         float taskTimeTaday = xmlManager.GetTask();
         if (date1 != null)
         {
             // Today's figures come only from the last entry of date1, and only when its date is
             // today. Otherwise totalTimeToday and medTimeToday keep their defaults of zero.
-            DateTime datetime = System.DateTime.Now;
-            if (datetime.Date == date1[date1.Count - 1].practice_date.Date)
+            if (System.DateTime.Now.Date == date1[date1.Count - 1].practice_date.Date)
             {
                 totalTimeToday = date1[date1.Count - 1].practice_total;
                 medTimeToday = date1[date1.Count - 1].practice_med;
@@ -308,62 +306,62 @@ public class GameGradesManager : MonoBehaviour
           
             // Counts up one minute per frame toward today's meditation minutes, then snaps to the
             // exact value rounded to one decimal.
-            while (medTotalTime1 < date1[date1.Count - 1].practice_med / 60f)
+            while (shownMedMinutes < date1[date1.Count - 1].practice_med / 60f)
             {
-                medTotalTime1++;
-                if (medTotalTime1 > (medTimeToday / 60f))
+                shownMedMinutes++;
+                if (shownMedMinutes > (medTimeToday / 60f))
                 {
-                    medTotalTime1 = medTimeToday / 60f;
-                    medTotalTime1 = float.Parse(medTotalTime1.ToString("#0.0"));
-                    medTotalTimeLableM.text = medTotalTime1.ToString();
+                    shownMedMinutes = medTimeToday / 60f;
+                    shownMedMinutes = float.Parse(shownMedMinutes.ToString("#0.0"));
+                    medTotalTimeLableM.text = shownMedMinutes.ToString();
                     break;
                 }
                 else
                 {
-                    medTotalTime1 = float.Parse(medTotalTime1.ToString("#0.0"));
-                    medTotalTimeLableM.text = medTotalTime1.ToString();
+                    shownMedMinutes = float.Parse(shownMedMinutes.ToString("#0.0"));
+                    medTotalTimeLableM.text = shownMedMinutes.ToString();
                     yield return null;
                 }
             }
             // Derived figure from whole meditation minutes: 3 per minute below 8 minutes, then 24
             // plus 1 per minute beyond 8. For example, 5 min gives 15 and 10 min gives 26. The two
             // rules meet at 8 min, which gives 24.
-            if (medTotalTime1 < 8)
+            if (shownMedMinutes < 8)
             {
-                xiaoxie.text = (((int)medTotalTime1) * 3).ToString();
+                xiaoxie.text = (((int)shownMedMinutes) * 3).ToString();
             }
             else
             {
-                xiaoxie.text =(24 + (int)medTotalTime1 - 8).ToString();
+                xiaoxie.text =(24 + (int)shownMedMinutes - 8).ToString();
             }
         }
-        while (task < task1)
+        while (shownTask < taskMinutes)
         {
-            task++;
-            if (task > task1)
+            shownTask++;
+            if (shownTask > taskMinutes)
             {
-                task = task1;
-                taskLable.text = task.ToString();
+                shownTask = taskMinutes;
+                taskLable.text = shownTask.ToString();
                 break;
             }
             else
             {
-                taskLable.text = task.ToString();
+                taskLable.text = shownTask.ToString();
                 yield return null;
             }
         }
-        while (daobiao1 < daobiao)
+        while (shownDabiao < dabiao)
         {
-            daobiao1++;
-            if (daobiao1 > daobiao)
+            shownDabiao++;
+            if (shownDabiao > dabiao)
             {
-                daobiao1 = daobiao;
-                dabiaoLabel.text = daobiao1.ToString();
+                shownDabiao = dabiao;
+                dabiaoLabel.text = shownDabiao.ToString();
                 break;
             }
             else
             {
-                dabiaoLabel.text = daobiao1.ToString();
+                dabiaoLabel.text = shownDabiao.ToString();
                 yield return null;
             }
         }
@@ -640,7 +638,7 @@ public class GameGradesManager : MonoBehaviour
         else if (date1 == null)
         {
             // Without history, the highlight lines of all seven bars are hidden.
-            for (int i = 0; i < 7; i++)
+            for (int i = 0; i < days.Length; i++)
             {
                 days[i].transform.FindChild("xian").gameObject.SetActive(false);
             }
