@@ -56,14 +56,14 @@ public class EEGCurveManager : MonoBehaviour {
   	public Material brainM;
 	public GameObject failSprite,successSprite;
 
-	private float num1;
-	private float num2;
-	private float num3;
-	private float num4;
-	private float num5;
-	private float num6;
-	private float num7;
-	private float num8;
+	private float deltaShare;
+	private float thetaShare;
+	private float lowAlphaShare;
+	private float highAlphaShare;
+	private float lowBetaShare;
+	private float highBetaShare;
+	private float lowGammaShare;
+	private float highGammaShare;
 
 	private float beforeValue=0;
 	private float offsetBeforValue=0;
@@ -198,55 +198,55 @@ public class EEGCurveManager : MonoBehaviour {
 	{
 		// The headset data is read again for each index, so the eight values may come from
 		// different readings.
-		num1 = SetHeadData () [7];
-		num2 = SetHeadData () [6];
-		num3 = SetHeadData () [1];
-		num4 = SetHeadData () [0];
-		num5 = SetHeadData () [3];
-		num6 = SetHeadData () [2];
-		num7 = SetHeadData () [5];
-		num8 = SetHeadData () [4];
+		deltaShare = SetHeadData () [7];
+		thetaShare = SetHeadData () [6];
+		lowAlphaShare = SetHeadData () [1];
+		highAlphaShare = SetHeadData () [0];
+		lowBetaShare = SetHeadData () [3];
+		highBetaShare = SetHeadData () [2];
+		lowGammaShare = SetHeadData () [5];
+		highGammaShare = SetHeadData () [4];
 
-		if(sprite1.fillAmount>num1){
+		if(sprite1.fillAmount>deltaShare){
 			// Each bar moves 0.005 per fixed step toward its target, so a full 0 to 1 change takes
 			// 200 steps.
 			sprite1.fillAmount-=0.005f;
-		}else if(sprite1.fillAmount<num1){
+		}else if(sprite1.fillAmount<deltaShare){
 			sprite1.fillAmount+=0.005f;
 		}
-		if(sprite2.fillAmount>num2){
+		if(sprite2.fillAmount>thetaShare){
 			sprite2.fillAmount-=0.005f;
-		}else if(sprite2.fillAmount<num2){
+		}else if(sprite2.fillAmount<thetaShare){
 			sprite2.fillAmount+=0.005f;	
 		}
-		if(sprite3.fillAmount>num3){
+		if(sprite3.fillAmount>lowAlphaShare){
 			sprite3.fillAmount-=0.005f;
-		}else if(sprite3.fillAmount<num3){
+		}else if(sprite3.fillAmount<lowAlphaShare){
 			sprite3.fillAmount+=0.005f;
 		}
-		if(sprite4.fillAmount>num4){
+		if(sprite4.fillAmount>highAlphaShare){
 			sprite4.fillAmount-=0.005f;
-		}else if(sprite4.fillAmount<num4){
+		}else if(sprite4.fillAmount<highAlphaShare){
 			sprite4.fillAmount+=0.005f;
 		}
-		if(sprite5.fillAmount>num5){
+		if(sprite5.fillAmount>lowBetaShare){
 			sprite5.fillAmount-=0.005f;
-		}else if(sprite5.fillAmount<num5){
+		}else if(sprite5.fillAmount<lowBetaShare){
 			sprite5.fillAmount+=0.005f;
 		}
-		if(sprite6.fillAmount>num6){
+		if(sprite6.fillAmount>highBetaShare){
 			sprite6.fillAmount-=0.005f;
-		}else if(sprite6.fillAmount<num6){
+		}else if(sprite6.fillAmount<highBetaShare){
 			sprite6.fillAmount+=0.005f;
 		}
-		if(sprite7.fillAmount>num7){
+		if(sprite7.fillAmount>lowGammaShare){
 			sprite7.fillAmount-=0.005f;
-		}else if(sprite7.fillAmount<num7){
+		}else if(sprite7.fillAmount<lowGammaShare){
 			sprite7.fillAmount+=0.005f;
 		}
-		if(sprite8.fillAmount>num8){
+		if(sprite8.fillAmount>highGammaShare){
 			sprite8.fillAmount-=0.005f;
-		}else if(sprite8.fillAmount<num8){
+		}else if(sprite8.fillAmount<highGammaShare){
 			sprite8.fillAmount+=0.005f;
 		}
 	}
@@ -289,8 +289,8 @@ public class EEGCurveManager : MonoBehaviour {
 				uvOffset.y=-curValue;
 			}
 		}
-		if(jm_5_1.GetComponent<MeshRenderer>().GetComponent<Renderer>().enabled)
-		jm_5_1.GetComponent<MeshRenderer>().GetComponent<Renderer>().materials[materialIndex].SetTextureOffset(textureName, uvOffset);
+		if(jm_5_1.GetComponent<MeshRenderer>().enabled)
+		jm_5_1.GetComponent<MeshRenderer>().materials[materialIndex].SetTextureOffset(textureName, uvOffset);
 	}
 	
     /// <summary>
@@ -509,7 +509,7 @@ public class EEGCurveManager : MonoBehaviour {
 		float[] v=new float[8];
 		// Bands are weighted before normalizing: alpha and beta by 3, gamma by 1, theta by 1/6 and
 		// delta by 1/10, and each weighted band over their sum makes eight shares that total 1.
-		float num = ThinkGearManager.instance.GetHighAlpha () * 3
+		float weightedSum = ThinkGearManager.instance.GetHighAlpha () * 3
 						+ ThinkGearManager.instance.GetLowAlpha () * 3
 						+ ThinkGearManager.instance.GetHighBeta () * 3
 						+ ThinkGearManager.instance.GetLowBeta () * 3
@@ -517,15 +517,15 @@ public class EEGCurveManager : MonoBehaviour {
 						+ ThinkGearManager.instance.GetLowGamma () * 1	
 						+ ThinkGearManager.instance.GetTheta () / 6f
 						+ ThinkGearManager.instance.GetDelta () / 10f;
-		// If all bands read 0, num is 0 and every share is NaN.
-		v [0] = ThinkGearManager.instance.GetHighAlpha () * 3 / num;
-		v [1] = ThinkGearManager.instance.GetLowAlpha () * 3 / num;
-		v [2] = ThinkGearManager.instance.GetHighBeta () * 3 / num;
-		v [3] = ThinkGearManager.instance.GetLowBeta () * 3 / num;
-		v [4] = ThinkGearManager.instance.GetHighGamma ()  / num;
-		v [5] = ThinkGearManager.instance.GetLowGamma () / num;
-		v [6] = ThinkGearManager.instance.GetTheta () / 6f / num;
-		v [7] = ThinkGearManager.instance.GetDelta () /10f/ num;
+		// If all bands read 0, weightedSum is 0 and every share is NaN.
+		v [0] = ThinkGearManager.instance.GetHighAlpha () * 3 / weightedSum;
+		v [1] = ThinkGearManager.instance.GetLowAlpha () * 3 / weightedSum;
+		v [2] = ThinkGearManager.instance.GetHighBeta () * 3 / weightedSum;
+		v [3] = ThinkGearManager.instance.GetLowBeta () * 3 / weightedSum;
+		v [4] = ThinkGearManager.instance.GetHighGamma ()  / weightedSum;
+		v [5] = ThinkGearManager.instance.GetLowGamma () / weightedSum;
+		v [6] = ThinkGearManager.instance.GetTheta () / 6f / weightedSum;
+		v [7] = ThinkGearManager.instance.GetDelta () /10f/ weightedSum;
 		return v;
 	}
 }
