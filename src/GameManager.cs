@@ -126,7 +126,7 @@ public class GameManager : MonoBehaviour
         GameKey.openURL = true;
         if(gameCenter == null)
         {
-            gameCenter = Instantiate(gameCenterPrefab) as GameObject;
+            gameCenter = Instantiate(gameCenterPrefab);
         }
     }
 
@@ -206,7 +206,7 @@ public class GameManager : MonoBehaviour
 			print("nstantiate(ometer)");
 			// The dashboard is created with its camera disabled. One frame later the camera is
 			// re-enabled and its object deactivated, so it stays hidden until Cutover shows it.
-			ometerClone = Instantiate(ometer) as GameObject;
+			ometerClone = Instantiate(ometer);
 			ometerClone.transform.FindChild("Camera/AnchorTopLeft/Back").GetComponent<UIButtonMessage>().target = gameObject;
 			ometerClone.transform.FindChild("Camera").GetComponent<Camera>().enabled = false;
 		}
@@ -288,7 +288,6 @@ public class GameManager : MonoBehaviour
 							if (goodMed >= 2)
 							{
 								goodMed = 0;
-								goodMed = 0;
 								Messenger.Broadcast("SetVoice", UnityEngine.Random.Range(5, 7));
 							}
 						}
@@ -297,7 +296,6 @@ public class GameManager : MonoBehaviour
 							goodMed++;
 							if (goodMed >= 2)
 							{
-								goodMed = 0;
 								goodMed = 0;
 								Messenger.Broadcast("SetVoice", UnityEngine.Random.Range(2, 5));
 							}
@@ -503,7 +501,7 @@ public class GameManager : MonoBehaviour
 				// by the rating factor and the time factor. For example, 10 minutes at an average
 				// of 80 with the top rating gives timeBase 0.00375*100+0.625 = 1.0, so s = 300 +
 				// (int)(80*0.9*1.0) = 372.
-				int s = (int)trainingTime * 30 + (int)(score * evaluateBase * timeBase);
+				int s = trainingTime * 30 + (int)(score * evaluateBase * timeBase);
 				int medSeed=xmlManager.GetFM()[1];
 				Debug.Log("GameManager.cs        xmlManager.GetFM()[1] = " + xmlManager.GetFM()[1], gameObject);
 				xmlManager.WriteIntoXML(s + medSeed, 0);
@@ -658,10 +656,10 @@ public class GameManager : MonoBehaviour
         {
 			// Only records whose push flag is "0" are sent. Each record gets its own request, and
 			// a record is marked as pushed only when the service returns ret 0.
-			List<garden_practice> temp = xmlManager.GetDate1();
-			for (int i = 0; i < temp.Count; i++)
+			List<garden_practice> practices = xmlManager.GetDate1();
+			for (int i = 0; i < practices.Count; i++)
 			{
-				if(temp[i].practice_isPush=="0"){
+				if(practices[i].practice_isPush=="0"){
 					StartCoroutine(PushQQ(GameKey.url_qqhealthy,i,GetUrl(i)));
 				}
 			}
@@ -677,10 +675,10 @@ public class GameManager : MonoBehaviour
 
     private WWWForm GetUrl(int index)
     {
-		List<garden_practice> temp = xmlManager.GetDate1();
-		float total_time = temp[index].practice_total;
-        float light_time = temp[index].practice_med;
-		int deep_time = temp[index].practice_med_deep;
+		List<garden_practice> practices = xmlManager.GetDate1();
+		float total_time = practices[index].practice_total;
+        float light_time = practices[index].practice_med;
+		int deep_time = practices[index].practice_med_deep;
         float practiceTask = xmlManager.GetTask();
 
         // Light time as a whole percentage of the daily task. For example, 300 with a task of 600
@@ -691,7 +689,7 @@ public class GameManager : MonoBehaviour
 
 		// Converts the practice date, truncated to midnight, into whole seconds since 1970-01-01.
 		// One tick is 100 ns, so dividing by 10,000,000 gives seconds.
-		long time_qq = (temp[index].practice_date.Date.Ticks - DateTime.Parse("1970-01-01 00:00:00").Ticks) / (10000000L);
+		long time_qq = (practices[index].practice_date.Date.Ticks - DateTime.Parse("1970-01-01 00:00:00").Ticks) / (10000000L);
 
 
         //70 minute== 40 minute,
@@ -736,9 +734,9 @@ public class GameManager : MonoBehaviour
             {
                 // A reply that does not parse, or has no "ret", is logged and the record stays
                 // unpushed, so it is sent again on the next sync.
-                JSONObject jd = JSONObject.Parse(web.text);
-                int error = int.Parse(jd["ret"].ToString());
-                string msg = jd["msg"].Str;
+                JSONObject json = JSONObject.Parse(web.text);
+                int error = int.Parse(json["ret"].ToString());
+                string msg = json["msg"].Str;
 				if (error != 0 && tip == null)
 				{
 					yield break;
@@ -993,14 +991,14 @@ public class GameManager : MonoBehaviour
 	/// <returns></returns>
 	public int CountMedAverageBase(List<int> medList)
 	{
-		int temp1 = 0;
+		int sum = 0;
 		for (int i = 0; i < medList.Count; i++)
 		{
-			temp1 += medList[i];
+			sum += medList[i];
 		}
 		if (medList.Count > 0)
 		{
-			return temp1 / medList.Count;
+			return sum / medList.Count;
 		}
 		else
 		{
