@@ -19,7 +19,6 @@ public class DragMove : MonoBehaviour {
 		} else {
 			g1.transform.parent.gameObject.SetActive(false);
 		}
-		float axis = Input.GetAxis("Vertical");
 		daohangY = 40 - (Screen.height*0.5f);
 	}
 	

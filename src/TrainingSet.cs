@@ -129,8 +129,8 @@ public class TrainingSet : MonoBehaviour {
 	public void OnSliderChange()
 	{   
 		// Maps slider 0..1 to 1..60 minutes: 0 gives 1, 0.5 gives 30, 1 gives 60.
-		int dem = (int)(UIProgressBar.current.value * 59) + 1;
-		silderLabel.text = dem.ToString() ;
+		int minutes = (int)(UIProgressBar.current.value * 59) + 1;
+		silderLabel.text = minutes.ToString() ;
     }
 
 	/// <summary>
@@ -141,7 +141,7 @@ public class TrainingSet : MonoBehaviour {
 
 		if (UIPopupList.current != null)
 		{
-			int num = UIPopupList.current.isLocalized ? int.Parse(Localization.Get(UIPopupList.current.value)) : int.Parse(UIPopupList.current.value);
+			int degreeValue = UIPopupList.current.isLocalized ? int.Parse(Localization.Get(UIPopupList.current.value)) : int.Parse(UIPopupList.current.value);
 		}
 	}
 

@@ -7,7 +7,7 @@ public class UnpauseParticleSystem : MonoBehaviour
 	private float _deltaTime;
 
 
-	private ParticleCollector p_ctrol;
+	private ParticleCollector _particleCollector;
 	
 	/// <summary>
 	/// Awake this instance.
@@ -18,6 +18,6 @@ public class UnpauseParticleSystem : MonoBehaviour
 		_timeAtLastFrame = Time.realtimeSinceStartup;
 		_particleSystem = gameObject.GetComponent<ParticleEmitter>();
 
-		p_ctrol = gameObject.GetComponent<ParticleCollector>();
+		_particleCollector = gameObject.GetComponent<ParticleCollector>();
 	}
 }

@@ -70,15 +70,15 @@ public class VoiceManager : MonoBehaviour {
 	/// <summary>
 	/// Sets the voice.
 	/// </summary>
-	/// <param name='count'>
-	/// Count.
+	/// <param name='index'>
+	/// Index.
 	/// </param>
-	void SetVoice(int count){
+	void SetVoice(int index){
 		// If a clip is playing, the new one is queued until it ends instead of cutting it off.
 		if(GetComponent<AudioSource>().isPlaying){
-			StartCoroutine(PlayVoice(count));
+			StartCoroutine(PlayVoice(index));
 		}else{
-			GetComponent<AudioSource>().clip = voices[count];
+			GetComponent<AudioSource>().clip = voices[index];
 			GetComponent<AudioSource>().Play();
 		}
 	}
@@ -89,15 +89,15 @@ public class VoiceManager : MonoBehaviour {
 	/// <returns>
 	/// The voice.
 	/// </returns>
-	/// <param name='m'>
-	/// M.
+	/// <param name='index'>
+	/// Index.
 	/// </param>
-	IEnumerator PlayVoice(int m){
+	IEnumerator PlayVoice(int index){
 		// Waits out what is left of the current clip: for a 10 s clip at 4 s, that is 6 s. A voice
 		// queued earlier may start meanwhile; then its clip is waited out as well, so queued voices
 		// play one after another in order.
 		do yield return new WaitForSeconds(GetComponent<AudioSource>().clip.length - GetComponent<AudioSource>().time); while (GetComponent<AudioSource>().isPlaying);
-		GetComponent<AudioSource>().clip = voices[m];
+		GetComponent<AudioSource>().clip = voices[index];
 		GetComponent<AudioSource>().Play();
 	}
 
