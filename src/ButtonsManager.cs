@@ -68,8 +68,7 @@ public class ButtonsManager : MonoBehaviour
         // On a network error the text is taken as empty, so only the local prices below are
         // copied into plantsPropertys.
         string priceStr = www.error != null ? String.Empty : www.text;
-        string[] priceStrs = new string[8];
-        priceStrs = priceStr.Split(',');
+        string[] priceStrs = priceStr.Split(',');
         // The text must hold at least 8 comma-separated fields: a version followed by 7 prices. If
         // the version matches the stored one, nothing is rewritten.
         if (priceStrs.Length >= 8 && PlayerPrefs.GetString("PriceVersion")!=priceStrs[0])
@@ -217,8 +216,8 @@ public class ButtonsManager : MonoBehaviour
                 //花草
                 for (int i = 0; i < xmlManager.GetFM()[0]; i++)
                 {
-                    int plantId1 = listDate[i].plant_num;
-                    int plantId=listDate[i].plant_ep;
+                    int plantNum = listDate[i].plant_num;
+                    int plantEp=listDate[i].plant_ep;
                     // Thirst grows by 120 / plantsPropertys[plant_id,1] per elapsed day, using
                     // integer division. For example, a property of 40 with 2 days passed adds 3 *
                     // 2 = 6.
@@ -249,8 +248,8 @@ public class ButtonsManager : MonoBehaviour
                             plantZs = listDate[i].plant_ruby_cur + ts.Days;
                         }
                     }
-                    xmlManager.WriteIntoXML(fmCount, plantId1, plantId, plantThirsty, plantLv, plantEpNeed);
-                    xmlManager.WriteIntoXML(plantZs, plantId1,plantName);
+                    xmlManager.WriteIntoXML(fmCount, plantNum, plantEp, plantThirsty, plantLv, plantEpNeed);
+                    xmlManager.WriteIntoXML(plantZs, plantNum,plantName);
                 }
                 // Storing today's date makes a second launch on the same day see 0 days, so plants
                 // are not aged twice.
