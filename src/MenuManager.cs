@@ -52,9 +52,8 @@ public class MenuManager : MonoBehaviour {
 
         // Hours 7 through 18 count as day and store 0 in "NowTime"; 19 through 6 count as night
         // and store 1.
-        string hour = DateTime.Now.Hour.ToString();
-        int ihour = Convert.ToInt32(hour);
-        if (ihour >= 7 && ihour < 19)
+        int hour = DateTime.Now.Hour;
+        if (hour >= 7 && hour < 19)
         {
             PlayerPrefs.SetInt("NowTime", 0);
             isNight = false;
@@ -427,32 +426,31 @@ public class MenuManager : MonoBehaviour {
 
     void BackGroundLeft()
     {
-        bool b = false;
-        int bc = backGroundCount;
+        bool found = false;
         // Steps down to the nearest unlocked index below the current one, including index 0.
         while (backGroundCount > 0)
         {
             backGroundCount--;
             if (xmlManager.GetUnLockBackGround()[backGroundCount])
             {
-                b = true;
+                found = true;
                 break;
             }
         }
         // When starting at 0 and nothing below is found, wraps to the highest unlocked index above
         // 0. The loop keeps overwriting with the last match found.
-        if (backGroundCount == 0 && !b)
+        if (backGroundCount == 0 && !found)
         {
             for (int i = 1; i < xmlManager.GetUnLockBackGround().Length; i++)
             {
                 if (xmlManager.GetUnLockBackGround()[i])
                 {
-                    b = true;
+                    found = true;
                     backGroundCount = i;
                 }
             }
         }
-        if (b)
+        if (found)
         {
             Destroy(backGround);
             if (!isNight)
@@ -488,27 +486,27 @@ public class MenuManager : MonoBehaviour {
     void BackGroundRight()
     {
 
-        bool b = false;
-        int bc = backGroundCount;
+        bool found = false;
+        int startCount = backGroundCount;
         // From the last index this wraps to 0 without checking whether 0 is unlocked.
         if (backGroundCount == xmlManager.GetUnLockBackGround().Length - 1)
         {
-            b = true;
+            found = true;
             backGroundCount = 0;
         }
-        if (!b)
+        if (!found)
         {
             while (backGroundCount < xmlManager.GetUnLockBackGround().Length - 1)
             {
                 backGroundCount++;
                 if (xmlManager.GetUnLockBackGround()[backGroundCount])
                 {
-                    b = true;
+                    found = true;
                     break;
                 }
             }
         }
-        if (b)
+        if (found)
         {
             Destroy(backGround);
             if (!isNight)
@@ -525,7 +523,7 @@ public class MenuManager : MonoBehaviour {
             backGround.transform.parent = plants;
             PlayerPrefs.SetInt("BackGroundCount", backGroundCount);
         }
-        else if (bc != 0)
+        else if (startCount != 0)
         {
             Destroy(backGround);
             if (!isNight)
