@@ -18,7 +18,7 @@ public class ChoosePlantsManager : MonoBehaviour
 	public UILabel buyTipLable;//购买提示
 	public Material[] plantsMaterial;//植物的材料
 	public int flowerOrBackGround;
-	private GameObject[] Plants=new GameObject[7];//植物
+	private GameObject[] Plants=new GameObject[PlayerHelp.plantsName.Length];//植物
 	private GameObject[] backGrounds = new GameObject[12];//背景
 	public Transform BG;
 	public BoxCollider groundC1;//平地触发
@@ -59,11 +59,10 @@ public class ChoosePlantsManager : MonoBehaviour
 		plantsCount = 0;
 		xmlManager = GameObject.Find ("ThinkGear").GetComponent<XMLManager> ();
 		//现在时间的小时
-		string time = DateTime.Now.Hour.ToString ();
-		int NowTime = Convert.ToInt32 (time);
+		int hour = DateTime.Now.Hour;
 		// Hours 7 to 18 count as day (NowTime 0, isNight false); 19 to 6 count as night (NowTime
 		// 1).
-		if (NowTime >= 7 && NowTime < 19) {
+		if (hour >= 7 && hour < 19) {
 			PlayerPrefs.SetInt ("NowTime", 0);
 			isNight = false;
 		} else {
