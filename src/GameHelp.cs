@@ -21,18 +21,18 @@ public class GameHelp {
 	/// becomes [c,b,c].
 	/// </summary>
 	public static Array MixArray(Array arr, Type type) {
-		Array array = Array.CreateInstance(type,arr.Length); 
+		Array mixed = Array.CreateInstance(type,arr.Length); 
 		System.Random random = new System.Random(); 
 
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < mixed.Length; i++)
 		{ 
 			// The upper bound is exclusive, so only the first Length-i slots, which are still
 			// unpicked, can be chosen.
-			int a = random.Next(0, arr.Length - i); 
-			array.SetValue(arr.GetValue(a), i); 
-			arr.SetValue(arr.GetValue(arr.Length - 1 - i), a);
+			int pick = random.Next(0, arr.Length - i); 
+			mixed.SetValue(arr.GetValue(pick), i); 
+			arr.SetValue(arr.GetValue(arr.Length - 1 - i), pick);
 		}
-		return array; 
+		return mixed; 
 	}
 
 	/// <summary>
@@ -70,10 +70,8 @@ public class GameHelp {
 
 	public static string UnicodeToUTF8(string str)
 	{
-		string result = string.Empty;
 		Regex reg = new Regex(@"(?i)\\U([0-9a-f]{4})");
-		result = reg.Replace(str, delegate(Match m1)  { return ((char)Convert.ToInt32(m1.Groups[1].Value, 16)).ToString(); });
-		return result;
+		return reg.Replace(str, delegate(Match m)  { return ((char)Convert.ToInt32(m.Groups[1].Value, 16)).ToString(); });
 	}
 
 	/// <summary>
@@ -82,13 +80,11 @@ public class GameHelp {
 	/// </summary>
 	public static string UnicodeToUTF8_mindSports(string str)
 	{
-		string result = string.Empty;
 		Regex reg = new Regex(@"(?i)U([0-9a-f]{4})");
-		result = reg.Replace(str, delegate(Match m1)
+		return reg.Replace(str, delegate(Match m)
 			{
-				return ((char)Convert.ToInt32(m1.Groups[1].Value, 16)).ToString();
+				return ((char)Convert.ToInt32(m.Groups[1].Value, 16)).ToString();
 			});
-		return result;
 	}
 
 
