@@ -93,21 +93,21 @@ public class MusicManager : MonoBehaviour
         // Volume falls as med rises: med 40 gives 0.6, and med 100 gives silence.
         if (PlayerPrefs.GetInt("IsBL") == 1 || ThinkGearManager.instance.isDemo)
         {
-            GetComponent<AudioSource>().volume = 1 - (float)med / 100f;
+            GetComponent<AudioSource>().volume = 1 - med / 100f;
         }
     }
 
-    IEnumerator SetPanLevel(float m)
+    IEnumerator SetPanLevel(float seconds)
     {
-        // Ten steps spread across m seconds; m=4 adds 0.4 every 0.4 s. Both values are clamped by
-        // Unity to 1, so they reach the maximum after three steps.
-        float mm = m / 10;
+        // Ten steps spread across the given seconds; 4 adds 0.4 every 0.4 s. Both values are
+        // clamped by Unity to 1, so they reach the maximum after three steps.
+        float step = seconds / 10;
         for (int i = 0; i < 10; i++)
         {
-            GetComponent<AudioSource>().volume += mm;
-            GetComponent<AudioSource>().panLevel += mm;
+            GetComponent<AudioSource>().volume += step;
+            GetComponent<AudioSource>().panLevel += step;
 
-            yield return new WaitForSeconds(mm);
+            yield return new WaitForSeconds(step);
         }
     }
 }
