@@ -33,8 +33,8 @@ public class NotifyManager
         string msgDead = Localization.Get("dead");
         // Reminders fire at 20:00 on a whole-day offset from today. An inactive-user reminder is
         // always set for day 7.
-        DateTime t1 = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 20, 0, 0);
-        NotifyDateInfo(Localization.Get("day7"), t1.AddDays(7), "unlogin");
+        DateTime evening = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 20, 0, 0);
+        NotifyDateInfo(Localization.Get("day7"), evening.AddDays(7), "unlogin");
 
         List<int> haveThirsty = new List<int>();
         List<int> haveDead = new List<int>();
@@ -42,35 +42,35 @@ public class NotifyManager
         {
             thirsty = listDate[i].plant_thirsty;
             int id = listDate[i].plant_id;
-            int level = PlayerHelp.plantsPropertys[id, 1];
-            // Days needed per thirst point block: with a rate of 5, time is 24. At thirst 12, the
+            int daysToDie = PlayerHelp.plantsPropertys[id, 1];
+            // Thirst gained per day: with daysToDie 5, thirstPerDay is 24. At thirst 12, the
             // thirsty reminder comes at ceil(48/24)=2 days and the death reminder at
             // ceil(108/24)=5 days.
-            double time = 120.0 / PlayerHelp.plantsPropertys[listDate[i].plant_id, 1];
+            double thirstPerDay = 120.0 / daysToDie;
             int add;
             // At exactly 60 the thirsty offset is 0, which means today at 20:00.
             if (thirsty <= 60)
             {
-                add = (int)Math.Ceiling((60.0 - thirsty) / time);
+                add = (int)Math.Ceiling((60.0 - thirsty) / thirstPerDay);
                 // Plants that land on the same day share one reminder per kind.
                 if (!haveThirsty.Contains(add))
                 {
-                    NotifyDateInfo(msgThirsty, t1.AddDays(add), "thirsty");
+                    NotifyDateInfo(msgThirsty, evening.AddDays(add), "thirsty");
                 }
                 haveThirsty.Add(add);
-                add = (int)Math.Ceiling((120.0 - thirsty) / time);
+                add = (int)Math.Ceiling((120.0 - thirsty) / thirstPerDay);
                 if (!haveDead.Contains(add))
                 {
-                    NotifyDateInfo(msgDead, t1.AddDays(add), "dead");
+                    NotifyDateInfo(msgDead, evening.AddDays(add), "dead");
                 }
                 haveDead.Add(add);
             }
             else
             {
-                add = (int)Math.Ceiling((120.0 - thirsty) / time);
+                add = (int)Math.Ceiling((120.0 - thirsty) / thirstPerDay);
                 if (!haveDead.Contains(add))
                 {
-                    NotifyDateInfo(msgDead, t1.AddDays(add), "dead");
+                    NotifyDateInfo(msgDead, evening.AddDays(add), "dead");
                 }
                 haveDead.Add(add);
             }
