@@ -917,13 +917,13 @@ public class Login : MonoBehaviour {
         Debug.Log("token = " + PlayerPrefs.GetString("Token") + "      nonce = " + randomString + "       timestamp = " + timestamp + "      signature = " + Signature);
 
         //各个模块分值判断  超过98200的按照98200来上传   缓存以前锻炼所得时长
-        float focus = float.Parse(PlayerPrefs.GetString("focus")) >= 98200 ? 98200 : float.Parse(PlayerPrefs.GetString("focus"));
-        float consistency = float.Parse(PlayerPrefs.GetString("consistency")) >= 98200 ? 98200 : float.Parse(PlayerPrefs.GetString("consistency"));
-        float strength = float.Parse(PlayerPrefs.GetString("strength")) >= 98200 ? 98200 : float.Parse(PlayerPrefs.GetString("strength"));
-        float calmness = float.Parse(PlayerPrefs.GetString("calmness")) >= 98200 ? 98200 : float.Parse(PlayerPrefs.GetString("calmness"));
-        float control = float.Parse(PlayerPrefs.GetString("control")) >= 98200 ? 98200 : float.Parse(PlayerPrefs.GetString("control"));
-        float handling = float.Parse(PlayerPrefs.GetString("handling")) >= 98200 ? 98200 : float.Parse(PlayerPrefs.GetString("handling"));
-        float meditation = float.Parse(PlayerPrefs.GetString("meditation")) >= 98200 ? 98200 : float.Parse(PlayerPrefs.GetString("meditation"));
+        float focus = float.Parse(PlayerPrefs.GetString("focus")) >= GameHelp.totalExp ? GameHelp.totalExp : float.Parse(PlayerPrefs.GetString("focus"));
+        float consistency = float.Parse(PlayerPrefs.GetString("consistency")) >= GameHelp.totalExp ? GameHelp.totalExp : float.Parse(PlayerPrefs.GetString("consistency"));
+        float strength = float.Parse(PlayerPrefs.GetString("strength")) >= GameHelp.totalExp ? GameHelp.totalExp : float.Parse(PlayerPrefs.GetString("strength"));
+        float calmness = float.Parse(PlayerPrefs.GetString("calmness")) >= GameHelp.totalExp ? GameHelp.totalExp : float.Parse(PlayerPrefs.GetString("calmness"));
+        float control = float.Parse(PlayerPrefs.GetString("control")) >= GameHelp.totalExp ? GameHelp.totalExp : float.Parse(PlayerPrefs.GetString("control"));
+        float handling = float.Parse(PlayerPrefs.GetString("handling")) >= GameHelp.totalExp ? GameHelp.totalExp : float.Parse(PlayerPrefs.GetString("handling"));
+        float meditation = float.Parse(PlayerPrefs.GetString("meditation")) >= GameHelp.totalExp ? GameHelp.totalExp : float.Parse(PlayerPrefs.GetString("meditation"));
 
         Debug.Log("focus = " + focus + "    consistency = " + consistency + "    strength = " + strength + "     calmness = " + calmness);
         Debug.Log("control = " + control + "      handling = " + handling + "     meditation = " + meditation);
