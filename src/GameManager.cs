@@ -126,7 +126,7 @@ public class GameManager : MonoBehaviour
         GameKey.openURL = true;
         if(gameCenter == null)
         {
-            gameCenter = Instantiate(gameCenterPrefab);
+            gameCenter = Instantiate(gameCenterPrefab) as GameObject;
         }
     }
 
@@ -206,7 +206,7 @@ public class GameManager : MonoBehaviour
 			print("nstantiate(ometer)");
 			// The dashboard is created with its camera disabled. One frame later the camera is
 			// re-enabled and its object deactivated, so it stays hidden until Cutover shows it.
-			ometerClone = Instantiate(ometer);
+			ometerClone = Instantiate(ometer) as GameObject;
 			ometerClone.transform.FindChild("Camera/AnchorTopLeft/Back").GetComponent<UIButtonMessage>().target = gameObject;
 			ometerClone.transform.FindChild("Camera").GetComponent<Camera>().enabled = false;
 		}

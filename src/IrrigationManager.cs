@@ -151,7 +151,7 @@ public class IrrigationManager : MonoBehaviour
         }
         backGround.transform.parent = gameObject.transform; 
 
-        plants = Instantiate(p1);
+        plants = Instantiate(p1) as GameObject;
         plants.transform.parent = uig.transform;
         fruit = plants.transform.GetComponentInChildren<UIButtonMessage>().gameObject;
         SetPlantShow(0);

@@ -182,7 +182,7 @@ public class Lines : MonoBehaviour {
 			// same 300 seconds as the 300 line segments.
 			if (time%5==0) {
 				setTime ();
-				GameObject newTime = GameObject.Instantiate (timeObject,new Vector3(biaozhunxian.position.x,timeObject.transform.position.y,-1),Quaternion.identity);
+				GameObject newTime = (GameObject)GameObject.Instantiate (timeObject,new Vector3(biaozhunxian.position.x,timeObject.transform.position.y,-1),Quaternion.identity);
 				newTime.transform.parent = medLines;
 				newTime.transform.FindChild("Label").GetComponent<UILabel>().text = timeString;
 				times.Add (newTime);
