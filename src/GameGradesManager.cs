@@ -174,16 +174,17 @@ public class GameGradesManager : MonoBehaviour
 
         // Keeps at most seven entries, the newest ones, one for each of the seven bar slots in
         // days. Every loop over date1 indexes days with the same index.
-        if (xmlManager.GetDate1().Count > 7)
+        List<garden_practice> practices = xmlManager.GetDate1();
+        if (practices.Count > 7)
         {
             for (int i = 0; i < 7; i++)
             {
-                date1.Add(xmlManager.GetDate1()[xmlManager.GetDate1().Count - 7 + i]);
+                date1.Add(practices[practices.Count - 7 + i]);
             }
         }
         else
         {
-            date1 = xmlManager.GetDate1();
+            date1 = practices;
         }
         GetUrlToShare();
         // Date and weekday come from the device clock. DayOfWeek formatted as "d" gives 0 for
